@@ -1,0 +1,19 @@
+namespace GoogleMobileAds.Api
+{
+
+    /// <summary>
+    /// Unknown is 0, the default for an unset value.
+    /// </summary>
+    public enum Gender
+    {
+        Unknown, Male, Female
+    };
+
+    /// <summary>
+    /// Top is 0, the default for an unset position.
+    /// </summary>
+    public enum AdPosition
+    {
+        Top, Bottom, TopLeft, TopRight, BottomLeft, BottomRight
+    };
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class LocalizeImage : MonoBehaviour
+{
+    public Sprite englishImage;
+
+    // Use this for initialization
+    void Start()
+    {
+        // Values 2, 3 and 4 all use the English sprite. Any other value, including 0 when the key
+        // is unset, keeps the scene's sprite.
+        switch (PlayerPrefs.GetInt("KEY_LANGUAGE"))
+        {
+            //2は英語
+            case 2:
+            case 3:
+            case 4:
+                if (englishImage)
+                {
+                    GetComponent<UnityEngine.UI.Image>().sprite = englishImage;
+                    GetComponent<UnityEngine.UI.Image>().SetNativeSize();
+                }
+                break;
+        }
+    }
+}

@@ -1,0 +1,224 @@
+// Stand-in for Unity's assets and scene components that draw or sound: materials, textures, sprites,
+// fonts, clips, renderers, lights, audio sources, animators, particle systems. Nothing is drawn or
+// played: each keeps its state, and the player prints what is played.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+
+namespace UnityEngine
+{
+	public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
+	public class Material : Object
+	{
+		public Color color = Color.white;
+		public Texture mainTexture;
+		public Vector2 mainTextureOffset, mainTextureScale = Vector2.one;
+		public Shader shader;
+		readonly Dictionary<string, object> props = new Dictionary<string, object>();
+		public Material(Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; shader = source.shader; }
+		public Material(Shader shader) { this.shader = shader; }
+		public Material() { }
+		public void SetColor(string prop, Color c) { props[prop] = c; if (prop == "_Color") color = c; }
+		public void SetTexture(string prop, Texture t) { props[prop] = t; if (prop == "_MainTex") mainTexture = t; }
+		public Texture GetTexture(string prop) { return prop == "_MainTex" ? mainTexture : props.TryGetValue(prop, out var v) ? v as Texture : null; }
+		public void SetFloat(string prop, float f) { props[prop] = f; }
+		public float GetFloat(string prop) { return props.TryGetValue(prop, out var v) && v is float f ? f : 0f; }
+		public void SetTextureOffset(string prop, Vector2 offset) { if (prop == "_MainTex") mainTextureOffset = offset; }
+	}
+
+	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public class Texture : Object
+	{
+		public virtual int width { get; set; }
+		public virtual int height { get; set; }
+	}
+	public class Texture2D : Texture
+	{
+		/// A blank capture: there is no renderer, so read pixels are white.
+		Color32[] pixels;
+		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, false) { }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
+		{
+			this.width = width; this.height = height;
+			pixels = new Color32[width * height];
+		}
+		public void ReadPixels(Rect source, int destX, int destY)
+		{
+			for (int i = 0; i < pixels.Length; i++) pixels[i] = new Color32(255, 255, 255, 255);
+		}
+		public void SetPixel(int x, int y, Color c) { pixels[y * width + x] = c; }
+		public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
+		public void Apply() { }
+
+		/// A real PNG (8-bit RGB) of the pixels.
+		public byte[] EncodeToPNG()
+		{
+			var raw = new MemoryStream();
+			for (int y = height - 1; y >= 0; y--)
+			{
+				raw.WriteByte(0);
+				for (int x = 0; x < width; x++) { var p = pixels[y * width + x]; raw.WriteByte(p.r); raw.WriteByte(p.g); raw.WriteByte(p.b); }
+			}
+			var png = new MemoryStream();
+			png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
+			var header = new MemoryStream();
+			WriteInt(header, width); WriteInt(header, height);
+			header.Write(new byte[] { 8, 2, 0, 0, 0 });
+			Chunk(png, "IHDR", header.ToArray());
+			var z = new MemoryStream();
+			using (var zs = new ZLibStream(z, CompressionLevel.Fastest, true)) raw.WriteTo(zs);
+			Chunk(png, "IDAT", z.ToArray());
+			Chunk(png, "IEND", new byte[0]);
+			return png.ToArray();
+		}
+		static void WriteInt(Stream s, int v) { s.WriteByte((byte)(v >> 24)); s.WriteByte((byte)(v >> 16)); s.WriteByte((byte)(v >> 8)); s.WriteByte((byte)v); }
+		static void Chunk(Stream s, string type, byte[] data)
+		{
+			WriteInt(s, data.Length);
+			var td = new byte[4 + data.Length];
+			for (int i = 0; i < 4; i++) td[i] = (byte)type[i];
+			Array.Copy(data, 0, td, 4, data.Length);
+			s.Write(td);
+			WriteInt(s, (int)Crc(td));
+		}
+
+		static uint Crc(byte[] data)
+		{
+			uint c = 0xFFFFFFFF;
+			foreach (var b in data)
+			{
+				c ^= b;
+				for (int k = 0; k < 8; k++) c = (c & 1) != 0 ? 0xEDB88320 ^ (c >> 1) : c >> 1;
+			}
+			return ~c;
+		}
+
+		/// Reads the size of a PNG or JPEG; false (and an 8×8 texture) when the data is neither.
+		public bool LoadImage(byte[] data)
+		{
+			int w = 0, h = 0;
+			if (data != null && data.Length > 24 && data[0] == 137 && data[1] == 80)
+			{
+				w = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
+				h = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
+			}
+			else if (data != null && data.Length > 4 && data[0] == 0xFF && data[1] == 0xD8)
+			{
+				for (int i = 2; i + 8 < data.Length;)
+				{
+					if (data[i] != 0xFF) break;
+					int marker = data[i + 1], len = (data[i + 2] << 8) | data[i + 3];
+					if (marker >= 0xC0 && marker <= 0xC3) { h = (data[i + 5] << 8) | data[i + 6]; w = (data[i + 7] << 8) | data[i + 8]; break; }
+					i += 2 + len;
+				}
+			}
+			bool ok = w > 0 && h > 0;
+			width = ok ? w : 8; height = ok ? h : 8;
+			pixels = new Color32[width * height];
+			return ok;
+		}
+	}
+
+	public class Sprite : Object
+	{
+		public Texture2D texture { get; private set; }
+		public Rect rect { get; private set; }
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect, name = texture?.name }; }
+	}
+	public class Font : Object { }
+	public class AudioClip : Object { public float length = 1f; }
+
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		Material mat = new Material();
+		public Material material { get { return mat; } set { mat = value; } }
+		public Material sharedMaterial { get { return mat; } set { mat = value; } }
+		public Material[] materials { get { return new[] { mat }; } set { if (value.Length > 0) mat = value[0]; } }
+		public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
+	}
+	public class MeshRenderer : Renderer { }
+	public class SkinnedMeshRenderer : Renderer { }
+
+	public enum LightType { Spot, Directional, Point }
+	public class Light : Behaviour
+	{
+		public Color color = Color.white;
+		public float intensity = 1f;
+		public LightType type = LightType.Directional;
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f, pitch = 1f, time;
+		public bool loop, mute, playOnAwake = true;
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = true; Engine.Output("[Sound] " + name + " plays " + (clip ? clip.name : "nothing")); }
+		public void Stop() { isPlaying = false; }
+		public void Pause() { isPlaying = false; Engine.Output("[Sound] " + name + " paused"); }
+		public void UnPause() { isPlaying = clip; }
+		public static void PlayClipAtPoint(AudioClip c, Vector3 position) { Engine.Output("[Sound] plays " + (c ? c.name : "nothing")); }
+		public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume) { PlayClipAtPoint(c, position); }
+		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
+		public void PlayOneShot(AudioClip c, float volumeScale) { Engine.Output("[Sound] " + name + " plays " + (c ? c.name : "nothing")); }
+	}
+
+	public enum AvatarTarget { Root, Body, LeftFoot, RightFoot, LeftHand, RightHand }
+	public struct MatchTargetWeightMask
+	{
+		public Vector3 positionXYZWeight; public float rotationWeight;
+		public MatchTargetWeightMask(Vector3 positionXYZWeight, float rotationWeight) { this.positionXYZWeight = positionXYZWeight; this.rotationWeight = rotationWeight; }
+	}
+	public struct AnimatorStateInfo
+	{
+		internal string stateName;
+		public float normalizedTime { get; internal set; }
+		public int fullPathHash { get { return Animator.StringToHash(stateName ?? ""); } }
+		public int nameHash { get { return fullPathHash; } }
+		public bool IsName(string name) { return stateName == name; }
+		public bool IsTag(string tag) { return false; }
+	}
+	/// Keeps its parameters; plays no animation (the state stays the one last played).
+	public class Animator : Behaviour
+	{
+		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+		string state = "Base Layer.Idle";
+		public float speed = 1f;
+		public bool applyRootMotion;
+		public static int StringToHash(string name) { unchecked { int h = 17; foreach (var ch in name) h = h * 31 + ch; return h; } }
+		public void SetFloat(string name, float value) { parameters[name] = value; }
+		public void SetFloat(string name, float value, float dampTime, float deltaTime) { parameters[name] = value; }
+		public void SetBool(string name, bool value) { parameters[name] = value; }
+		public void SetInteger(string name, int value) { parameters[name] = value; }
+		public void SetTrigger(string name) { parameters[name] = true; }
+		public float GetFloat(string name) { return parameters.TryGetValue(name, out var v) && v is float f ? f : 0f; }
+		public bool GetBool(string name) { return parameters.TryGetValue(name, out var v) && v is bool b && b; }
+		public int GetInteger(string name) { return parameters.TryGetValue(name, out var v) && v is int i ? i : 0; }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { stateName = state }; }
+		public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) { return new AnimatorStateInfo { stateName = state }; }
+		public bool IsInTransition(int layer) { return false; }
+		public void Play(string stateName) { state = stateName; }
+		public void CrossFade(string stateName, float time) { state = stateName; }
+		public void MatchTarget(Vector3 position, Quaternion rotation, AvatarTarget target, MatchTargetWeightMask mask, float start, float end) { }
+	}
+
+	public class ParticleSystem : Component
+	{
+		public int maxParticles = 1000;
+		public float duration = 1f;
+		float playedAt = -1f;
+		public bool isPlaying { get { return playedAt >= 0f && Time.time - playedAt < duration; } }
+		public void Play() { playedAt = Time.time; }
+		public void Stop() { playedAt = -1f; }
+		public void Simulate(float t) { }
+		public bool IsAlive() { return isPlaying; }
+	}
+
+	public class CanvasGroup : Component
+	{
+		public float alpha = 1f;
+		public bool interactable = true, blocksRaycasts = true;
+	}
+}

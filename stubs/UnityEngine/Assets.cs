@@ -133,9 +133,15 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		Material mat = new Material();
-		public Material material { get { return mat; } set { mat = value; } }
-		public Material sharedMaterial { get { return mat; } set { mat = value; } }
-		public Material[] materials { get { return new[] { mat }; } set { if (value.Length > 0) mat = value[0]; } }
+		[NonSerialized] bool instanced;
+		/// This renderer's own copy of its material, made on first use, as in Unity.
+		public Material material
+		{
+			get { if (!instanced) { mat = new Material(mat); instanced = true; } return mat; }
+			set { mat = value; instanced = false; }
+		}
+		public Material sharedMaterial { get { return mat; } set { mat = value; instanced = false; } }
+		public Material[] materials { get { return new[] { material }; } set { if (value.Length > 0) material = value[0]; } }
 		public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
 	}
 	public class MeshRenderer : Renderer { }

@@ -15,9 +15,7 @@ namespace UnityEngine
 		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		static readonly Assembly engine = typeof(Object).Assembly;
 
-		internal static Transform TransformOf(Object o) { return o is GameObject g ? g.transform : (o as Component)?.transform; }
-
-		public static Object Clone(Object original, Transform parent)
+		public static Object Clone(Object original, Transform parent, Action<Transform> place)
 		{
 			if (original is ScriptableObject) return original;
 			var srcGo = original is GameObject g ? g : ((Component)original).gameObject;
@@ -29,6 +27,7 @@ namespace UnityEngine
 			finally { Engine.BuildingAssets = wasBuilding; }
 			foreach (var pair in map.ToList()) if (pair.Key is Component sc) CopyFields(sc, (Component)pair.Value, map);
 			copy.name = srcGo.name + "(Clone)";
+			place?.Invoke(copy.transform);
 			foreach (var c in copy.GetComponentsInChildren<Component>(true)) if (!(c is Transform)) Engine.ComponentAdded(c);
 			if (parent != null) copy.transform.SetParent(parent, false);
 			else if (!Engine.BuildingAssets) copy.transform.SetParent(null, false);

@@ -68,8 +68,9 @@ namespace UnityEngine
 			if (!SceneBuilders.TryGetValue(name, out var build)) throw new ArgumentException("no scene named " + name);
 			foreach (var mb in Behaviours()) Messages.Send(mb, "OnDisable");
 			foreach (var c in registry.ToArray()) if (!c.gameObject.isAsset) { c.destroyed = true; c.gameObject.destroyed = true; }
-			registry.RemoveAll(c => c.destroyed || c.gameObject.destroyed);
+			registry.Clear();
 			coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
+			Physics.Reset();
 			ActiveScene = new Scene { name = name };
 			Time.timeScale = 1f;
 			loading = true;

@@ -37,14 +37,11 @@ namespace UnityEngine
 		}
 		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
-		public static Object Instantiate(Object original) { return Cloner.Clone(original, null); }
-		public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, parent); }
+		public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null); }
+		public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, parent, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			var copy = Cloner.Clone(original, null);
-			var t = Cloner.TransformOf(copy);
-			if (t != null) { t.position = position; t.rotation = rotation; }
-			return copy;
+			return Cloner.Clone(original, null, t => { t.position = position; t.rotation = rotation; });
 		}
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }

@@ -148,6 +148,8 @@ namespace UnityEngine
 			return ignored.Contains(layer1 < layer2 ? (layer1, layer2) : (layer2, layer1));
 		}
 
+		internal static void Reset() { touching.Clear(); }
+
 		static IEnumerable<Collider> Colliders() { return Engine.SceneComponents().OfType<Collider>().Where(c => c.Live).ToList(); }
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)

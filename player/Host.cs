@@ -178,7 +178,7 @@ namespace Player
 
 		public static void Prefs()
 		{
-			foreach (var kv in PlayerPrefs.All) Engine.Output("  " + kv.Key + " = " + Convert.ToString(kv.Value, CultureInfo.InvariantCulture));
+			foreach (var kv in PlayerPrefs.All) Engine.Output("  " + kv.Key + " = " + Convert.ToString(kv.Value, CultureInfo.InvariantCulture).Replace("\n", "\\n"));
 		}
 	}
 }

@@ -28,8 +28,8 @@ public class InAppPurcahse : SingletonMonoBehaviour<InAppPurcahse>, IStoreListen
     public Text purchaseCompleteText;
     public GameObject purchaseComfirmPopupBG;
 
-    private static IStoreController m_StoreController;
-    private static IExtensionProvider m_StoreExtensionProvider; 
+    private IStoreController m_StoreController;
+    private IExtensionProvider m_StoreExtensionProvider; 
 
     void Start()
     {

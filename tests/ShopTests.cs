@@ -64,6 +64,12 @@ namespace Tests
 		[Fact]
 		public void APackIsCanceledUnlessTheTestPaysAndWithoutNetworkItsMessageShows()
 		{
+			// A first visit without network has no purchase button; the next visit's store must answer that visit.
+			using (var game = new Game("Shop"))
+			{
+				game.Run("wait 1");
+				Assert.False(game.Get<InAppPurcahse>().purchaseBtn.activeSelf);
+			}
 			using (var server = ContentServer())
 			using (var game = new Game("Shop", ("KEY_LANGUAGE", 2)))
 			{
@@ -82,11 +88,6 @@ namespace Tests
 				game.Run("press ClosePurchaseBtn", "press purchaseBtn", "press Purchase50000pt", "wait 1");
 				Assert.Equal("Can't connect to the Internet.", game.Text("purchaseLoadingText"));
 				Assert.Equal(30000, PlayerPrefs.GetInt("KEY_POINT"));
-			}
-			using (var game = new Game("Shop"))
-			{
-				game.Run("wait 1");
-				Assert.False(game.Get<InAppPurcahse>().purchaseBtn.activeSelf);
 			}
 		}
 

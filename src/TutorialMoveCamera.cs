@@ -194,9 +194,9 @@ public class TutorialMoveCamera : MonoBehaviour {
 	/// </summary>
 	void LateUpdate () {
 
-		if (Input.GetMouseButtonUp (0) && !SystemManager.IsHitUI ()) {
-			// Fires on every release off the UI, even with movement disabled; TutorialScript
-			// ignores it unless the hand tutorial is active.
+		if (Input.GetMouseButtonUp (0)) {
+			// Fires on every release, even with movement disabled; TutorialScript ignores it
+			// unless the hand tutorial is active.
 			SingletonMonoBehaviour<TutorialScript>.Instance.HandMarkMove (1);
 		}
 

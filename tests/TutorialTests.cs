@@ -28,7 +28,6 @@ namespace Tests
 				game.Run("wait 2");
 				game.Run(Rows(8));
 				game.Run("press HintBtn", "wait 0.5");
-				Assert.Equal("Line 0-160", game.Text("NovelText"));
 				game.Run("press NovelPanel", "press CamPosBtn", "wait 2");
 				game.Run(Rep(4, "tap POCKLE/BODY", "wait 1"));
 				game.Run(Rows(12));

@@ -160,7 +160,8 @@ namespace UnityEngine
 			foreach (var c in Colliders())
 			{
 				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
-				if (c.bounds.IntersectRay(ray, out float d) && d <= best)
+				// a collider the ray starts inside is not hit, as in Unity
+				if (c.bounds.IntersectRay(ray, out float d) && d >= 0f && d <= best)
 				{
 					best = d; hit = true;
 					hitInfo = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d), normal = -ray.direction };

@@ -155,10 +155,14 @@ namespace Player
 			Engine.Step();
 		}
 
+		/// Clicks the OnGUI button with this label; "LABEL N" the Nth of several with the same label.
 		public static void Gui(string label)
 		{
-			GUI.Click(label);
+			var p = label.Split(' ');
+			if (p.Length > 1 && int.TryParse(p[p.Length - 1], out int nth)) GUI.Click(string.Join(" ", p, 0, p.Length - 1), nth);
+			else GUI.Click(label);
 			Engine.Step();
+			if (!GUI.Hit) throw new ArgumentException("no gui button " + label);
 		}
 
 		public static void Show()
@@ -173,7 +177,7 @@ namespace Player
 			var buttons = Engine.SceneObjects().Where(g => g.activeInHierarchy && g.GetComponent<Button>() is Button b && b.enabled && b.interactable)
 				.Select(g => g.name);
 			o("  buttons: " + string.Join(", ", buttons));
-			if (GUI.Labels.Count > 0) o("  gui: " + string.Join(", ", GUI.Labels.Select(l => l.Split('\n')[0])));
+			if (GUI.Labels.Count > 0) o("  gui: " + string.Join(", ", GUI.Labels.Select(l => l.Replace("\n", "\\n"))));
 		}
 
 		public static void Prefs()

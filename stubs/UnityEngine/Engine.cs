@@ -162,13 +162,20 @@ namespace UnityEngine
 			RunInvokes();
 			RunCoroutines(false);
 			foreach (var mb in list) if (mb.started && mb.isActiveAndEnabled) Messages.Send(mb, "LateUpdate");
-			GUI.BeginPass();
-			foreach (var mb in list) if (mb.started && mb.isActiveAndEnabled) Messages.Send(mb, "OnGUI");
-			GUI.EndPass();
+			// a click is its own OnGUI event; the repaint pass after it draws the labels shown
+			if (GUI.ClickPending) GuiPass(list);
+			GuiPass(list);
 			RunCoroutines(true);
 			Input.EndFrame();
 			RunDestroys();
 			if (pendingScene != null) { var s = pendingScene; pendingScene = null; LoadSceneNow(s); }
+		}
+
+		static void GuiPass(IEnumerable<MonoBehaviour> list)
+		{
+			GUI.BeginPass();
+			foreach (var mb in list) if (mb.started && mb.isActiveAndEnabled) Messages.Send(mb, "OnGUI");
+			GUI.EndPass();
 		}
 
 		public static void Run(float seconds)

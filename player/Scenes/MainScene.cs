@@ -29,7 +29,7 @@ namespace Player
 			var tv = Kit.Go("TvScreen", room.transform, new Vector3(0, 2.5f, 10.1f));
 			tv.Add<MeshRenderer>();
 			tv.Box(new Vector3(3, 1.7f, 0.1f));
-			tv.Add<WebImageTexture>();
+			tv.Add<WebImageTexture>(w => w.URL = ""); // a scene saves its string fields empty, not null
 			var lightSwitch = Kit.Go("Switch", room.transform, new Vector3(7.15f, 1.5f, 4));
 			lightSwitch.Add<MeshRenderer>();
 			lightSwitch.Box(new Vector3(0.1f, 0.3f, 0.2f));

@@ -72,7 +72,6 @@ namespace UnityEngine
 			coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
 			Physics.Reset();
 			ActiveScene = new Scene { name = name };
-			Time.timeScale = 1f;
 			loading = true;
 			try { build(); }
 			finally { loading = false; }

@@ -66,7 +66,7 @@ namespace UnityEngine.EventSystems
 		}
 		public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
 		{
-			if (PointerOverUI != null && PointerOverUI.activeInHierarchy)
+			if (!ReferenceEquals(PointerOverUI, null))
 				raycastResults.Add(new RaycastResult { gameObject = PointerOverUI, screenPosition = eventData.position });
 		}
 		public bool IsPointerOverGameObject() { return PointerOverUI != null; }

@@ -47,6 +47,7 @@ namespace Tests
 
 		public void Dispose()
 		{
+			Engine.UnloadScene();
 			Engine.Output = Console.WriteLine;
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
 			try { Directory.Delete(dataDir, true); } catch (IOException) { }

@@ -230,7 +230,7 @@ namespace Player
 				m.LevelUp4Text = levelUp4Text.gameObject;
 				m.NovelNextBtn = novelNextBtn.gameObject; m.HandMark = handMark.gameObject; m.Slide = slide.gameObject; m.Hold = hold.gameObject;
 				m.Here = here.gameObject; m.LastChoiceWindow = lastChoice.gameObject;
-				m.MoneyModel = Kit.Prefab("MoneyModel", go => { go.Add<MeshRenderer>(); go.Box(new Vector3(0.2f, 0.02f, 0.1f)); });
+				m.MoneyModel = Kit.Prefab("MoneyModel", go => { go.Add<MeshRenderer>(); go.Box(new Vector3(0.2f, 0.02f, 0.1f)); go.Add<Rigidbody>(r => r.useGravity = true); });
 				m.BtnEpilogue = btnEpilogue.gameObject; m.BtnEpilogue_Dummy = epilogueDummy;
 				m.EndingPockleName = endingName.gameObject;
 				m.PockleFile = DataLoader.Pockle();

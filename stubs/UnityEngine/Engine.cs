@@ -66,11 +66,7 @@ namespace UnityEngine
 		public static void LoadSceneNow(string name)
 		{
 			if (!SceneBuilders.TryGetValue(name, out var build)) throw new ArgumentException("no scene named " + name);
-			foreach (var mb in Behaviours()) Messages.Send(mb, "OnDisable");
-			foreach (var c in registry.ToArray()) if (!c.gameObject.isAsset) { c.destroyed = true; c.gameObject.destroyed = true; }
-			registry.Clear();
-			coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
-			Physics.Reset();
+			UnloadScene();
 			ActiveScene = new Scene { name = name };
 			Time.timeScale = 1f;
 			loading = true;
@@ -82,6 +78,18 @@ namespace UnityEngine
 		}
 
 		internal static void RequestScene(string name) { pendingScene = name; }
+
+		/// Unloads the active scene: OnDisable, then OnDestroy for each behaviour that woke; its objects are gone.
+		public static void UnloadScene()
+		{
+			foreach (var mb in Behaviours()) Messages.Send(mb, "OnDisable");
+			foreach (var mb in registry.OfType<MonoBehaviour>().Where(m => m.awoken && !m.destroyed && !m.gameObject.isAsset).ToList())
+				Messages.Send(mb, "OnDestroy");
+			foreach (var c in registry.ToArray()) if (!c.gameObject.isAsset) { c.destroyed = true; c.gameObject.destroyed = true; }
+			registry.Clear();
+			coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
+			Physics.Reset();
+		}
 
 		static IEnumerable<MonoBehaviour> Behaviours()
 		{

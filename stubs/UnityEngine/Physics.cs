@@ -1,5 +1,5 @@
 // Stand-in for Unity's cameras and physics: perspective projection, colliders' bounds, raycasts,
-// moving rigidbodies and their trigger and collision messages.
+// moving rigidbodies (stopped by colliders without one) and their trigger and collision messages.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -184,28 +184,58 @@ namespace UnityEngine
 		internal static void Simulate()
 		{
 			var all = Colliders().ToList();
+			// Colliders without a Rigidbody do not move here, so their bounds are taken once.
+			var statics = all.Where(c => !c.isTrigger && c.attachedRigidbody == null).Select(c => (c, c.bounds)).ToList();
 			foreach (var rb in Engine.SceneComponents().OfType<Rigidbody>().Where(r => r.gameObject.activeInHierarchy).ToList())
 			{
 				if (rb.isKinematic) continue;
 				if (rb.useGravity) rb.velocity += gravity * Time.deltaTime;
 				rb.transform.position += rb.velocity * Time.deltaTime;
+				StopAtStatic(rb, statics);
 			}
+			var box = all.ToDictionary(c => c, c => c.bounds);
+			var moving = all.Where(c => c.attachedRigidbody != null).ToHashSet();
 			var now = new HashSet<(Collider, Collider)>();
-			foreach (var a in all)
+			foreach (var a in moving)
 			{
-				if (a.attachedRigidbody == null) continue;
 				foreach (var b in all)
 				{
 					if (a == b || a.gameObject == b.gameObject) continue;
-					if (b.attachedRigidbody != null && b.GetInstanceID() < a.GetInstanceID()) continue;
+					if (moving.Contains(b) && b.GetInstanceID() < a.GetInstanceID()) continue;
 					if (GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer)) continue;
-					if (a.bounds.Intersects(b.bounds)) now.Add((a, b));
+					if (box[a].Intersects(box[b])) now.Add((a, b));
 				}
 			}
 			foreach (var pair in now) if (!touching.Contains(pair)) Contact(pair, "Enter");
 			foreach (var pair in touching.ToList()) if (!now.Contains(pair) && pair.Item1 && pair.Item2) Contact(pair, "Exit");
 			touching.Clear();
 			touching.UnionWith(now);
+		}
+
+		/// A body's solid collider that moved into a solid collider without a Rigidbody is put back
+		/// out by the shortest way along an axis, and stops moving that way (no bounce, no friction).
+		static void StopAtStatic(Rigidbody rb, List<(Collider c, Bounds bounds)> statics)
+		{
+			foreach (var a in rb.GetComponents<Collider>())
+			{
+				if (!a.Live || a.isTrigger) continue;
+				foreach (var (b, q) in statics)
+				{
+					if (b.gameObject == a.gameObject || GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer)) continue;
+					Bounds p = a.bounds;
+					if (!p.Intersects(q)) continue;
+					int axis = 0; float best = float.MaxValue;
+					for (int i = 0; i < 3; i++)
+						foreach (float d in new[] { q.max[i] - p.min[i], q.min[i] - p.max[i] })
+							if (Mathf.Abs(d) < Mathf.Abs(best)) { best = d; axis = i; }
+					// a millimetre of overlap stays, so the contact goes on as within Unity's contact offset
+					var move = Vector3.zero;
+					move[axis] = best - Mathf.Sign(best) * Mathf.Min(Mathf.Abs(best), 0.001f);
+					rb.transform.position += move;
+					var v = rb.velocity;
+					if (v[axis] * best < 0) { v[axis] = 0; rb.velocity = v; }
+				}
+			}
 		}
 
 		static void Contact((Collider a, Collider b) pair, string phase)

@@ -174,7 +174,13 @@ namespace Player
 				.Select(g => g.name);
 			o("  buttons: " + string.Join(", ", buttons));
 			if (GUI.Labels.Count > 0) o("  gui: " + string.Join(", ", GUI.Labels.Select(l => l.Split('\n')[0])));
+			var lights = Engine.SceneObjects().Where(g => g.activeInHierarchy && g.GetComponent<Light>() != null).ToList();
+			if (lights.Count > 0) o("  lights: " + string.Join(", ", lights.Select(g => g.name + " " + Rgb(g.GetComponent<Light>().color)
+				+ " x" + g.GetComponent<Light>().intensity.ToString("0.##", CultureInfo.InvariantCulture)))
+				+ "; ambient " + Rgb(RenderSettings.ambientLight) + (RenderSettings.skybox ? "; sky " + RenderSettings.skybox.name : ""));
 		}
+
+		static string Rgb(Color c) { return string.Format(CultureInfo.InvariantCulture, "({0:0.##},{1:0.##},{2:0.##})", c.r, c.g, c.b); }
 
 		public static void Prefs()
 		{

@@ -8,26 +8,19 @@ using System.IO.Compression;
 
 namespace UnityEngine
 {
-	public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
+	public class Shader : Object { }
 	public class Material : Object
 	{
 		public Color color = Color.white;
 		public Texture mainTexture;
-		public Vector2 mainTextureOffset, mainTextureScale = Vector2.one;
+		public Vector2 mainTextureOffset;
 		public Shader shader;
-		readonly Dictionary<string, object> props = new Dictionary<string, object>();
 		public Material(Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; shader = source.shader; }
-		public Material(Shader shader) { this.shader = shader; }
 		public Material() { }
-		public void SetColor(string prop, Color c) { props[prop] = c; if (prop == "_Color") color = c; }
-		public void SetTexture(string prop, Texture t) { props[prop] = t; if (prop == "_MainTex") mainTexture = t; }
-		public Texture GetTexture(string prop) { return prop == "_MainTex" ? mainTexture : props.TryGetValue(prop, out var v) ? v as Texture : null; }
-		public void SetFloat(string prop, float f) { props[prop] = f; }
-		public float GetFloat(string prop) { return props.TryGetValue(prop, out var v) && v is float f ? f : 0f; }
 		public void SetTextureOffset(string prop, Vector2 offset) { if (prop == "_MainTex") mainTextureOffset = offset; }
 	}
 
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 	public class Texture : Object
 	{
 		public virtual int width { get; set; }
@@ -47,8 +40,6 @@ namespace UnityEngine
 		{
 			for (int i = 0; i < pixels.Length; i++) pixels[i] = new Color32(255, 255, 255, 255);
 		}
-		public void SetPixel(int x, int y, Color c) { pixels[y * width + x] = c; }
-		public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
 		public void Apply() { }
 
 		/// A real PNG (8-bit RGB) of the pixels.
@@ -127,7 +118,7 @@ namespace UnityEngine
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect, name = texture?.name }; }
 	}
 	public class Font : Object { }
-	public class AudioClip : Object { public float length = 1f; }
+	public class AudioClip : Object { }
 
 	public class Renderer : Component
 	{
@@ -141,8 +132,6 @@ namespace UnityEngine
 			set { mat = value; instanced = false; }
 		}
 		public Material sharedMaterial { get { return mat; } set { mat = value; instanced = false; } }
-		public Material[] materials { get { return new[] { material }; } set { if (value.Length > 0) material = value[0]; } }
-		public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { }
@@ -158,20 +147,17 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f, time;
-		public bool loop, mute, playOnAwake = true;
+		public float volume = 1f, pitch = 1f;
+		public bool loop;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; Engine.Output("[Sound] " + name + " plays " + (clip ? clip.name : "nothing")); }
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; Engine.Output("[Sound] " + name + " paused"); }
-		public void UnPause() { isPlaying = clip; }
 		public static void PlayClipAtPoint(AudioClip c, Vector3 position) { Engine.Output("[Sound] plays " + (c ? c.name : "nothing")); }
 		public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume) { PlayClipAtPoint(c, position); }
-		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
-		public void PlayOneShot(AudioClip c, float volumeScale) { Engine.Output("[Sound] " + name + " plays " + (c ? c.name : "nothing")); }
 	}
 
-	public enum AvatarTarget { Root, Body, LeftFoot, RightFoot, LeftHand, RightHand }
+	public enum AvatarTarget { Root }
 	public struct MatchTargetWeightMask
 	{
 		public Vector3 positionXYZWeight; public float rotationWeight;
@@ -180,9 +166,6 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		internal string stateName;
-		public float normalizedTime { get; internal set; }
-		public int fullPathHash { get { return Animator.StringToHash(stateName ?? ""); } }
-		public int nameHash { get { return fullPathHash; } }
 		public bool IsName(string name) { return stateName == name; }
 		public bool IsTag(string tag) { return false; }
 	}
@@ -191,22 +174,12 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		string state = "Base Layer.Idle";
-		public float speed = 1f;
-		public bool applyRootMotion;
-		public static int StringToHash(string name) { unchecked { int h = 17; foreach (var ch in name) h = h * 31 + ch; return h; } }
 		public void SetFloat(string name, float value) { parameters[name] = value; }
-		public void SetFloat(string name, float value, float dampTime, float deltaTime) { parameters[name] = value; }
 		public void SetBool(string name, bool value) { parameters[name] = value; }
 		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public void SetTrigger(string name) { parameters[name] = true; }
 		public float GetFloat(string name) { return parameters.TryGetValue(name, out var v) && v is float f ? f : 0f; }
-		public bool GetBool(string name) { return parameters.TryGetValue(name, out var v) && v is bool b && b; }
-		public int GetInteger(string name) { return parameters.TryGetValue(name, out var v) && v is int i ? i : 0; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { stateName = state }; }
-		public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) { return new AnimatorStateInfo { stateName = state }; }
 		public bool IsInTransition(int layer) { return false; }
-		public void Play(string stateName) { state = stateName; }
-		public void CrossFade(string stateName, float time) { state = stateName; }
 		public void MatchTarget(Vector3 position, Quaternion rotation, AvatarTarget target, MatchTargetWeightMask mask, float start, float end) { }
 	}
 
@@ -217,7 +190,6 @@ namespace UnityEngine
 		float playedAt = -1f;
 		public bool isPlaying { get { return playedAt >= 0f && Time.time - playedAt < duration; } }
 		public void Play() { playedAt = Time.time; }
-		public void Stop() { playedAt = -1f; }
 		public void Simulate(float t) { }
 		public bool IsAlive() { return isPlaying; }
 	}
@@ -225,6 +197,5 @@ namespace UnityEngine
 	public class CanvasGroup : Component
 	{
 		public float alpha = 1f;
-		public bool interactable = true, blocksRaycasts = true;
 	}
 }

@@ -11,8 +11,6 @@ namespace UnityEngine
 	{
 		internal readonly List<GameObject> roots = new List<GameObject>();
 		public string name { get; internal set; }
-		public bool IsValid() { return true; }
-		public GameObject[] GetRootGameObjects() { return roots.ToArray(); }
 	}
 
 	public class Coroutine : YieldInstruction
@@ -200,12 +198,6 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, object which)
-		{
-			foreach (var co in coroutines.Where(c => c.owner == owner && (which == null || c == which || c.root == which)).ToList())
-			{ co.done = true; coroutines.Remove(co); }
-		}
-
 		static bool Ready(Coroutine co, bool endOfFrame)
 		{
 			var w = co.waitingFor;
@@ -213,7 +205,6 @@ namespace UnityEngine
 			if (endOfFrame) return false;
 			if (w == null) return true;
 			if (w is WaitForSeconds) return Time.time >= co.resumeAt;
-			if (w is WaitForSecondsRealtime) return Time.realtimeSinceStartup >= co.resumeAt;
 			if (w is Coroutine inner) return inner.done;
 			if (w is CustomYieldInstruction cy) return !cy.keepWaiting;
 			return true;
@@ -240,7 +231,6 @@ namespace UnityEngine
 					if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
 					co.waitingFor = y;
 					if (y is WaitForSeconds ws) co.resumeAt = Time.time + ws.seconds;
-					if (y is WaitForSecondsRealtime wr) co.resumeAt = Time.realtimeSinceStartup + wr.seconds;
 					return;
 				}
 				co.done = true;
@@ -258,7 +248,6 @@ namespace UnityEngine
 		{
 			invokes.RemoveAll(i => i.mb == mb && (method == null || i.method == method));
 		}
-		internal static bool IsInvoking(MonoBehaviour mb, string method) { return invokes.Any(i => i.mb == mb && i.method == method); }
 
 		static void RunInvokes()
 		{
@@ -331,7 +320,6 @@ namespace UnityEngine
 
 	public class YieldInstruction { }
 	public sealed class WaitForSeconds : YieldInstruction { internal readonly float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-	public sealed class WaitForSecondsRealtime : YieldInstruction { internal readonly float seconds; public WaitForSecondsRealtime(float time) { seconds = time; } }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 	public abstract class CustomYieldInstruction : IEnumerator
 	{

@@ -29,7 +29,6 @@ namespace UnityEngine
 			return Hit = true;
 		}
 		public static void Box(Rect position, string text) { }
-		public static void Label(Rect position, string text) { }
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect) { return scrollPosition; }
 		public static void EndScrollView() { }
 	}

@@ -8,9 +8,7 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.3f, farClipPlane = 1000f;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
-		public int cullingMask = -1;
 
 		public static Camera main
 		{
@@ -45,7 +43,6 @@ namespace UnityEngine
 			var far = ScreenToWorldPoint(new Vector3(s.x, s.y, 1f));
 			return new Ray(transform.position, far - transform.position);
 		}
-		public Ray ViewportPointToRay(Vector3 v) { return ScreenPointToRay(new Vector3(v.x * Screen.width, v.y * Screen.height, 0)); }
 	}
 
 	public class Collider : Component
@@ -74,13 +71,9 @@ namespace UnityEngine
 		internal bool Live { get { return enabledValue && !destroyed && gameObject.activeInHierarchy; } }
 	}
 	public class BoxCollider : Collider { }
-	public class SphereCollider : Collider { }
-	public class CapsuleCollider : Collider { }
-	public class MeshCollider : Collider { }
 
 	public class CharacterController : Collider
 	{
-		public bool isGrounded { get { return true; } }
 		public Vector3 velocity { get; private set; }
 		public CollisionFlags Move(Vector3 motion)
 		{
@@ -88,27 +81,19 @@ namespace UnityEngine
 			velocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
 			return CollisionFlags.None;
 		}
-		public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime); return true; }
 	}
-	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+	public enum CollisionFlags { None = 0 }
 	public class ControllerColliderHit
 	{
 		public Collider collider { get; internal set; }
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Vector3 point { get; internal set; }
-		public Vector3 normal { get; internal set; }
-		public Vector3 moveDirection { get; internal set; }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public Vector3 angularVelocity;
 		public bool isKinematic;
 		public bool useGravity;
-		public float mass = 1f, drag, angularDrag = 0.05f;
 		public bool freezeRotation;
 	}
 
@@ -116,9 +101,6 @@ namespace UnityEngine
 	{
 		public Collider collider { get; internal set; }
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
-		public Vector3 relativeVelocity { get; internal set; }
 	}
 
 	public struct RaycastHit
@@ -127,8 +109,6 @@ namespace UnityEngine
 		public Vector3 point { get; internal set; }
 		public Vector3 normal { get; internal set; }
 		public float distance { get; internal set; }
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 	}
 
 	public static class Physics
@@ -169,14 +149,9 @@ namespace UnityEngine
 			}
 			return hit;
 		}
-		public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity) { return Raycast(ray, out _, maxDistance); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity)
 		{
 			return Raycast(new Ray(origin, direction), out hitInfo, maxDistance);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity)
-		{
-			return Raycast(new Ray(origin, direction), out _, maxDistance);
 		}
 
 		/// Moves each rigidbody by its velocity, then sends enter and exit messages for the

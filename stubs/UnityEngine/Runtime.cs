@@ -12,9 +12,7 @@ namespace UnityEngine
 		public const float FrameSeconds = 1f / 60f;
 		public static float timeScale = 1f;
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get { return FrameSeconds; } }
 		public static float time { get; private set; }
-		public static float unscaledTime { get { return realtimeSinceStartup; } }
 		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
 		internal static void Advance()
@@ -29,20 +27,18 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Engine.Output(Convert.ToString(message, CultureInfo.InvariantCulture)); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Engine.Output("Warning: " + message); }
 		public static void LogError(object message) { Engine.Output("Error: " + message); }
-		public static void LogError(object message, Object context) { LogError(message); }
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor }
+	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 	public enum SystemLanguage
 	{
 		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
 		Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian,
 		Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
-		Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
+		Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional
 	}
 
 	public static class Application
@@ -107,7 +103,6 @@ namespace UnityEngine
 		public static IEnumerable<KeyValuePair<string, object>> All { get { return Values.OrderBy(k => k.Key, StringComparer.Ordinal); } }
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
 		public static void DeleteAll() { Values.Clear(); }
 		public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out var v) && v is int i ? i : defaultValue; }
 		public static float GetFloat(string key, float defaultValue = 0f) { return Values.TryGetValue(key, out var v) && v is float f ? f : defaultValue; }
@@ -123,7 +118,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None, Escape = 27, Space = 32, Return = 13, Backspace = 8, Mouse0 = 323 }
+	public enum KeyCode { Escape = 27 }
 
 	/// The mouse (one finger) and keys; the player sets their state before each frame.
 	public static class Input
@@ -141,25 +136,20 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
-		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
-		public static bool GetKey(KeyCode key) { return false; }
-		public static int touchCount { get { return 0; } }
 	}
 
 	public static class Screen
 	{
 		public static int width { get { return 1136; } }
 		public static int height { get { return 640; } }
-		public static bool fullScreen = true;
-		public static int sleepTimeout;
 	}
 
 	public static class Resources
 	{
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
 	}
-	public class AsyncOperation : YieldInstruction { public bool isDone { get { return true; } } }
+	public class AsyncOperation : YieldInstruction { }
 
 	public static class RenderSettings
 	{
@@ -170,7 +160,6 @@ namespace UnityEngine
 	public struct LayerMask
 	{
 		static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-		public int value;
 		/// Layer numbers are given out by name as the scenes ask for them (Unity's defaults first).
 		public static int NameToLayer(string layerName)
 		{
@@ -179,8 +168,5 @@ namespace UnityEngine
 			names.Add(layerName);
 			return names.Count - 1;
 		}
-		public static string LayerToName(int layer) { return layer >= 0 && layer < names.Count ? names[layer] : ""; }
-		public static implicit operator int(LayerMask m) { return m.value; }
-		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
 	}
 }

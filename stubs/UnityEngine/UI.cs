@@ -13,8 +13,6 @@ namespace UnityEngine.Events
 	{
 		List<UnityAction> listeners = new List<UnityAction>();
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-		public void RemoveAllListeners() { listeners.Clear(); }
 		public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
 		object IRemappable.CloneRemapped(Func<object, object> map)
 		{
@@ -28,7 +26,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-		public void RemoveAllListeners() { listeners.Clear(); }
 		public void Invoke(T0 arg) { foreach (var l in listeners.ToArray()) l(arg); }
 	}
 }
@@ -44,8 +41,6 @@ namespace UnityEngine.EventSystems
 	public class PointerEventData : BaseEventData
 	{
 		public Vector2 position;
-		public Vector2 delta;
-		public Vector2 pressPosition;
 		public GameObject pointerPress;
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 	}
@@ -69,17 +64,14 @@ namespace UnityEngine.EventSystems
 			if (!ReferenceEquals(PointerOverUI, null))
 				raycastResults.Add(new RaycastResult { gameObject = PointerOverUI, screenPosition = eventData.position });
 		}
-		public bool IsPointerOverGameObject() { return PointerOverUI != null; }
 	}
 
 	public interface IEventSystemHandler { }
 	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
 	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
 	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-	public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-	public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+	public interface IPointerEnterHandler : IEventSystemHandler { }
 	public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
-	public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
 	public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
 }
 
@@ -88,49 +80,40 @@ namespace UnityEngine.UI
 	using UnityEngine.Events;
 	using UnityEngine.EventSystems;
 
-	public interface ICanvasRaycastFilter { bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera); }
+	public interface ICanvasRaycastFilter { }
 
 	public class Graphic : UIBehaviour
 	{
 		public Color color = Color.white;
 		public bool raycastTarget = true;
-		public Material material;
 		public RectTransform rectTransform { get { return (RectTransform)transform; } }
 		public virtual void SetNativeSize() { }
-		public void SetAllDirty() { }
 	}
 	public class MaskableGraphic : Graphic { }
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 	public class Text : MaskableGraphic
 	{
 		public string text = "";
 		public Font font;
 		public int fontSize = 14;
 		public float lineSpacing = 1f;
-		public int resizeTextMaxSize = 40, resizeTextMinSize = 10;
-		public bool resizeTextForBestFit, supportRichText = true;
-		public TextAnchor alignment;
+		public int resizeTextMaxSize = 40;
 	}
 	public class Image : MaskableGraphic
 	{
 		public enum Type { Simple, Sliced, Tiled, Filled }
 		public Sprite sprite;
-		public Sprite overrideSprite;
 		public float fillAmount = 1f;
 		public Type type;
-		public bool preserveAspect;
 	}
 	public class RawImage : MaskableGraphic
 	{
 		public Texture texture;
-		public Rect uvRect = new Rect(0, 0, 1, 1);
 	}
 
 	public class Selectable : UIBehaviour
 	{
 		public bool interactable = true;
-		public Graphic targetGraphic;
 		public bool IsInteractable() { return interactable; }
 	}
 	public class Button : Selectable, IPointerClickHandler
@@ -161,34 +144,27 @@ namespace UnityEngine.UI
 				onValueChanged.Invoke(v);
 			}
 		}
-		public float normalizedValue { get { return Mathf.InverseLerp(minValue, maxValue, value); } set { this.value = Mathf.Lerp(minValue, maxValue, value); } }
 	}
 	public class ScrollRect : UIBehaviour
 	{
 		public RectTransform content;
 		public bool horizontal = true, vertical = true;
 		public Vector2 normalizedPosition;
-		public float horizontalNormalizedPosition { get { return normalizedPosition.x; } set { normalizedPosition.x = value; } }
-		public float verticalNormalizedPosition { get { return normalizedPosition.y; } set { normalizedPosition.y = value; } }
 	}
 	public class LayoutGroup : UIBehaviour { }
 	public class GridLayoutGroup : LayoutGroup
 	{
 		public Vector2 cellSize = new Vector2(100, 100);
-		public Vector2 spacing;
 	}
 
 	public struct UIVertex
 	{
 		public Vector3 position;
-		public Vector3 normal;
 		public Color32 color;
-		public Vector2 uv0;
 	}
 	public class VertexHelper
 	{
 		readonly List<UIVertex> stream = new List<UIVertex>();
-		public int currentVertCount { get { return stream.Count; } }
 		public void GetUIVertexStream(List<UIVertex> stream) { stream.AddRange(this.stream); }
 		public void Clear() { stream.Clear(); }
 		public void AddUIVertexTriangleStream(List<UIVertex> verts) { stream.AddRange(verts); }
@@ -204,5 +180,4 @@ namespace UnityEngine.UI
 		public bool useGraphicAlpha = true;
 		public override void ModifyMesh(VertexHelper vh) { }
 	}
-	public class Outline : Shadow { }
 }

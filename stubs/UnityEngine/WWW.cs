@@ -11,7 +11,6 @@ namespace UnityEngine
 		public string error { get; private set; }
 		public byte[] bytes { get; private set; } = new byte[0];
 		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
-		public bool isDone { get { return true; } }
 		public override bool keepWaiting { get { return false; } }
 
 		/// The URL with its scheme and host replaced by CONTENT_SERVER (e.g. http://127.0.0.1:8000),
@@ -50,7 +49,6 @@ namespace UnityEngine
 			}
 		}
 		public Texture2D textureNonReadable { get { return texture; } }
-		public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
 		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
 		public void Dispose() { }
 	}

@@ -6,7 +6,6 @@ namespace GoogleMobileAds.Api
 {
 	public class BannerView
 	{
-		readonly string adUnitId;
 		readonly AdSize size;
 		readonly AdPosition position;
 
@@ -21,7 +20,6 @@ namespace GoogleMobileAds.Api
 
 		public BannerView(string adUnitId, AdSize adSize, AdPosition position)
 		{
-			this.adUnitId = adUnitId;
 			size = adSize;
 			this.position = position;
 		}

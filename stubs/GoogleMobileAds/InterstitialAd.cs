@@ -6,7 +6,6 @@ namespace GoogleMobileAds.Api
 {
 	public class InterstitialAd
 	{
-		readonly string adUnitId;
 		bool loaded;
 
 		public event EventHandler<EventArgs> AdLoaded;
@@ -20,7 +19,6 @@ namespace GoogleMobileAds.Api
 
 		public InterstitialAd(string adUnitId)
 		{
-			this.adUnitId = adUnitId;
 		}
 
 		public void LoadAd(AdRequest request)

@@ -1,5 +1,4 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): a store with the products the game adds, where every purchase answers unpaid unless a test has called StandInStore.PayNextPurchase().
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -67,13 +66,11 @@ namespace UnityEngine.Purchasing
 	{
 		public string id { get; private set; }
 		public string storeSpecificId { get; private set; }
-		public ProductType type { get; private set; }
 
-		internal ProductDefinition(string id, string storeSpecificId, ProductType type)
+		internal ProductDefinition(string id, string storeSpecificId)
 		{
 			this.id = id;
 			this.storeSpecificId = storeSpecificId;
-			this.type = type;
 		}
 	}
 
@@ -120,7 +117,6 @@ namespace UnityEngine.Purchasing
 	public class ConfigurationBuilder : IGooglePlayConfiguration
 	{
 		internal readonly List<ProductDefinition> products = new List<ProductDefinition>();
-		string publicKey;
 
 		public static ConfigurationBuilder Instance(IPurchasingModule module)
 		{
@@ -132,13 +128,13 @@ namespace UnityEngine.Purchasing
 			return (T)(object)this;
 		}
 
-		void IGooglePlayConfiguration.SetPublicKey(string key) { publicKey = key; }
+		void IGooglePlayConfiguration.SetPublicKey(string key) { }
 
 		// The stand-in is the Android store: the Google Play id is the store-specific one.
 		public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
 		{
 			string storeId = storeIDs != null ? storeIDs.ForStore(GooglePlay.Name) : null;
-			products.Add(new ProductDefinition(id, storeId ?? id, type));
+			products.Add(new ProductDefinition(id, storeId ?? id));
 			return this;
 		}
 	}

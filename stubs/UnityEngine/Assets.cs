@@ -13,11 +13,10 @@ namespace UnityEngine
 	{
 		public Color color = Color.white;
 		public Texture mainTexture;
-		public Vector2 mainTextureOffset;
 		public Shader shader;
 		public Material(Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; shader = source.shader; }
 		public Material() { }
-		public void SetTextureOffset(string prop, Vector2 offset) { if (prop == "_MainTex") mainTextureOffset = offset; }
+		public void SetTextureOffset(string prop, Vector2 offset) { }
 	}
 
 	public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
@@ -114,8 +113,7 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect, name = texture?.name }; }
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, name = texture?.name }; }
 	}
 	public class Font : Object { }
 	public class AudioClip : Object { }
@@ -160,8 +158,7 @@ namespace UnityEngine
 	public enum AvatarTarget { Root }
 	public struct MatchTargetWeightMask
 	{
-		public Vector3 positionXYZWeight; public float rotationWeight;
-		public MatchTargetWeightMask(Vector3 positionXYZWeight, float rotationWeight) { this.positionXYZWeight = positionXYZWeight; this.rotationWeight = rotationWeight; }
+		public MatchTargetWeightMask(Vector3 positionXYZWeight, float rotationWeight) { }
 	}
 	public struct AnimatorStateInfo
 	{

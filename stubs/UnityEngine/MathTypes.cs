@@ -171,7 +171,6 @@ namespace UnityEngine
 
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-        public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 
@@ -409,7 +408,7 @@ namespace UnityEngine
         }
     }
 
-    public struct Color
+    public struct Color : IEquatable<Color>
     {
         public float r;
         public float g;
@@ -421,9 +420,20 @@ namespace UnityEngine
 
         public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
+
+        public bool Equals(Color other) { return r.Equals(other.r) && g.Equals(other.g) && b.Equals(other.b) && a.Equals(other.a); }
+        public override bool Equals(object other) { return other is Color && Equals((Color)other); }
+        public override int GetHashCode() { return r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1); }
+
+        public override string ToString() { return ToString(null); }
+        public string ToString(string format)
+        {
+            format = format ?? "F3";
+            return "RGBA(" + MathFormat.F(r, format) + ", " + MathFormat.F(g, format) + ", " + MathFormat.F(b, format) + ", " + MathFormat.F(a, format) + ")";
+        }
     }
 
-    public struct Color32
+    public struct Color32 : IEquatable<Color32>
     {
         public byte r;
         public byte g;
@@ -446,18 +456,21 @@ namespace UnityEngine
         {
             return (byte)Math.Round(Mathf.Clamp01(v) * 255f);
         }
+
+        public bool Equals(Color32 other) { return r == other.r && g == other.g && b == other.b && a == other.a; }
+        public override bool Equals(object other) { return other is Color32 && Equals((Color32)other); }
+        public override int GetHashCode() { return (r << 24) | (g << 16) | (b << 8) | a; }
+
+        public override string ToString()
+        {
+            return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")";
+        }
     }
 
     public struct Rect
     {
-        private float m_XMin;
-        private float m_YMin;
-        private float m_Width;
-        private float m_Height;
-
         public Rect(float x, float y, float width, float height)
         {
-            m_XMin = x; m_YMin = y; m_Width = width; m_Height = height;
         }
     }
 
@@ -479,7 +492,7 @@ namespace UnityEngine
         public Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
     }
 
-    public struct Bounds : IEquatable<Bounds>
+    public struct Bounds
     {
         private Vector3 m_Center;
         private Vector3 m_Extents;
@@ -537,10 +550,6 @@ namespace UnityEngine
             distance = tMin;
             return true;
         }
-
-        public bool Equals(Bounds other) { return m_Center.Equals(other.m_Center) && m_Extents.Equals(other.m_Extents); }
-        public override bool Equals(object other) { return other is Bounds && Equals((Bounds)other); }
-        public override int GetHashCode() { return m_Center.GetHashCode() ^ (m_Extents.GetHashCode() << 2); }
     }
 
     public static class Mathf

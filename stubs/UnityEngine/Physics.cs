@@ -74,11 +74,9 @@ namespace UnityEngine
 
 	public class CharacterController : Collider
 	{
-		public Vector3 velocity { get; private set; }
 		public CollisionFlags Move(Vector3 motion)
 		{
 			transform.position += motion;
-			velocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
 			return CollisionFlags.None;
 		}
 	}
@@ -107,7 +105,6 @@ namespace UnityEngine
 	{
 		public Collider collider { get; internal set; }
 		public Vector3 point { get; internal set; }
-		public Vector3 normal { get; internal set; }
 		public float distance { get; internal set; }
 	}
 
@@ -144,7 +141,7 @@ namespace UnityEngine
 				if (c.bounds.IntersectRay(ray, out float d) && d >= 0f && d <= best)
 				{
 					best = d; hit = true;
-					hitInfo = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d), normal = -ray.direction };
+					hitInfo = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) };
 				}
 			}
 			return hit;

@@ -124,14 +124,14 @@ namespace UnityEngine
 	public static class Input
 	{
 		static bool held, down, up;
-		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
 		public static Vector3 mousePosition { get; private set; }
 
 		public static void PointerDown(Vector3 position) { mousePosition = position; held = down = true; }
 		public static void PointerMove(Vector3 position) { mousePosition = position; }
 		public static void PointerUp() { held = false; up = true; }
-		public static void KeyPress(KeyCode key) { keysDown.Add(key); keysUp.Add(key); }
-		internal static void EndFrame() { down = up = false; keysDown.Clear(); keysUp.Clear(); }
+		public static void KeyPress(KeyCode key) { keysUp.Add(key); }
+		internal static void EndFrame() { down = up = false; keysUp.Clear(); }
 
 		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }

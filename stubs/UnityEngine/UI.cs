@@ -46,8 +46,6 @@ namespace UnityEngine.EventSystems
 	}
 	public struct RaycastResult
 	{
-		public GameObject gameObject;
-		public Vector2 screenPosition;
 	}
 
 	public class EventSystem : UIBehaviour
@@ -62,7 +60,7 @@ namespace UnityEngine.EventSystems
 		public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
 		{
 			if (!ReferenceEquals(PointerOverUI, null))
-				raycastResults.Add(new RaycastResult { gameObject = PointerOverUI, screenPosition = eventData.position });
+				raycastResults.Add(new RaycastResult());
 		}
 	}
 

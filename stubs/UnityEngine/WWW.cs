@@ -7,7 +7,6 @@ namespace UnityEngine
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
-		public string url { get; private set; }
 		public string error { get; private set; }
 		public byte[] bytes { get; private set; } = new byte[0];
 		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
@@ -26,7 +25,6 @@ namespace UnityEngine
 		/// Fetches at once, so the answer is there on the frame the coroutine next looks.
 		public WWW(string url)
 		{
-			this.url = url;
 			var mapped = MapUrl(url);
 			if (mapped == null) { error = "Cannot resolve destination host"; return; }
 			try

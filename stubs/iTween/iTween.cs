@@ -8,17 +8,13 @@ public class iTween : MonoBehaviour
 {
 	public enum EaseType
 	{
-		easeInQuad, easeOutQuad, easeInOutQuad,
-		easeInCubic, easeOutCubic, easeInOutCubic,
-		easeInQuart, easeOutQuart, easeInOutQuart,
-		easeInQuint, easeOutQuint, easeInOutQuint,
-		easeInSine, easeOutSine, easeInOutSine,
-		easeInExpo, easeOutExpo, easeInOutExpo,
-		easeInCirc, easeOutCirc, easeInOutCirc,
-		linear, spring,
-		easeInBounce, easeOutBounce, easeInOutBounce,
-		easeInBack, easeOutBack, easeInOutBack,
-		easeInElastic, easeOutElastic, easeInOutElastic,
+		easeOutQuad, easeInOutQuad,
+		easeOutQuint,
+		easeOutExpo,
+		linear,
+		easeOutBounce,
+		easeOutBack,
+		easeOutElastic,
 	}
 
 	public enum LoopType { none, loop, pingPong }
@@ -349,49 +345,17 @@ public class iTween : MonoBehaviour
 		switch (type)
 		{
 			case EaseType.linear: return t;
-			case EaseType.easeInQuad: return PowIn(t, 2);
 			case EaseType.easeOutQuad: return PowOut(t, 2);
 			case EaseType.easeInOutQuad: return PowInOut(t, 2);
-			case EaseType.easeInCubic: return PowIn(t, 3);
-			case EaseType.easeOutCubic: return PowOut(t, 3);
-			case EaseType.easeInOutCubic: return PowInOut(t, 3);
-			case EaseType.easeInQuart: return PowIn(t, 4);
-			case EaseType.easeOutQuart: return PowOut(t, 4);
-			case EaseType.easeInOutQuart: return PowInOut(t, 4);
-			case EaseType.easeInQuint: return PowIn(t, 5);
 			case EaseType.easeOutQuint: return PowOut(t, 5);
-			case EaseType.easeInOutQuint: return PowInOut(t, 5);
-			case EaseType.easeInSine: return 1f - MathF.Cos(t * MathF.PI / 2f);
-			case EaseType.easeOutSine: return MathF.Sin(t * MathF.PI / 2f);
-			case EaseType.easeInOutSine: return (1f - MathF.Cos(MathF.PI * t)) / 2f;
-			case EaseType.easeInExpo: return t <= 0f ? 0f : MathF.Pow(2f, 10f * t - 10f);
 			case EaseType.easeOutExpo: return t >= 1f ? 1f : 1f - MathF.Pow(2f, -10f * t);
-			case EaseType.easeInOutExpo:
-				if (t <= 0f) return 0f;
-				if (t >= 1f) return 1f;
-				return t < 0.5f ? MathF.Pow(2f, 20f * t - 10f) / 2f : (2f - MathF.Pow(2f, -20f * t + 10f)) / 2f;
-			case EaseType.easeInCirc: return 1f - MathF.Sqrt(MathF.Max(0f, 1f - t * t));
-			case EaseType.easeOutCirc: return MathF.Sqrt(MathF.Max(0f, 1f - (t - 1f) * (t - 1f)));
-			case EaseType.easeInOutCirc:
-				return t < 0.5f
-					? (1f - MathF.Sqrt(MathF.Max(0f, 1f - 4f * t * t))) / 2f
-					: (MathF.Sqrt(MathF.Max(0f, 1f - (2f * t - 2f) * (2f * t - 2f))) + 1f) / 2f;
-			case EaseType.spring: return 1f - MathF.Cos(t * MathF.PI * 2.5f) * MathF.Exp(-6f * t);
-			case EaseType.easeInBounce: return 1f - BounceOut(1f - t);
 			case EaseType.easeOutBounce: return BounceOut(t);
-			case EaseType.easeInOutBounce: return t < 0.5f ? (1f - BounceOut(1f - 2f * t)) / 2f : (1f + BounceOut(2f * t - 1f)) / 2f;
-			case EaseType.easeInBack: return BackIn(t, 1.70158f);
 			case EaseType.easeOutBack: return 1f - BackIn(1f - t, 1.70158f);
-			case EaseType.easeInOutBack:
-				return t < 0.5f ? BackIn(2f * t, 1.70158f * 1.525f) / 2f : (2f - BackIn(2f - 2f * t, 1.70158f * 1.525f)) / 2f;
-			case EaseType.easeInElastic: return 1f - ElasticOut(1f - t);
 			case EaseType.easeOutElastic: return ElasticOut(t);
-			case EaseType.easeInOutElastic: return t < 0.5f ? (1f - ElasticOut(1f - 2f * t)) / 2f : (1f + ElasticOut(2f * t - 1f)) / 2f;
 		}
 		return t;
 	}
 
-	static float PowIn(float t, int n) { return MathF.Pow(t, n); }
 	static float PowOut(float t, int n) { return 1f - MathF.Pow(1f - t, n); }
 	static float PowInOut(float t, int n) { return t < 0.5f ? MathF.Pow(2f * t, n) / 2f : 1f - MathF.Pow(2f - 2f * t, n) / 2f; }
 

@@ -129,7 +129,7 @@ namespace UnityEngine
 			get { if (!instanced) { mat = new Material(mat); instanced = true; } return mat; }
 			set { mat = value; instanced = false; }
 		}
-		public Material sharedMaterial { get { return mat; } set { mat = value; instanced = false; } }
+		public Material sharedMaterial { get { return mat; } }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { }
@@ -166,7 +166,7 @@ namespace UnityEngine
 		public bool IsName(string name) { return stateName == name; }
 		public bool IsTag(string tag) { return false; }
 	}
-	/// Keeps its parameters; plays no animation (the state stays the one last played).
+	/// Keeps its parameters; plays no animation.
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();

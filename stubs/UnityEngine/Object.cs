@@ -104,7 +104,7 @@ namespace UnityEngine
 			c.Attach(this);
 			components.Add(c);
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (var r in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+				foreach (var r in new[] { req.m_Type0 })
 					if (r != null && GetComponent(r) == null) AddComponent(r);
 			Engine.ComponentAdded(c);
 			return c;
@@ -259,7 +259,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1, m_Type2;
+		public Type m_Type0;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
 	}
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]

@@ -48,7 +48,7 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		bool enabledValue = true;
-		public bool enabled { get { return enabledValue; } set { enabledValue = value; } }
+		public bool enabled { set { enabledValue = value; } }
 		public bool isTrigger;
 		/// Local box: centre and size before the object's scale (a unit cube by default).
 		public Vector3 center = Vector3.zero;
@@ -83,14 +83,13 @@ namespace UnityEngine
 	public enum CollisionFlags { None = 0 }
 	public class ControllerColliderHit
 	{
-		public Collider collider { get; internal set; }
+		public Collider collider { get; }
 		public GameObject gameObject { get { return collider.gameObject; } }
 	}
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public bool isKinematic;
 		public bool useGravity;
 		public bool freezeRotation;
 	}
@@ -160,7 +159,6 @@ namespace UnityEngine
 			var statics = all.Where(c => !c.isTrigger && c.attachedRigidbody == null).Select(c => (c, c.bounds)).ToList();
 			foreach (var rb in Engine.SceneComponents().OfType<Rigidbody>().Where(r => r.gameObject.activeInHierarchy).ToList())
 			{
-				if (rb.isKinematic) continue;
 				if (rb.useGravity) rb.velocity += gravity * Time.deltaTime;
 				rb.transform.position += rb.velocity * Time.deltaTime;
 				StopAtStatic(rb, statics);

@@ -132,7 +132,6 @@ namespace UnityEngine.UI
 		float current;
 		public float value
 		{
-			get { return current; }
 			set
 			{
 				var v = Mathf.Clamp(value, minValue, maxValue);

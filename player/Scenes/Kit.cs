@@ -138,7 +138,7 @@ namespace Player
 				var spine = Go("spine", hips.transform, new Vector3(0, 0.05f, 0));
 				var head = Go("head", Go("neck", spine.transform, new Vector3(0, 0.05f, 0)).transform, new Vector3(0, 0.03f, 0));
 				Go("nose", head.transform, new Vector3(0, 0, 0.08f));
-				Go("camTarget", head.transform, new Vector3(0, 0.05f, 0.6f));
+				Go("camTarget", head.transform, new Vector3(0, 0, 0.05f));
 				Go("aimingTarget", head.transform, new Vector3(0, 0, 0.1f));
 				Go("forearm_R", Go("upper_arm_R", Go("shoulder_R", spine.transform, new Vector3(0.05f, 0, 0)).transform).transform);
 				go.AddComponent(motion);

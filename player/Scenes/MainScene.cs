@@ -18,11 +18,11 @@ namespace Player
 
 			// ---- the room: floor, walls, curtains, TV, light switch, lights ----
 			var room = Kit.Go("ROOM");
-			Kit.Go("Floor", room.transform, new Vector3(0, -0.25f, 0)).Box(new Vector3(15, 0.5f, 21)).tag = "Floor";
+			Kit.Go("Floor", room.transform, new Vector3(0, -0.25f, 0)).Box(new Vector3(16, 0.5f, 22)).tag = "Floor";
 			Kit.Go("ResetArea", room.transform, new Vector3(0, -5, 0)).Box(new Vector3(40, 1, 40)).tag = "ResetArea";
 			foreach (var (name, pos, size) in new[] {
-				("WallLeft", new Vector3(-7.45f, 4.5f, 0), new Vector3(0.5f, 9, 21)), ("WallRight", new Vector3(7.45f, 4.5f, 0), new Vector3(0.5f, 9, 21)),
-				("WallBack", new Vector3(0, 4.5f, -10.45f), new Vector3(15, 9, 0.5f)), ("WallFront", new Vector3(0, 4.5f, 10.45f), new Vector3(15, 9, 0.5f)) })
+				("WallLeft", new Vector3(-8, 4.5f, 0), new Vector3(0.5f, 9, 22)), ("WallRight", new Vector3(8, 4.5f, 0), new Vector3(0.5f, 9, 22)),
+				("WallBack", new Vector3(0, 4.5f, -10.75f), new Vector3(16, 9, 0.5f)), ("WallFront", new Vector3(0, 4.5f, 10.75f), new Vector3(16, 9, 0.5f)) })
 				Kit.Go(name, room.transform, pos).Box(size).tag = "Wall";
 			Kit.Go("Sky", room.transform, new Vector3(0, 20, 0)).Add<MeshRenderer>().gameObject.Add<UVScroll>();
 			var curtains = Enumerable.Range(1, 4).Select(i => Kit.Go("Curtain" + i, Kit.Go("Window" + i, room.transform, new Vector3(-7, 4, i * 4 - 10)).transform)).ToArray();
@@ -138,7 +138,8 @@ namespace Player
 			var languages = new GameObject[5];
 			for (int i = 0; i <= 4; i++)
 			{
-				languages[i] = i == 0 ? Kit.Image("Btn_Language0", settingPanel.transform, false).gameObject
+				// index 0 is read while no language is saved yet
+				languages[i] = i == 0 ? Kit.Image("Btn_Language0", settingPanel.transform).gameObject
 					: Kit.Button("Btn_Language" + i, settingPanel.transform, null).gameObject;
 				Kit.Text("Text", languages[i].transform, new[] { "", "日本語", "English", "繁體中文", "简体中文" }[i]);
 			}

@@ -107,17 +107,19 @@ namespace Tests
 		[Fact]
 		public void PressedHeartsCountUpAndLeavingBanksTheRest()
 		{
-			using (var game = Launch(("KEY_POCKLE_9", 0)))
+			using (var game = Launch())
 			{
 				game.Run("wait 61");
-				SendOff(game, "pockle9");
-				Assert.Equal(2, game.Find("HeartBox").transform.childCount);
+				SendOff(game, "pockle1");
 				game.Run("press Heart(Clone)", "wait 0.7");
 				Assert.Equal("0pt", game.Text("point_Text"));
 				game.Run("wait 0.2");
 				Assert.Equal(10, PlayerPrefs.GetInt("KEY_POINT"));
 				game.Run("wait 0.5");
 				Assert.Equal("10pt", game.Text("point_Text"));
+				game.Run("wait 60");
+				SendOff(game, "pockle1");
+				Assert.Single(game.Find("HeartBox").transform);
 				game.Run("press tab_shop", "wait 1.1");
 				Assert.Equal("Shop", game.Scene);
 				Assert.Equal(20, PlayerPrefs.GetInt("KEY_POINT"));

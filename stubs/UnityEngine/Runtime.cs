@@ -68,6 +68,7 @@ namespace UnityEngine
 		{
 			Engine.Output("[Application] Quit");
 			Engine.Broadcast("OnApplicationQuit");
+			Engine.UnloadScene();
 			PlayerPrefs.Save();
 			Engine.QuitRequested = true;
 		}

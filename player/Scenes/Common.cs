@@ -30,15 +30,16 @@ namespace Player
 		}
 
 		/// The dialogue window (NovelPanel/NovelBox with the text, speaker names and arrow) and the
-		/// TextManager on Common that plays the rows of src/Data.
+		/// TextManager on Common that plays the rows of src/Data. The window covers the screen: a tap
+		/// on it finishes or advances the row.
 		public static TextManager Novel(GameObject common, Transform canvas)
 		{
-			var panel = Kit.Go("NovelPanel", canvas);
+			var panel = Kit.Button("NovelPanel", canvas, null);
 			var box = Kit.Go("NovelBox", panel.transform);
-			return common.Add<TextManager>(t =>
+			var text = common.Add<TextManager>(t =>
 			{
 				t.NovelFile = DataLoader.Novel();
-				t.NovelPanel = panel;
+				t.NovelPanel = panel.gameObject;
 				t.NovelBackground = Kit.Image("NovelBackground", box.transform);
 				t.NovelText = Kit.Text("NovelText", box.transform);
 				t.NovelText.gameObject.Add<LetterSpacing>();
@@ -47,6 +48,8 @@ namespace Player
 				t.NovelArrow = Kit.Image("NovelArrow", box.transform).gameObject;
 				Kit.Fill(t, canvas);
 			});
+			panel.onClick.AddListener(text.NextText);
+			return text;
 		}
 	}
 }

@@ -13,9 +13,6 @@ namespace Player
 			var common = Common.Build(canvas);
 			var text = Common.Novel(common, canvas);
 			var novelPanel = text.NovelPanel;
-			// the dialogue window is a full-screen button that turns the page
-			if (!novelPanel.GetComponent<Image>()) novelPanel.Add<Image>();
-			if (!novelPanel.GetComponent<Button>()) novelPanel.Add<Button>().onClick.AddListener(text.NextText);
 
 			// ---- the room: floor, walls, curtains, TV, light switch, lights ----
 			var room = Kit.Go("ROOM");

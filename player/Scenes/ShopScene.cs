@@ -12,10 +12,7 @@ namespace Player
 			var common = Common.Build(canvas);
 			Kit.MainCamera();
 
-			// The dialogue window; a tap on it plays the next row.
 			var text = Common.Novel(common, canvas);
-			text.NovelPanel.Add<Image>();
-			text.NovelPanel.Add<Button>().onClick.AddListener(text.NextText);
 
 			var system = common.Add<SystemManager>();
 			var point = Kit.Text("point_Text", canvas);

@@ -11,9 +11,6 @@ namespace Player
 			var canvas = Kit.Canvas();
 			var common = Common.Build(canvas);
 			var text = Common.Novel(common, canvas);
-			// The dialogue window covers the screen: a tap on it finishes or advances the row.
-			text.NovelPanel.Add<Image>(i => i.sprite = Kit.Sprite("NovelPanel"));
-			text.NovelPanel.Add<Button>(b => b.onClick.AddListener(text.NextText));
 
 			int pockleLayer = LayerMask.NameToLayer("Pockle");
 

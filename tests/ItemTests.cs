@@ -11,7 +11,7 @@ namespace Tests
 		static string Ago(int seconds) { return (DateTime.UtcNow.Ticks - seconds * TimeSpan.TicksPerSecond).ToString(); }
 
 		/// Main on a later visit, today's messages already seen (so no clock-dependent greeting).
-		static Game Main(params (string, object)[] prefs)
+		static Game InMain(params (string, object)[] prefs)
 		{
 			return new Game("Main", new (string, object)[] { ("KEY_PLAY_COUNT", 2), ("KEY_LANGUAGE", 2), ("KEY_DAY", DateTime.Now.Day),
 				("KEY_MORNING_MESSAGE_COUNT", 1), ("KEY_NIGHT_MESSAGE_COUNT", 1) }.Concat(prefs).ToArray());
@@ -34,7 +34,7 @@ namespace Tests
 		public void CompassPointsAtTheCreatureAndHidesWhenTheCameraTargetsIt()
 		{
 			// two minutes away: a creature is in the room
-			using (var game = Main(("KEY_COMPASS_RANK", 1), ("KEY_COMPASS_FIRST", 1), ("lastTimeData", Ago(120))))
+			using (var game = InMain(("KEY_COMPASS_RANK", 1), ("KEY_COMPASS_FIRST", 1), ("lastTimeData", Ago(120))))
 			{
 				game.Run("wait 2", "press tab_item");
 				Assert.Equal("Compass1_en", game.Find("BtnItemCompass").GetComponent<Image>().sprite.name);
@@ -55,7 +55,7 @@ namespace Tests
 		[Fact]
 		public void CompassRankZeroNoCreatureAndTheFiftyPointConfirm()
 		{
-			using (var game = Main(("KEY_POINT", 60)))
+			using (var game = InMain(("KEY_POINT", 60)))
 			{
 				game.Run("press tab_item");
 				Assert.Equal(new Color32(124, 124, 124, 255), (Color32)game.Find("BtnItemCompass").GetComponent<Image>().color);
@@ -72,7 +72,7 @@ namespace Tests
 				Assert.Equal("Line 1-200", game.Text("NovelText"));
 				Assert.Equal(60, game.Get<DataManager>().nowPoint);
 			}
-			using (var game = Main(("KEY_COMPASS_RANK", 1), ("KEY_POINT", 60), ("lastTimeData", Ago(120))))
+			using (var game = InMain(("KEY_COMPASS_RANK", 1), ("KEY_POINT", 60), ("lastTimeData", Ago(120))))
 			{
 				game.Run("wait 1", "press tab_item", "press BtnItemCompass", "wait 1");
 				Assert.Equal("50pt", game.Text("PriceText"));
@@ -83,7 +83,7 @@ namespace Tests
 				Assert.True(game.Find("CompassObj").activeSelf);
 				Assert.Equal(10, PlayerPrefs.GetInt("KEY_POINT"));
 			}
-			using (var game = Main(("KEY_COMPASS_RANK", 1), ("KEY_POINT", 40), ("lastTimeData", Ago(120))))
+			using (var game = InMain(("KEY_COMPASS_RANK", 1), ("KEY_POINT", 40), ("lastTimeData", Ago(120))))
 			{
 				game.Run("wait 1", "press tab_item", "press BtnItemCompass", "wait 1", "press BtnYes", "wait 1");
 				Assert.Equal("Line 1-193", game.Text("NovelText"));
@@ -95,7 +95,7 @@ namespace Tests
 		[Fact]
 		public void RankTwoGivesFiveCompassesAndThreeWandsADayAndANewDayResetsThem()
 		{
-			using (var game = Main(("KEY_COMPASS_RANK", 2), ("KEY_WAND_RANK", 2), ("KEY_COMPASS_USECOUNT", 4), ("KEY_WAND_USECOUNT", 2),
+			using (var game = InMain(("KEY_COMPASS_RANK", 2), ("KEY_WAND_RANK", 2), ("KEY_COMPASS_USECOUNT", 4), ("KEY_WAND_USECOUNT", 2),
 				("lastTimeData", Ago(120))))
 			{
 				game.Run("wait 1", "press tab_item");
@@ -111,12 +111,12 @@ namespace Tests
 				Assert.Equal("500pt", game.Text("PriceText"));
 				Assert.Equal("Line 1-204", game.Text("NovelText"));
 			}
-			using (var game = Main(("KEY_COMPASS_RANK", 2), ("KEY_COMPASS_USECOUNT", 5), ("lastTimeData", Ago(120))))
+			using (var game = InMain(("KEY_COMPASS_RANK", 2), ("KEY_COMPASS_USECOUNT", 5), ("lastTimeData", Ago(120))))
 			{
 				game.Run("wait 1", "press tab_item", "press BtnItemCompass", "wait 1");
 				Assert.Equal("Line 1-202", game.Text("NovelText"));
 			}
-			using (var game = Main(("KEY_COMPASS_RANK", 2), ("KEY_WAND_RANK", 2), ("KEY_COMPASS_USECOUNT", 5), ("KEY_WAND_USECOUNT", 3),
+			using (var game = InMain(("KEY_COMPASS_RANK", 2), ("KEY_WAND_RANK", 2), ("KEY_COMPASS_USECOUNT", 5), ("KEY_WAND_USECOUNT", 3),
 				("KEY_DAY", DateTime.Now.Day % 28 + 1)))
 			{
 				game.Run("press tab_item");
@@ -129,7 +129,7 @@ namespace Tests
 		[Fact]
 		public void WandRowsCastAMagicThatCountsDownAndAllowsNoSecond()
 		{
-			using (var game = Main(("KEY_WAND_RANK", 3)))
+			using (var game = InMain(("KEY_WAND_RANK", 3)))
 			{
 				game.Run("press tab_item", "press BtnItemWand", "wait 1", "press NovelPanel", "wait 1", "press NovelPanel", "wait 1");
 				Assert.True(game.Get<ItemManager>().RainbowScreen.activeSelf);
@@ -154,7 +154,7 @@ namespace Tests
 			var outcomes = new[] { (1, 0, 1f, 1f, 50, 210), (11, 0, 1f, 1f, 100, 213), (2, 1, 0.5f, 1f, 0, 216), (3, 2, 3f, 1f, 0, 220),
 				(4, 3, 1f, 0.4f, 0, 224), (5, 4, 1f, 5f, 0, 228), (12, 5, 1f, 20f, 0, 235) };
 			foreach (int level in new[] { 4, 3 })
-				using (var game = Main(("KEY_WAND_RANK", 3), ("KEY_LEVEL", level)))
+				using (var game = InMain(("KEY_WAND_RANK", 3), ("KEY_LEVEL", level)))
 					foreach (var (roll, no, speed, scale, foods, row) in outcomes.Where(o => level == 4 || o.Item1 == 1 || o.Item1 == 11))
 					{
 						int before = Foods(game);
@@ -173,7 +173,7 @@ namespace Tests
 						game.Get<ItemManager>().MagicScale(1);
 						game.Get<ItemManager>().MagicTimeSpeed(1);
 					}
-			using (var game = Main(("KEY_WAND_RANK", 1), ("KEY_WAND_FIRST", 1), ("KEY_POINT", 600)))
+			using (var game = InMain(("KEY_WAND_RANK", 1), ("KEY_WAND_FIRST", 1), ("KEY_POINT", 600)))
 			{
 				game.Run("press tab_item", "press BtnItemWand", "wait 1");
 				Assert.Equal("Line 1-206", game.Text("NovelText"));
@@ -186,7 +186,7 @@ namespace Tests
 				game.Run("press NovelPanel", "press NovelPanel", "press tab_item", "press BtnItemWand", "wait 1", "press BtnYes", "wait 1");
 				Assert.Equal("Line 1-193", game.Text("NovelText"));
 			}
-			using (var game = Main(("KEY_WAND_RANK", 0)))
+			using (var game = InMain(("KEY_WAND_RANK", 0)))
 			{
 				game.Run("press tab_item", "press BtnItemWand", "wait 1");
 				Assert.Equal("Line 1-190", game.Text("NovelText"));
@@ -196,14 +196,14 @@ namespace Tests
 		[Fact]
 		public void ARestartDuringMagicRestoresItAndItsEndRestoresScaleAndSpeed()
 		{
-			using (var game = Main(("KEY_MAGICAL_TIME", 2), ("lastMagicalTimeData", Ago(300)), ("lastTimeData", Ago(1))))
+			using (var game = InMain(("KEY_MAGICAL_TIME", 2), ("lastMagicalTimeData", Ago(300)), ("lastTimeData", Ago(1))))
 			{
 				Assert.Equal(3f, Time.timeScale);
 				Assert.Equal(3f, game.Get<MoveCamera>().timeSpeed);
 				game.Run("wait 1");
 				Assert.Matches("^0[45]:\\d\\d$", game.Text("magicalTimeText"));
 			}
-			using (var game = Main(("KEY_MAGICAL_TIME", 5), ("lastMagicalTimeData", Ago(600)), ("lastTimeData", Ago(1))))
+			using (var game = InMain(("KEY_MAGICAL_TIME", 5), ("lastMagicalTimeData", Ago(600)), ("lastTimeData", Ago(1))))
 			{
 				Assert.Equal(20f, game.Get<PockleManager>().pockleScale);
 				game.Run("wait 1");
@@ -218,7 +218,7 @@ namespace Tests
 		[Fact]
 		public void FoodWaitsAfterTimeAwayAndTappingItGivesItsHearts()
 		{
-			using (var game = Main(("KEY_LEVEL", 4), ("lastTimeData", Ago(300))))
+			using (var game = InMain(("KEY_LEVEL", 4), ("lastTimeData", Ago(300))))
 			{
 				Assert.Equal(5, Foods(game));
 				game.Run("tap Food1(Clone)");
@@ -233,7 +233,7 @@ namespace Tests
 		{
 			foreach (var (level, seconds, count) in new[] { (4, 240, 4), (4, 3000, 10), (4, 7200, 12), (4, 172800, 36),
 				(4, 863900, 51), (4, 864100, 50), (3, 7200, 0), (10, 863900, 51) })
-				using (var game = Main(("KEY_LEVEL", level), ("lastTimeData", Ago(seconds))))
+				using (var game = InMain(("KEY_LEVEL", level), ("lastTimeData", Ago(seconds))))
 				{
 					Assert.Equal(count, Foods(game));
 					if (level == 10) Assert.All(game.Find("FoodBox").GetComponentsInChildren<Food>(), f => Assert.True(f.thisFoodPoint <= 2));

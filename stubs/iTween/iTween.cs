@@ -121,8 +121,8 @@ public class iTween : MonoBehaviour
 		args = a;
 		duration = a.ContainsKey("time") ? Number(a["time"]) : 1f;
 		delay = a.ContainsKey("delay") ? Number(a["delay"]) : 0f;
-		ease = a.ContainsKey("easetype") ? ParseEase(a["easetype"]) : EaseType.easeOutExpo;
-		loop = a.ContainsKey("looptype") ? ParseLoop(a["looptype"]) : LoopType.none;
+		ease = a.ContainsKey("easetype") ? Parse(a["easetype"], EaseType.easeOutExpo) : EaseType.easeOutExpo;
+		loop = a.ContainsKey("looptype") ? Parse(a["looptype"], LoopType.none) : LoopType.none;
 		isLocal = a.ContainsKey("islocal") && Convert.ToBoolean(a["islocal"], CultureInfo.InvariantCulture);
 		hasX = a.ContainsKey("x");
 		hasY = a.ContainsKey("y");
@@ -144,22 +144,13 @@ public class iTween : MonoBehaviour
 
 	static float Number(object value) { return Convert.ToSingle(value, CultureInfo.InvariantCulture); }
 
-	static EaseType ParseEase(object value)
+	static T Parse<T>(object value, T fallback) where T : struct, Enum
 	{
-		if (value is EaseType) return (EaseType)value;
-		EaseType result;
+		if (value is T) return (T)value;
+		T result;
 		if (value != null && Enum.TryParse(value.ToString(), true, out result)) return result;
-		Debug.LogWarning("iTween: unknown easeType " + value + ", using easeOutExpo");
-		return EaseType.easeOutExpo;
-	}
-
-	static LoopType ParseLoop(object value)
-	{
-		if (value is LoopType) return (LoopType)value;
-		LoopType result;
-		if (value != null && Enum.TryParse(value.ToString(), true, out result)) return result;
-		Debug.LogWarning("iTween: unknown loopType " + value + ", using none");
-		return LoopType.none;
+		Debug.LogWarning("iTween: unknown " + typeof(T).Name + " " + value + ", using " + fallback);
+		return fallback;
 	}
 
 	// The given axes of 'given' over 'current'.

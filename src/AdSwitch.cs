@@ -14,8 +14,8 @@ public class AdSwitch : MonoBehaviour {
     // 広告トグルスイッチ番号の取得
     text_ad = www_ad.text;
     // 番号が異なる場合、アプリ内での切り替え処理も行う
-    if (PlayerPrefs.GetString("AD_SWITCH") != text_ad){
-      // The value is written only when the fetched text differs from the stored one.
+    if (www_ad.error == null && PlayerPrefs.GetString("AD_SWITCH") != text_ad){
+      // The value is written only when the download succeeded and its text differs from the stored one.
       PlayerPrefs.SetString("AD_SWITCH", text_ad);
       Debug.Log("広告番号は" + text_ad);
     }

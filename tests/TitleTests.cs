@@ -125,6 +125,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void FailedAdSwitchFetchKeepsTheSavedValue()
+		{
+			using (var game = new Game("Title", ("KEY_PLAY_COUNT", 2), ("AD_SWITCH", Ad)))
+			{
+				game.Run("press StartBtn", "wait 2");
+				Assert.Equal(Ad, PlayerPrefs.GetString("AD_SWITCH"));
+				Assert.Null(Engine.LastException);
+				var ads = game.Get<AdManager>();
+				Assert.Equal("unityads", ads.ad_movie);
+				Assert.False(ads.UnityAdsBtn.activeSelf);
+			}
+		}
+
+		[Fact]
 		public void SameAdSwitchIsNotSavedAgainAndCrLfLinesReadAsValues()
 		{
 			var crlf = Ad.Replace("\n", "\r\n");

@@ -1,6 +1,7 @@
 // The host's part of the engine: registers the scene builders, runs frames and turns typed
 // commands into input, printing what the screen shows.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -41,6 +42,7 @@ namespace Player
 				case "tap": Tap(arg); break;
 				case "hold": Hold(F(nums[0]), nums.Length > 2 ? F(nums[1]) : 0, nums.Length > 2 ? F(nums[2]) : 0); break;
 				case "drag": Drag(nums[0], F(nums[1])); break;
+				case "swipe": Swipe(arg); break;
 				case "slide": Slide(nums[0], F(nums[1])); break;
 				case "key": Key(arg); break;
 				case "gui": Gui(arg); break;
@@ -57,11 +59,14 @@ namespace Player
 		/// The active object with this name or path (Parent/Child), the last one in hierarchy order.
 		public static GameObject Find(string name)
 		{
+			return All(name).LastOrDefault() ?? throw new ArgumentException("no active object named " + name);
+		}
+		/// Every active object with this name or path, in hierarchy order.
+		static IEnumerable<GameObject> All(string name)
+		{
 			var parts = name.Split('/');
-			var found = Engine.SceneObjects().Where(g => g.activeInHierarchy && g.name == parts[parts.Length - 1]
-				&& PathEnds(g.transform, parts)).LastOrDefault();
-			if (found == null) throw new ArgumentException("no active object named " + name);
-			return found;
+			return Engine.SceneObjects().Where(g => g.activeInHierarchy && g.name == parts[parts.Length - 1]
+				&& PathEnds(g.transform, parts));
 		}
 		static bool PathEnds(Transform t, string[] parts)
 		{
@@ -137,6 +142,31 @@ namespace Player
 			Send<IEndDragHandler>(go, (h, d) => h.OnEndDrag(d), end);
 			Input.PointerUp();
 			Send<IPointerUpHandler>(go, (h, d) => h.OnPointerUp(d), end);
+			Engine.Step();
+			EventSystem.PointerOverUI = null;
+		}
+
+		/// A finger pressed on the first active object of this name, slid onto each of the others
+		/// (pointer enter, a frame each), then released.
+		public static void Swipe(string name)
+		{
+			var all = All(name).ToList();
+			if (all.Count == 0) throw new ArgumentException("no active object named " + name);
+			EventSystem.PointerOverUI = all[0];
+			Input.PointerDown(Centre);
+			Send<IPointerDownHandler>(all[0], (h, d) => h.OnPointerDown(d), Centre);
+			var at = Centre;
+			foreach (var go in all.Skip(1))
+			{
+				Engine.Step();
+				at += new Vector3(40, 0, 0);
+				Input.PointerMove(at);
+				EventSystem.PointerOverUI = go;
+				Send<IPointerEnterHandler>(go, (h, d) => h.OnPointerEnter(d), at);
+			}
+			Engine.Step();
+			Input.PointerUp();
+			Send<IPointerUpHandler>(all[all.Count - 1], (h, d) => h.OnPointerUp(d), at);
 			Engine.Step();
 			EventSystem.PointerOverUI = null;
 		}

@@ -141,7 +141,8 @@ namespace Tests
 				Assert.Equal(30, Hearts(game));
 				Assert.InRange(pockles.countUp - before, 15f, 15.1f);
 				Assert.True(game.Printed("[Sound] plays SE_twinkle"));
-				game.Run("wait 2");
+				game.Run("wait 1", "swipe Heart(Clone)", "wait 2");
+				Assert.Equal(300, PlayerPrefs.GetInt("KEY_POINT"));
 				Assert.False(ads.UnityAdsBtn.activeSelf);
 				Assert.Null(Engine.LastException);
 			}

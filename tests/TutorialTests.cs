@@ -31,7 +31,7 @@ namespace Tests
 				game.Run("press NovelPanel", "press CamPosBtn", "wait 2");
 				game.Run(Rep(4, "tap POCKLE/BODY", "wait 1"));
 				game.Run(Rows(12));
-				game.Run(Rep(9, "press Heart(Clone)", "wait 1"));
+				game.Run("swipe Heart(Clone)", "wait 1");
 				Assert.Equal("Line 0-102", game.Text("NovelText"));
 				game.Run(Rows(5));
 				Assert.Equal(1, PlayerPrefs.GetInt("KEY_PLAY_COUNT"));

@@ -46,6 +46,7 @@ namespace Player
 				case "slide": Slide(nums[0], F(nums[1])); break;
 				case "key": Key(arg); break;
 				case "gui": Gui(arg); break;
+				case "link": Link(arg); break;
 				case "wait": Engine.Run(F(arg)); break;
 				case "show": Show(); break;
 				case "prefs": Prefs(); break;
@@ -193,6 +194,14 @@ namespace Player
 			else GUI.Click(label);
 			Engine.Step();
 			if (!GUI.Hit) throw new ArgumentException("no gui button " + label);
+		}
+
+		/// A tap on a link of the shown web page, e.g. uniwebview://close.
+		public static void Link(string link)
+		{
+			var view = UnityEngine.Object.FindObjectOfType<UniWebView>() ?? throw new ArgumentException("no web view is open");
+			view.SendPageMessage(link);
+			Engine.Step();
 		}
 
 		public static void Show()

@@ -102,16 +102,13 @@ namespace Tests
 
 					game.Run("press BtnCredit", "press BtnWebCredit", "wait 0.2");
 					Assert.Equal("CREDIT", game.Text("WebViewTitle"));
-					var view = game.Get<UniWebView>();
 					int loaded = game.Log.Count(l => l.EndsWith("loaded http://www.studio.example/ojipockle/Webview/credit"));
-					view.SendPageMessage("uniwebview://reload");
-					game.Run("wait 0.2");
+					game.Run("link uniwebview://reload", "wait 0.2");
 					Assert.Equal(loaded + 1, game.Log.Count(l => l.EndsWith("loaded http://www.studio.example/ojipockle/Webview/credit")));
-					view.SendPageMessage("uniwebview://back");
-					game.Run("wait 0.2");
-					Assert.Equal("[WebView] load http://www.studio.example/ojipockle/Webview/newinfo", game.Log.Last(l => l.StartsWith("[WebView] load http")));
-					view.SendPageMessage("uniwebview://close");
-					game.Run("wait 0.2");
+					server.Write("ojipockle/Webview/newinfo", "<a href=\"uniwebview://close\">Close</a>");
+					game.Run("link uniwebview://back", "wait 0.2");
+					Assert.Equal("[WebView] show http://www.studio.example/ojipockle/Webview/newinfo", game.Log.Last(l => l.StartsWith("[WebView] show")).Split(" (")[0]);
+					game.Run("link uniwebview://close", "wait 0.2");
 					Assert.False(game.Get<WebViewManager>().webPanel.activeSelf);
 					Assert.Null(game.Get<UniWebView>());
 					Assert.Null(Engine.LastException);

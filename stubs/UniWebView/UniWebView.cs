@@ -24,6 +24,8 @@ public class UniWebView : MonoBehaviour
 
 	readonly List<string> history = new List<string>();
 	string loadingUrl;
+	string loadedPage;
+	bool shown;
 
 	public void Load()
 	{
@@ -55,17 +57,22 @@ public class UniWebView : MonoBehaviour
 		UniWebViewEdgeInsets insets = InsetsForScreenOreitation != null
 			? InsetsForScreenOreitation(this, Screen.width >= Screen.height ? UniWebViewOrientation.LandScape : UniWebViewOrientation.Portrait)
 			: new UniWebViewEdgeInsets(0, 0, 0, 0);
+		shown = true;
 		Debug.Log("[WebView] show " + url + " (insets top " + insets.top + ", left " + insets.left + ", bottom " + insets.bottom + ", right " + insets.right + ")");
 	}
 
 	public void Hide()
 	{
+		shown = false;
 		Debug.Log("[WebView] hide");
 	}
 
-	// Test hook: the shown page sends a "uniwebview://..." link to the game, as its buttons would.
+	// The player's `link` command: a tap on a link of the shown page. A "uniwebview://..." link
+	// reaches the game as a message; a link the shown page does not hold can't be tapped.
 	public void SendPageMessage(string rawMessage)
 	{
+		if (!shown || loadedPage == null || !loadedPage.Contains("\"" + rawMessage + "\""))
+			throw new ArgumentException("the shown page has no link " + rawMessage);
 		Debug.Log("[WebView] page message " + rawMessage);
 		if (OnReceivedMessage != null) OnReceivedMessage(this, new UniWebViewMessage(rawMessage));
 	}
@@ -98,6 +105,7 @@ public class UniWebView : MonoBehaviour
 				using (HttpResponseMessage response = http.GetAsync(mapped).GetAwaiter().GetResult())
 				{
 					success = response.IsSuccessStatusCode;
+					loadedPage = success ? response.Content.ReadAsStringAsync().GetAwaiter().GetResult() : null;
 					if (!success) error = (int)response.StatusCode + " " + response.ReasonPhrase;
 				}
 			}

@@ -59,9 +59,22 @@ namespace UnityEngine
 				return Enum.TryParse(Environment.GetEnvironmentVariable("SYSTEM_LANGUAGE") ?? "", true, out SystemLanguage l) ? l : SystemLanguage.English;
 			}
 		}
+		/// Reachable while the server at CONTENT_SERVER takes a connection (tried for at most 0.5 s).
 		public static NetworkReachability internetReachability
 		{
-			get { return WWW.MapUrl("http://x/") == null ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork; }
+			get
+			{
+				var server = WWW.MapUrl("http://x/");
+				if (server == null) return NetworkReachability.NotReachable;
+				var uri = new Uri(server);
+				try
+				{
+					using (var tcp = new System.Net.Sockets.TcpClient())
+						if (tcp.ConnectAsync(uri.Host, uri.Port).Wait(500)) return NetworkReachability.ReachableViaLocalAreaNetwork;
+				}
+				catch (AggregateException) { }
+				return NetworkReachability.NotReachable;
+			}
 		}
 		public static void OpenURL(string url) { Engine.Output("[OpenURL] " + url); }
 		public static void Quit()

@@ -1,7 +1,4 @@
 using System;
-using System.Diagnostics;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -70,7 +67,7 @@ namespace Tests
 				game.Run("wait 1");
 				Assert.False(game.Get<InAppPurcahse>().purchaseBtn.activeSelf);
 			}
-			using (var server = ContentServer())
+			using (var server = new ContentServer())
 			using (var game = new Game("Shop", ("KEY_LANGUAGE", 2)))
 			{
 				game.Run("wait 1", "press purchaseBtn", "press Purchase10000pt", "wait 1");
@@ -89,31 +86,6 @@ namespace Tests
 				Assert.Equal("Can't connect to the Internet.", game.Text("purchaseLoadingText"));
 				Assert.Equal(30000, PlayerPrefs.GetInt("KEY_POINT"));
 			}
-		}
-
-		/// The content-server stand-in on a free port of this machine, set as CONTENT_SERVER until disposed.
-		static IDisposable ContentServer()
-		{
-			var listener = new TcpListener(IPAddress.Loopback, 0);
-			listener.Start();
-			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-			listener.Stop();
-			var dir = System.IO.Path.Combine(AppContext.BaseDirectory, "../../../../stubs/server");
-			var python = Process.Start(new ProcessStartInfo("python3", $"-m http.server {port} --bind 127.0.0.1 --directory {dir}")
-				{ RedirectStandardOutput = true, RedirectStandardError = true });
-			for (int i = 0; i < 50; i++)
-			{
-				try { using (new TcpClient("127.0.0.1", port)) break; }
-				catch (SocketException) { System.Threading.Thread.Sleep(100); }
-			}
-			Environment.SetEnvironmentVariable("CONTENT_SERVER", "http://127.0.0.1:" + port);
-			return new Stop(() => { Environment.SetEnvironmentVariable("CONTENT_SERVER", null); python.Kill(); python.WaitForExit(); });
-		}
-		sealed class Stop : IDisposable
-		{
-			readonly Action action;
-			public Stop(Action action) { this.action = action; }
-			public void Dispose() { action(); }
 		}
 	}
 }

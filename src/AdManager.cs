@@ -192,7 +192,7 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 	public void ShowUnityAds(){
 
 		// Resets the window scale and closes it before the video plays.
-		SingletonMonoBehaviour<MainScript>.Instance.MovieWindow.transform.localScale = new Vector3 (0.5f, 0.5f, 1f);
+		SingletonMonoBehaviour<MainScript>.Instance.MovieWindow.transform.localScale = new Vector3 (1f, 1f, 1f);
 		SingletonMonoBehaviour<MainScript>.Instance.MovieWindow.SetActive (false);
 		
 		// Nothing happens when no video is ready, and no callback fires then.
@@ -332,8 +332,8 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 			SingletonMonoBehaviour<AdManager>.Instance.UnityAdsBtn.SetActive (false);
 			
 			
-			// ScaleFrom animates from half size up to the current scale, which ShowUnityAds sets
-			// to 0.5 and the close branch restores to 1.
+			// ScaleFrom animates from half size up to the current scale, which ShowUnityAds and
+			// the close branch restore to 1.
 			iTween.ScaleFrom (SingletonMonoBehaviour<MainScript>.Instance.MovieWindow, iTween.Hash ("x", 0.5, "y", 0.5,"easeType", "easeOutBack", "time", 0.4f));
 			SingletonMonoBehaviour<MainScript>.Instance.MovieWindow.SetActive(true);	
 		}

@@ -192,14 +192,10 @@ public class DataManager : SingletonMonoBehaviour<DataManager>
         {
             // Shown only when the displayed (still animating) value reaches the cost, so the
             // button can appear a few frames after nowPoint already qualifies. It is also kept
-            // hidden while TimeManager.magicalTimeNo is non-zero. At level 40 the button is
-            // neither shown nor hidden here, so it keeps whatever state it last had.
+            // hidden while TimeManager.magicalTimeNo is non-zero, and at level 40.
             if (instantPoint >= maxPoint[level] && GetComponent<TimeManager>().magicalTimeNo == 0)
             {
-                if (level <= 39)
-                {
-                    levelUpBtn.SetActive(true);
-                }
+                levelUpBtn.SetActive(level <= 39);
             }
             else {
                 levelUpBtn.SetActive(false);

@@ -16,6 +16,9 @@ public class ScreenShotManager : SingletonMonoBehaviour<ScreenShotManager> {
 	
 	private string ScreenShotImagePath;
 	
+	// The last shot's sprite, destroyed with its texture when the next shot replaces it.
+	private Sprite ScreenShotSprite;
+	
 	public GameObject[] disappearUI;
 	
 	//撮影処理
@@ -187,8 +190,13 @@ public class ScreenShotManager : SingletonMonoBehaviour<ScreenShotManager> {
 		image2.GetComponent<RectTransform>().sizeDelta = new Vector2(_w + 10,_h + 10);
 		
 		//スプライト化して画像を代入
+		if(ScreenShotSprite){
+			Destroy(ScreenShotSprite.texture);
+			Destroy(ScreenShotSprite);
+		}
 		Sprite sprite = Sprite.Create(texture, new Rect(0, 0, Screen.width, Screen.height), Vector2.zero);
         image.sprite = sprite;
+		ScreenShotSprite = sprite;
 	}
 	
 	//共有ボタン

@@ -6,7 +6,8 @@ public struct UniWebViewMessage {
         this.rawMessage = rawMessage;
 
         // With fewer than two parts the error is logged and scheme, path and args stay null.
-        string[] components = rawMessage.Split(new string[]{"://"}, System.StringSplitOptions.None);
+        // Split at the first separator only, so a path or value holding "://" stays whole.
+        string[] components = rawMessage.Split(new string[]{"://"}, 2, System.StringSplitOptions.None);
         if (components.Length >= 2) {
             scheme = components[0];
         }

@@ -63,9 +63,8 @@ public class VersionManager : SingletonMonoBehaviour<VersionManager>
 	{
 		char[] delimString = { '.' };
 		string[] version = bundleVersion.Split (delimString);
-		string versionNum = version [0] + version [1] + version [2];
-
-		return int.Parse (versionNum);
+		// Each part weighs a thousand times the next, so 1.2.10 stays below 1.3.0.
+		return int.Parse (version [0]) * 1000000 + int.Parse (version [1]) * 1000 + int.Parse (version [2]);
 	}
 	
 	public void OpenStorePage()

@@ -109,6 +109,8 @@ public class WebViewManager : SingletonMonoBehaviour<WebViewManager>
 		// open.
 		if (webView == _webView) {
 			_webView = null;
+			// Resumes the music OpenURL paused, as CloseWebView does.
+			SingletonMonoBehaviour<SoundManager>.Instance.PauseBGM();
 			return true;
 		}
 		return false;

@@ -144,6 +144,11 @@ namespace Tests
 				game.Run("wait 1", "swipe Heart(Clone)", "wait 2");
 				Assert.Equal(300, PlayerPrefs.GetInt("KEY_POINT"));
 				Assert.False(ads.UnityAdsBtn.activeSelf);
+				// back from the background six hours later, the window opens at full size again
+				PlayerPrefs.SetString("lastMovieTimeData", DateTime.UtcNow.AddHours(-6).Ticks.ToString());
+				Engine.Broadcast("OnApplicationPause", false);
+				game.Run("wait 0.1", "press UnityAdsBtn", "wait 0.5");
+				Assert.Equal(Vector3.one, main.MovieWindow.transform.localScale);
 				Assert.Null(Engine.LastException);
 			}
 		}

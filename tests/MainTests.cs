@@ -188,6 +188,7 @@ namespace Tests
 				}
 				Assert.Equal(7, PlayerPrefs.GetInt("KEY_MAX_POCKLE"));
 				Assert.Equal("Level Max", game.Text("nextPoint"));
+				Assert.False(Active("levelUpBtn"));
 			}
 		}
 

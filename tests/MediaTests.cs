@@ -39,7 +39,11 @@ namespace Tests
 				Assert.False(game.Get<ScreenShotManager>().ScreenShotPanel.activeSelf);
 				Assert.Equal("[Sound] BGM plays BGM_main", game.Log.Last(l => l.StartsWith("[Sound] BGM")));
 
-				game.Run("press btn_screenshot", "wait 0.5", "press BtnCloseScreenShot");
+				var first = game.Get<ScreenShotManager>().ScreenShotImage.sprite;
+				var firstTexture = first.texture;
+				game.Run("press btn_screenshot", "wait 0.5");
+				Assert.True(first == null && firstTexture == null);
+				game.Run("press BtnCloseScreenShot");
 				Assert.Equal(1f, Time.timeScale);
 				Assert.True(main.MainPanel.activeSelf);
 				Assert.Null(Engine.LastException);

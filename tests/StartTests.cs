@@ -27,6 +27,7 @@ namespace Tests
 			Assert.Equal("1", message.args["a"]);
 			Assert.Equal("x y", message.args["b"]);
 			Assert.False(message.args.ContainsKey("c"));
+			Assert.Equal("http://example.com/a", new UniWebViewMessage("uniwebview://open?url=http://example.com/a").args["url"]);
 
 			var bad = new UniWebViewMessage("no scheme here");
 			Assert.Null(bad.scheme);

@@ -52,14 +52,16 @@ namespace Tests
 		}
 
 		[Fact]
-		public void VersionEqualOrOlderHidesUpdateButtonAndNoServerLeavesIt()
+		public void VersionsCompareByPartsAndNoServerLeavesTheButton()
 		{
-			foreach (var (served, shown) in new[] { ("1.0.0", false), ("0.9.9", false), (null, true) })
+			foreach (var (installed, served, shown) in new[] { ("1.0.0", "1.0.0", false), ("1.0.0", "0.9.9", false),
+				("1.0.10", "1.1.0", true), ("1.0.0", "0.100.0", false), ("1.0.0", null, true) })
 				using (var server = served == null ? null : new ContentServer())
 				{
 					server?.Write("ojipockle/Version/Version_Android.csv", served);
 					using (var game = new Game())
 					{
+						game.Get<VersionManager>().thisVersion = installed;
 						game.Get<VersionManager>().btnUpdate.SetActive(true);
 						game.Run("wait 1");
 						Assert.Equal(shown, game.Get<VersionManager>().btnUpdate.activeSelf);

@@ -80,8 +80,8 @@ public class AdMob : MonoBehaviour
     //インタースティシャル広告取得
     private void RequestInterstitial(){
       string adUnitId = "ca-app-pub-XXXXXXXXXXXXXXXX/INTERSTITIAL_AD_UNIT_ID";
-      // A new InterstitialAd is built on every request. HandleInterstitialClosed calls this after
-      // each close so another ad starts loading.
+      // A new InterstitialAd is built on every request. HandleInterstitialClosed destroys the
+      // shown one and calls this after each close so another ad starts loading.
       interstitial = new InterstitialAd(adUnitId);
       interstitial.AdLoaded += HandleInterstitialLoaded;
       interstitial.AdFailedToLoad += HandleInterstitialFailedToLoad;
@@ -172,6 +172,8 @@ public class AdMob : MonoBehaviour
 
     public void HandleInterstitialClosed(object sender, EventArgs args){
       MonoBehaviour.print("AdMobインタースティシャル閉じたよ");
+      // The shown ad is released before the next one is made.
+      interstitial.Destroy ();
       // 再度広告取得
       this.RequestInterstitial ();
     }

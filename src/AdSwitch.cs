@@ -8,7 +8,11 @@ public class AdSwitch : MonoBehaviour {
 
   // Start is called before the first frame update
   IEnumerator Start () {
+#if UNITY_IOS
+    WWW www_ad = new WWW (url_ad);
+#else
     WWW www_ad = new WWW (url_android_ad);
+#endif
     // Start runs as a coroutine, and this yield waits for the download before the text is read.
     yield return www_ad;
     // 広告トグルスイッチ番号の取得

@@ -517,11 +517,12 @@ public class DataManager : SingletonMonoBehaviour<DataManager>
     public void CheckDay()
     {
         today = PlayerPrefs.GetInt(KEY_DAY);
-        // Only the day of the month is compared. A new date with the same day number, such as the
-        // same day in the next month, does not reset the counters.
-        if (today != System.DateTime.Now.Day)
+        // The whole date is compared as yyyyMMdd, so the same day number in another month is a
+        // new day too.
+        int date = int.Parse(System.DateTime.Now.ToString("yyyyMMdd"));
+        if (today != date)
         {
-            today = System.DateTime.Now.Day;
+            today = date;
             PlayerPrefs.SetInt(KEY_DAY, today);
             PlayerPrefs.SetInt(KEY_COMPASS_USECOUNT, 0);
             PlayerPrefs.SetInt(KEY_WAND_USECOUNT, 0);

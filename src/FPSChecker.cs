@@ -33,7 +33,7 @@ public class FPSChecker : MonoBehaviour
       // FPS. The very first frame reads 2.
       m_CurrentFps = (int)(m_FpsAccumulator / fpsMeasurePeriod);
       m_FpsAccumulator = 0;
-      m_FpsNextPeriod += fpsMeasurePeriod;
+      m_FpsNextPeriod = Time.realtimeSinceStartup + fpsMeasurePeriod;
     }
     FPSText.text = string.Format(display, m_CurrentFps);
     // FPSに応じて背景の色を変更

@@ -297,7 +297,7 @@ public class ShopScript : SingletonMonoBehaviour<ShopScript>
         // Language 1 gets the Japanese prompt; every other value falls back to English.
         if (PlayerPrefs.GetInt("KEY_LANGUAGE") == 1) { 
             ConfirmExchnage.transform.Find("Item/Text").GetComponent<Text>().text = itemPrice + "ptとこうかんする？"; 
-        } else { ConfirmExchnage.transform.Find("Item/Text").GetComponent<Text>().text = "Exchange" + itemPrice + "pt?"; }
+        } else { ConfirmExchnage.transform.Find("Item/Text").GetComponent<Text>().text = "Exchange " + itemPrice + "pt?"; }
 
         ConfirmExchnage.transform.Find("Item/Image").GetComponent<Image>().sprite = itemImage;
     }

@@ -192,9 +192,8 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager> {
 	/// </summary>
 	public void PlayStopSE(AudioClip _clip,bool _play){
 		
-		// With the SE volume at 0 even a stop is ignored, so a looping clip started earlier keeps
-		// playing.
-		if(PlayerPrefs.GetFloat("SETTING_SE_VOLUME") > 0){
+		// With the SE volume at 0 a play is ignored; a stop always runs.
+		if(!_play || PlayerPrefs.GetFloat("SETTING_SE_VOLUME") > 0){
 			if(_play){
 				audioSE.clip = _clip;
 				audioSE.Play();

@@ -242,6 +242,7 @@ public class SystemManager : SingletonMonoBehaviour<SystemManager>
 				time += Time.deltaTime;
 				yield return null;
 			}
+			canvasGroup.alpha = 1;
 		}
 		// フェードアウト
 		else{

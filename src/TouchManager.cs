@@ -27,9 +27,10 @@ public class TouchManager : SingletonMonoBehaviour<TouchManager> {
 	private Ray ray;
 
 	void Update () {
-		// Taps on UI never reach the 3D scene.
+		// Taps on UI never reach the 3D scene; a release over UI still ends the press, as a move.
 		if (SystemManager.IsHitUI ()) { 
-			return; 
+			if (!Input.GetMouseButtonUp (0)) return;
+			isMoved = true;
 		}
 
 		if (Input.GetMouseButtonDown (0)) {

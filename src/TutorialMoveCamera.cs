@@ -149,6 +149,7 @@ public class TutorialMoveCamera : MonoBehaviour {
 				boolHold = false;
 				holdMark.GetComponent<Image> ().color = new Color (1, 1, 1, 1);
 				holdMark.SetActive (false);
+				arrowAlpha = 0.15f;
 			}
 			
 			// Clears any velocity HoldMove set so the rig does not keep drifting after release.
@@ -180,8 +181,8 @@ public class TutorialMoveCamera : MonoBehaviour {
 
 		//左手のマーク
 		if (Input.mousePosition != touchDownPos) {
-			// Fades the hold mark by one alpha unit per second once the finger moves; it is
-			// restored to opaque on release.
+			// Fades the hold mark by one alpha unit per second once the finger moves; the mark is
+			// restored to opaque and the fade to its start on release.
 			arrowAlpha = arrowAlpha - 1 * Time.deltaTime;
 			holdMark.GetComponent<Image> ().color = new Color (1, 1, 1, arrowAlpha);
 		}

@@ -26,9 +26,9 @@ public class TutorialTouchManager : SingletonMonoBehaviour<TutorialTouchManager>
         //UIを触ってたら通さない
         if (SystemManager.IsHitUI())
         {
-            // Returning here also skips the release reset, so moving and canSwipe keep their
-            // values while the pointer is over UI.
-            return;
+            // A release over UI still runs the release reset, as a move, so it selects nothing.
+            if (!Input.GetMouseButtonUp(0)) return;
+            moving = true;
         }
 
         if (Input.GetMouseButtonDown(0))

@@ -69,16 +69,16 @@ public class WebImageTexture : SingletonMonoBehaviour<WebImageTexture>
 		using(tv_img = new WWW(img_path))
 		{
 			yield return tv_img;
-			if(tv_img.texture.isBogus())
+			// Each read of tv_img.texture makes a new texture, so it is read once.
+			Texture2D texture = tv_img.texture;
+			if(texture.isBogus())
 			{
 				Debug.Log ("画像をダウンロードできませんでした");
+				Destroy(texture);
 			}
 			else
 			{
-				// The material takes the downloaded texture, and the same texture is then
-				// destroyed in the next step.
-				GetComponent<Renderer>().material.mainTexture = tv_img.texture;
-				Destroy(tv_img.texture);
+				GetComponent<Renderer>().material.mainTexture = texture;
 			}
 		}
 		

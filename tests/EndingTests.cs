@@ -15,7 +15,7 @@ namespace Tests
 		/// Main in English with creatures 1..collected found and no greeting at start, whatever the hour.
 		static (string, object)[] Saved(int collected, params (string, object)[] more)
 		{
-			var prefs = new List<(string, object)> { ("KEY_PLAY_COUNT", 2), ("KEY_LANGUAGE", 2), ("KEY_DAY", DateTime.Now.Day),
+			var prefs = new List<(string, object)> { ("KEY_PLAY_COUNT", 2), ("KEY_LANGUAGE", 2), ("KEY_DAY", int.Parse(DateTime.Now.ToString("yyyyMMdd"))),
 				("KEY_NIGHT_MESSAGE_COUNT", 1), ("KEY_MORNING_MESSAGE_COUNT", 1), ("KEY_REVIEW_USER", 0) };
 			for (int i = 1; i <= collected; i++) prefs.Add(("KEY_POCKLE_" + i, 1));
 			prefs.AddRange(more);

@@ -13,7 +13,7 @@ namespace Tests
 		/// Main on a later visit, today's messages already seen (so no clock-dependent greeting).
 		static Game InMain(params (string, object)[] prefs)
 		{
-			return new Game("Main", new (string, object)[] { ("KEY_PLAY_COUNT", 2), ("KEY_LANGUAGE", 2), ("KEY_DAY", DateTime.Now.Day),
+			return new Game("Main", new (string, object)[] { ("KEY_PLAY_COUNT", 2), ("KEY_LANGUAGE", 2), ("KEY_DAY", int.Parse(DateTime.Now.ToString("yyyyMMdd"))),
 				("KEY_MORNING_MESSAGE_COUNT", 1), ("KEY_NIGHT_MESSAGE_COUNT", 1) }.Concat(prefs).ToArray());
 		}
 
@@ -122,7 +122,7 @@ namespace Tests
 				game.Run("press tab_item");
 				Assert.Equal("5", Number(game, "BtnItemCompass").text);
 				Assert.Equal("3", Number(game, "BtnItemWand").text);
-				Assert.Equal(DateTime.Now.Day, PlayerPrefs.GetInt("KEY_DAY"));
+				Assert.Equal(int.Parse(DateTime.Now.ToString("yyyyMMdd")), PlayerPrefs.GetInt("KEY_DAY"));
 			}
 		}
 

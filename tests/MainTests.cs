@@ -11,7 +11,7 @@ namespace Tests
 		/// A later launch in English with today's greetings already given, plus the test's own values.
 		static Game Launch(params (string, object)[] prefs)
 		{
-			var common = new (string, object)[] { ("KEY_PLAY_COUNT", 2), ("KEY_LANGUAGE", 2), ("KEY_DAY", DateTime.Now.Day),
+			var common = new (string, object)[] { ("KEY_PLAY_COUNT", 2), ("KEY_LANGUAGE", 2), ("KEY_DAY", int.Parse(DateTime.Now.ToString("yyyyMMdd"))),
 				("KEY_MORNING_MESSAGE_COUNT", 1), ("KEY_NIGHT_MESSAGE_COUNT", 1) };
 			return new Game("Main", common.Concat(prefs).ToArray());
 		}

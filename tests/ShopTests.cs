@@ -21,7 +21,7 @@ namespace Tests
 				game.Run(Rows); game.Run(Rows);
 				Assert.Equal("Line 2-80", game.Text("NovelText"));
 				game.Run(Rows);
-				Assert.Equal("Exchange3000pt?", game.Text("ConfirmExchnage/Item/Text"));
+				Assert.Equal("Exchange 3000pt?", game.Text("ConfirmExchnage/Item/Text"));
 				game.Run("press YesBtn", "wait 1");
 				Assert.Equal(1000, PlayerPrefs.GetInt("KEY_POINT"));
 				Assert.Equal(2, PlayerPrefs.GetInt("KEY_COMPASS_RANK"));

@@ -26,7 +26,7 @@ namespace Tests
 		static string Since(Game game, int mark) { return string.Join("\n", game.Log.Skip(mark)); }
 
 		[Fact]
-		public void J22_BannersAndInterstitialsFollowLanguageAndAdSwitch()
+		public void BannersAndInterstitialsFollowLanguageAndAdSwitch()
 		{
 			using (var game = Launch("Title", 1, Switch("adfuri")))
 			{
@@ -123,7 +123,7 @@ namespace Tests
 		static int Hearts(Game game) { return game.Get<TouchManager>().HeartBox.transform.childCount; }
 
 		[Fact]
-		public void J23_RewardVideoFromLevelFiveGivesHeartsAndSavesTheTime()
+		public void RewardVideoFromLevelFiveGivesHeartsAndSavesTheTime()
 		{
 			using (var game = Level(5))
 			{

@@ -13,7 +13,7 @@ namespace Tests
 		static int BigEndian(byte[] b, int at) { return b[at] << 24 | b[at + 1] << 16 | b[at + 2] << 8 | b[at + 3]; }
 
 		[Fact]
-		public void J19_ScreenshotHidesTheUiWritesAndShowsAPngStopsTimeSharesAndResumes()
+		public void ScreenshotHidesTheUiWritesAndShowsAPngStopsTimeSharesAndResumes()
 		{
 			using (var game = Launch(1))
 			{
@@ -63,7 +63,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void J20_WebButtonsOpenTheirPageWithATitleAndCloseByButtonOrBackKey()
+		public void WebButtonsOpenTheirPageWithATitleAndCloseByButtonOrBackKey()
 		{
 			using (new ContentServer())
 			using (var game = Launch(1))
@@ -127,7 +127,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void J21_TvShowsThePromoImageAndTappingItOpensItsUrl()
+		public void TvShowsThePromoImageAndTappingItOpensItsUrl()
 		{
 			using (new ContentServer())
 			using (var game = Launch(2))

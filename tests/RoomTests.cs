@@ -32,7 +32,7 @@ namespace Tests
 		static float X(Game game, string name) { return game.Find(name).transform.localPosition.x; }
 
 		[Fact]
-		public void J15_LowLevelRoomIsAtNightAndTheSwitchTogglesTheLamp()
+		public void LowLevelRoomIsAtNightAndTheSwitchTogglesTheLamp()
 		{
 			using (new Clock(10))
 			using (var game = Launch(("KEY_LEVEL", 2)))
@@ -70,7 +70,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void J16_MenuSlidesTabsOutAndBackCameraCyclesAimingOffReleases()
+		public void MenuSlidesTabsOutAndBackCameraCyclesAimingOffReleases()
 		{
 			using (new Clock(12))
 			using (var game = Launch())
@@ -102,7 +102,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void J17_SettingsVolumesManualCreditBackKeyLanguageAndQuit()
+		public void SettingsVolumesManualCreditBackKeyLanguageAndQuit()
 		{
 			using (new Clock(12))
 			using (var game = Launch())
@@ -176,7 +176,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void J18_ReviewYesOpensTheStoreAndTheNextLaunchThanksWithTheWand()
+		public void ReviewYesOpensTheStoreAndTheNextLaunchThanksWithTheWand()
 		{
 			using (new Clock(12))
 			using (var game = Launch(("KEY_LEVEL", 4), ("KEY_POINT", 1000), ("KEY_POCKLE_2", -1)))

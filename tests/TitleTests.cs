@@ -16,7 +16,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void J1_StartGoesToTutorialFirstThenToMain()
+		public void StartGoesToTutorialFirstThenToMain()
 		{
 			try
 			{
@@ -39,7 +39,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void J2_NewerVersionShowsUpdateButtonThatOpensTheStore()
+		public void NewerVersionShowsUpdateButtonThatOpensTheStore()
 		{
 			using (new ContentServer())
 			using (var game = new Game())
@@ -71,7 +71,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void J3_NewsBannerShowsTheFirstImageAndOpensItsUrl()
+		public void NewsBannerShowsTheFirstImageAndOpensItsUrl()
 		{
 			using (new ContentServer())
 			using (var game = new Game())
@@ -110,7 +110,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void J4_FetchedAdSwitchIsSavedAndReadInMain()
+		public void FetchedAdSwitchIsSavedAndReadInMain()
 		{
 			using (var server = new ContentServer())
 			{

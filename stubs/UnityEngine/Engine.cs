@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's player loop: scenes, frames, messages, coroutines, Invoke and Destroy.
-// The player program drives it (Engine.LoadFirstScene, Engine.Step) in place of Unity's runtime.
+// The player program drives it (Engine.LoadSceneNow, Engine.Step) in place of Unity's runtime.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -87,7 +87,7 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 		}
 		
 		// "rand" picks AdMob or Adfurikun with equal odds, because the upper bound 2 is exclusive.
-		switch (SingletonMonoBehaviour<AdManager>.Instance.ad_banner)
+		switch (AdManager.Instance.ad_banner)
 		{
 			case "adfuri":
 				ShowBannerAdfuri();
@@ -159,7 +159,7 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 		// Banners are hidden before the full-screen ad so they do not stay visible around it.
 		HideBanner();
 
-		switch (SingletonMonoBehaviour<AdManager>.Instance.ad_inters)
+		switch (AdManager.Instance.ad_inters)
 		{
 			case "adfuri":
 				ShowIntersAdfuri();
@@ -192,8 +192,8 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 	public void ShowUnityAds(){
 
 		// Resets the window scale and closes it before the video plays.
-		SingletonMonoBehaviour<MainScript>.Instance.MovieWindow.transform.localScale = new Vector3 (1f, 1f, 1f);
-		SingletonMonoBehaviour<MainScript>.Instance.MovieWindow.SetActive (false);
+		MainScript.Instance.MovieWindow.transform.localScale = new Vector3 (1f, 1f, 1f);
+		MainScript.Instance.MovieWindow.SetActive (false);
 		
 		// Nothing happens when no video is ready, and no callback fires then.
 		if (UnityEngine.Advertisements.Advertisement.IsReady ()) {
@@ -215,19 +215,19 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 			// A finished video gives 30 hearts and, when a Pockle object exists, adds 15 to its
 			// counter.
 			case UnityEngine.Advertisements.ShowResult.Finished:
-				SingletonMonoBehaviour<TouchManager>.Instance.createHeart(30);
+				TouchManager.Instance.createHeart(30);
 				//SE再生
-				SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_twinkle);
+				SoundManager.Instance.PlaySE(SoundManager.Instance.SE_twinkle);
 				if(GameObject.Find("Pockle")){
-					SingletonMonoBehaviour<PockleManager>.Instance.countUp += 15;
+					PockleManager.Instance.countUp += 15;
 				}
 				Debug.Log("300pt獲得！");
 				break;
 			case UnityEngine.Advertisements.ShowResult.Skipped:
 				// A skipped video still gives 10 hearts.
-				SingletonMonoBehaviour<TouchManager>.Instance.createHeart(10);
+				TouchManager.Instance.createHeart(10);
 				//SE再生
-				SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_twinkle);
+				SoundManager.Instance.PlaySE(SoundManager.Instance.SE_twinkle);
 				Debug.Log("100pt獲得！");
 				break;
 			case UnityEngine.Advertisements.ShowResult.Failed:
@@ -305,37 +305,37 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 	/// </summary>
 	public void SelectIntersFinishAd()
 	{
-		SingletonMonoBehaviour<SystemManager>.Instance.OpenQuitAppPanel();
+		SystemManager.Instance.OpenQuitAppPanel();
 	}
 	
 	public void ShowMovieWindow()
 	{
 		// Acts as a toggle: an open window is closed, otherwise it opens.
-		if(SingletonMonoBehaviour<MainScript>.Instance.MovieWindow.activeSelf)
+		if(MainScript.Instance.MovieWindow.activeSelf)
 		{
-			SingletonMonoBehaviour<MainScript>.Instance.MovieWindow.transform.localScale = new Vector3 (1f, 1f, 1f);
-			SingletonMonoBehaviour<MainScript>.Instance.MovieWindow.SetActive(false);
-			SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_duck4);
+			MainScript.Instance.MovieWindow.transform.localScale = new Vector3 (1f, 1f, 1f);
+			MainScript.Instance.MovieWindow.SetActive(false);
+			SoundManager.Instance.PlaySE(SoundManager.Instance.SE_duck4);
 		}
 		else
 		{
 			// Closes the item window through its own toggle so both windows are not open at once.
-			if(SingletonMonoBehaviour<MainScript>.Instance.ItemWindow.activeSelf)
+			if(MainScript.Instance.ItemWindow.activeSelf)
 			{
-				SingletonMonoBehaviour<ItemManager>.Instance.ShowItemWindow();
+				ItemManager.Instance.ShowItemWindow();
 			}
 			
-			SingletonMonoBehaviour<TimeManager>.Instance.UpdateMovieTime();
+			TimeManager.Instance.UpdateMovieTime();
 			
 			// Disables watching and hides the button until Update turns it on again.
-			SingletonMonoBehaviour<AdManager>.Instance.canWacthMovie = false;
-			SingletonMonoBehaviour<AdManager>.Instance.UnityAdsBtn.SetActive (false);
+			AdManager.Instance.canWacthMovie = false;
+			AdManager.Instance.UnityAdsBtn.SetActive (false);
 			
 			
 			// ScaleFrom animates from half size up to the current scale, which ShowUnityAds and
 			// the close branch restore to 1.
-			iTween.ScaleFrom (SingletonMonoBehaviour<MainScript>.Instance.MovieWindow, iTween.Hash ("x", 0.5, "y", 0.5,"easeType", "easeOutBack", "time", 0.4f));
-			SingletonMonoBehaviour<MainScript>.Instance.MovieWindow.SetActive(true);	
+			iTween.ScaleFrom (MainScript.Instance.MovieWindow, iTween.Hash ("x", 0.5, "y", 0.5,"easeType", "easeOutBack", "time", 0.4f));
+			MainScript.Instance.MovieWindow.SetActive(true);	
 		}
 	}
 	

@@ -48,7 +48,7 @@ public class CharacterMotion : MonoBehaviour {
 		// Random.Range on ints excludes the upper bound, so this is -180 to 179.
 		direction = UnityEngine.Random.Range (-180,180);
 
-		level = SingletonMonoBehaviour<DataManager>.Instance.level;
+		level = DataManager.Instance.level;
 	}
 
 	private void ResetAction(){
@@ -156,7 +156,7 @@ public class CharacterMotion : MonoBehaviour {
 					transform.localPosition = new Vector3(transform.localPosition.x,5.1f,transform.localPosition.z);
 					if(!isSweat){
 						isSweat = true;
-						GameObject sweat = Instantiate(SingletonMonoBehaviour<TouchManager>.Instance.Particle_sweat) as GameObject;
+						GameObject sweat = Instantiate(TouchManager.Instance.Particle_sweat) as GameObject;
 						sweat.transform.position = transform.position + Vector3.up*0.1f;
 						sweat.transform.parent = transform;
 						sweat.GetComponent<ParticleSystem>().Play();

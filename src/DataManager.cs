@@ -288,11 +288,11 @@ public class DataManager : SingletonMonoBehaviour<DataManager>
         // reads maxPoint[40].
         if (nowPoint >= maxPoint[level])
         {
-            SingletonMonoBehaviour<AdManager>.Instance.HideBanner();
+            AdManager.Instance.HideBanner();
             // Points are spent before level is incremented, so the cost charged is the one for the
             // old level.
             RemovePoint(maxPoint[level]);
-            SingletonMonoBehaviour<SoundManager>.Instance.PlayStopSE(SingletonMonoBehaviour<SoundManager>.Instance.SE_levelup, true);
+            SoundManager.Instance.PlayStopSE(SoundManager.Instance.SE_levelup, true);
             // The steps after this all read the new level: the level text, the max-team
             // thresholds, the unlock table and the new pick.
             level += 1;
@@ -302,8 +302,8 @@ public class DataManager : SingletonMonoBehaviour<DataManager>
             AddMaxPockleValue();
             ReleaseSelectablePockle();
             SelectNewPockle();
-            SingletonMonoBehaviour<MainScript>.Instance.ShowLevelUpPanel(level);
-            SingletonMonoBehaviour<TimeManager>.Instance.UpdateLevelUpTime(level);
+            MainScript.Instance.ShowLevelUpPanel(level);
+            TimeManager.Instance.UpdateLevelUpTime(level);
         }
     }
 
@@ -320,9 +320,9 @@ public class DataManager : SingletonMonoBehaviour<DataManager>
             case 18:
             case 25:
             case 31:
-                SingletonMonoBehaviour<PockleManager>.Instance.maxPockle += 1;
-                PlayerPrefs.SetInt(KEY_MAX_POCKLE, SingletonMonoBehaviour<PockleManager>.Instance.maxPockle);
-                SingletonMonoBehaviour<PockleManager>.Instance.RenewPockleInfo();
+                PockleManager.Instance.maxPockle += 1;
+                PlayerPrefs.SetInt(KEY_MAX_POCKLE, PockleManager.Instance.maxPockle);
+                PockleManager.Instance.RenewPockleInfo();
                 break;
         }
     }
@@ -501,7 +501,7 @@ public class DataManager : SingletonMonoBehaviour<DataManager>
 
     public void SaveCountUp()
     {
-        PlayerPrefs.SetFloat(KEY_COUNTUP, SingletonMonoBehaviour<PockleManager>.Instance.countUp);
+        PlayerPrefs.SetFloat(KEY_COUNTUP, PockleManager.Instance.countUp);
         PlayerPrefs.Save();
         GetComponent<TimeManager>().UpdateTime();
     }
@@ -511,7 +511,7 @@ public class DataManager : SingletonMonoBehaviour<DataManager>
         float tmpCount = PlayerPrefs.GetFloat(KEY_COUNTUP);
         // Adds TimeManager.waitCount, presumably time passed while closed, on top of the saved
         // count.
-        SingletonMonoBehaviour<PockleManager>.Instance.countUp = tmpCount + GetComponent<TimeManager>().waitCount;
+        PockleManager.Instance.countUp = tmpCount + GetComponent<TimeManager>().waitCount;
     }
 
     public void CheckDay()

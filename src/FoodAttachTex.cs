@@ -15,7 +15,7 @@ public class FoodAttachTex : MonoBehaviour
 	// Use this for initialization
 	void Start () {
         // Level is read once, so a food unlocked mid-scene only appears after a reload.
-        level = SingletonMonoBehaviour<DataManager>.Instance.level;
+        level = DataManager.Instance.level;
         if (level >= foodLevel)
         {
             // Each axis spins at a random 0 to 60 degrees per second.

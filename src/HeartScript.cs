@@ -42,10 +42,10 @@ public class HeartScript : MonoBehaviour, IPointerDownHandler, IPointerEnterHand
         {
             isSwiped = true;
             //スコアを+1
-            SingletonMonoBehaviour<DataManager>.Instance.AddPoint();
+            DataManager.Instance.AddPoint();
 
             //音再生
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_sendMessage);
+            SoundManager.Instance.PlaySE(SoundManager.Instance.SE_sendMessage);
 
             //少し大きくしながら揺らす
             iTween.ShakeScale(gameObject, iTween.Hash("amount", Vector3.one * 1f));
@@ -66,12 +66,12 @@ public class HeartScript : MonoBehaviour, IPointerDownHandler, IPointerEnterHand
 
             if (SceneManager.GetActiveScene().name == "Tutorial")
             {
-                SingletonMonoBehaviour<TutorialScript>.Instance.GetHeartCount++;
+                TutorialScript.Instance.GetHeartCount++;
                 // The ninth heart collected in the tutorial triggers GetAllHeart. The count is not
                 // reset here.
-                if (SingletonMonoBehaviour<TutorialScript>.Instance.GetHeartCount >= 9)
+                if (TutorialScript.Instance.GetHeartCount >= 9)
                 {
-                    SingletonMonoBehaviour<TutorialScript>.Instance.GetAllHeart();
+                    TutorialScript.Instance.GetAllHeart();
                 }
             }
 
@@ -88,10 +88,10 @@ public class HeartScript : MonoBehaviour, IPointerDownHandler, IPointerEnterHand
         switch (SceneManager.GetActiveScene().name)
         {
             case "Tutorial":
-                SingletonMonoBehaviour<TutorialTouchManager>.Instance.canSwipe = true;
+                TutorialTouchManager.Instance.canSwipe = true;
                 break;
             case "Main":
-                SingletonMonoBehaviour<TouchManager>.Instance.canSwipe = true;
+                TouchManager.Instance.canSwipe = true;
                 break;
         }
 
@@ -103,13 +103,13 @@ public class HeartScript : MonoBehaviour, IPointerDownHandler, IPointerEnterHand
         switch (SceneManager.GetActiveScene().name)
         {
             case "Tutorial":
-                if (SingletonMonoBehaviour<TutorialTouchManager>.Instance.canSwipe)
+                if (TutorialTouchManager.Instance.canSwipe)
                 {
                     DeleteHeart();
                 }
                 break;
             case "Main":
-                if (SingletonMonoBehaviour<TouchManager>.Instance.canSwipe)
+                if (TouchManager.Instance.canSwipe)
                 {
                     DeleteHeart();
                 }

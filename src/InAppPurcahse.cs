@@ -61,9 +61,9 @@ public class InAppPurcahse : SingletonMonoBehaviour<InAppPurcahse>, IStoreListen
     {
         if (isOpen)
         {
-            SingletonMonoBehaviour<AdManager>.Instance.HideBanner();
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_sendMessage);
-            SingletonMonoBehaviour<SoundManager>.Instance.audioBGM.volume = PlayerPrefs.GetFloat("SETTING_BGM_VOLUME") * 0.1f * 0.2f;
+            AdManager.Instance.HideBanner();
+            SoundManager.Instance.PlaySE(SoundManager.Instance.SE_sendMessage);
+            SoundManager.Instance.audioBGM.volume = PlayerPrefs.GetFloat("SETTING_BGM_VOLUME") * 0.1f * 0.2f;
             purchasePanel.SetActive(true);
             StartCoroutine(SystemManager.FadeBlack(purchasePanel, 0.3f, 0.8f, true));
             SystemManager.PopUpPanel(purchaseItemListUnit, true);
@@ -73,9 +73,9 @@ public class InAppPurcahse : SingletonMonoBehaviour<InAppPurcahse>, IStoreListen
         }
         else if (isLoading == false)
         {
-            SingletonMonoBehaviour<SoundManager>.Instance.audioBGM.volume = PlayerPrefs.GetFloat("SETTING_BGM_VOLUME") * 0.1f;
+            SoundManager.Instance.audioBGM.volume = PlayerPrefs.GetFloat("SETTING_BGM_VOLUME") * 0.1f;
             purchasePanel.SetActive(false);
-            SingletonMonoBehaviour<AdManager>.Instance.ShowBanner();
+            AdManager.Instance.ShowBanner();
         }
     }
 
@@ -233,13 +233,13 @@ public class InAppPurcahse : SingletonMonoBehaviour<InAppPurcahse>, IStoreListen
 
     private void PurchasePoint(int value)
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_coin);
-        SingletonMonoBehaviour<DataManager>.Instance.AddPointDirect(value);
+        SoundManager.Instance.PlaySE(SoundManager.Instance.SE_coin);
+        DataManager.Instance.AddPointDirect(value);
         purchaseComfirmPopupBG.SetActive(true);
         isLoading = false;
         purchaseLoadingText.gameObject.SetActive(false);
         purchaseCompleteText.text = SystemManager.Instance.StringTranslationText("おじコインが " + value + "枚\n追加されたぞい！\nどうもありがとうございますのじゃ！", "You Got " + value + " Coins!\nThank you.", "You Got " + value + " Coins!\nThank you.", "You Got " + value + " Coins!\nThank you.");
-        pointText.text = SingletonMonoBehaviour<DataManager>.Instance.nowPoint + "pt";
+        pointText.text = DataManager.Instance.nowPoint + "pt";
         int cnt = PlayerPrefs.GetInt("KEY_PURCHASE_USER") + 1;
         PlayerPrefs.SetInt("KEY_PURCHASE_USER", cnt); //アプリ内課金をしたユーザー数を記録しておく
     }

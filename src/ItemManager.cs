@@ -38,12 +38,12 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
         }
         else
         {
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_sendMessage);
+            SoundManager.Instance.PlaySE(SoundManager.Instance.SE_sendMessage);
             // If the movie window is already open, ShowMovieWindow is called again alongside the
             // item window.
-            if (SingletonMonoBehaviour<MainScript>.Instance.MovieWindow.activeSelf == true)
+            if (MainScript.Instance.MovieWindow.activeSelf == true)
             {
-                SingletonMonoBehaviour<AdManager>.Instance.ShowMovieWindow();
+                AdManager.Instance.ShowMovieWindow();
             }
             // ScaleFrom animates from half size back to the window's current scale, which gives
             // the pop-in effect.
@@ -162,7 +162,7 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
             switch (compassRank)
             {
                 case 0:
-                    SingletonMonoBehaviour<TextManager>.Instance.DisplayText(190, 190);
+                    TextManager.Instance.DisplayText(190, 190);
                     HideItemWindow();
                     break;
                 case 1:
@@ -172,7 +172,7 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
                     if(PlayerPrefs.GetInt("KEY_COMPASS_FIRST") == 1)
                     {
                         UseCompass(1);
-                        if(SingletonMonoBehaviour<PockleManager>.Instance.pockleValueNow != 0)
+                        if(PockleManager.Instance.pockleValueNow != 0)
                         {
                             PlayerPrefs.SetInt("KEY_COMPASS_FIRST", 0);
                         }
@@ -193,7 +193,7 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
         }
         else
         {
-            SingletonMonoBehaviour<TextManager>.Instance.DisplayText(196, 197);
+            TextManager.Instance.DisplayText(196, 197);
             HideItemWindow();
         }
     }
@@ -210,7 +210,7 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
             ConfirmExchnage.transform.FindChild("Item").GetComponent<Image>().sprite = Compass1;
         else
             ConfirmExchnage.transform.FindChild("Item").GetComponent<Image>().sprite = Compass1_en;
-        SingletonMonoBehaviour<TextManager>.Instance.DisplayText(202, 203);
+        TextManager.Instance.DisplayText(202, 203);
 
     }
 
@@ -224,9 +224,9 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
         {
             // The free use is counted only when a creature is present, for the same reason:
             // UseCompass cannot point anywhere without one.
-            if(SingletonMonoBehaviour<PockleManager>.Instance.pockleValueNow != 0)
+            if(PockleManager.Instance.pockleValueNow != 0)
             {
-                SingletonMonoBehaviour<DataManager>.Instance.Add_Compass_UseCount();
+                DataManager.Instance.Add_Compass_UseCount();
             }
             UseCompass(2);
         }
@@ -239,11 +239,11 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
         // compass keeps its current target.
         if (CompassObj.activeSelf == false)
         {
-            if(SingletonMonoBehaviour<PockleManager>.Instance.pockleValueNow != 0)
+            if(PockleManager.Instance.pockleValueNow != 0)
             {
                 // Only the first entry of active_ossans is targeted; this relies on pockleValueNow
                 // being non-zero meaning the list is non-empty.
-                CompassObj.GetComponent<PointToPockle>().targetPockle = SingletonMonoBehaviour<PockleManager>.Instance.active_ossans[0];
+                CompassObj.GetComponent<PointToPockle>().targetPockle = PockleManager.Instance.active_ossans[0];
                 CompassObj.SetActive(true);
                 // Material follows the stored rank, not the rank argument, so a rank-1 purchase by
                 // a higher-rank player still shows that player's material.
@@ -261,11 +261,11 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
                 }
 
 
-                SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_level_up);
+                SoundManager.Instance.PlaySE(SoundManager.Instance.SE_level_up);
             }
             else
             {
-                SingletonMonoBehaviour<TextManager>.Instance.DisplayText(200, 201);
+                TextManager.Instance.DisplayText(200, 201);
             }
         }
         HideItemWindow();
@@ -280,7 +280,7 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
             switch (wandRank)
             {
                 case 0:
-                    SingletonMonoBehaviour<TextManager>.Instance.DisplayText(190, 190);
+                    TextManager.Instance.DisplayText(190, 190);
                     HideItemWindow();
                     break;
                 case 1:
@@ -307,7 +307,7 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
         else
         {
             //魔法の時間ですでに魔法を使っています
-            SingletonMonoBehaviour<TextManager>.Instance.DisplayText(198, 199);
+            TextManager.Instance.DisplayText(198, 199);
             HideItemWindow();
         }
     }
@@ -323,7 +323,7 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
             ConfirmExchnage.transform.Find("Item").GetComponent<Image>().sprite = Wand1;
         else
             ConfirmExchnage.transform.Find("Item").GetComponent<Image>().sprite = Wand1_en;
-        SingletonMonoBehaviour<TextManager>.Instance.DisplayText(204, 205);
+        TextManager.Instance.DisplayText(204, 205);
     }
 
     void ConfirmFreeWand()
@@ -334,7 +334,7 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
         }
         else
         {
-            SingletonMonoBehaviour<DataManager>.Instance.Add_Wand_UseCount();
+            DataManager.Instance.Add_Wand_UseCount();
             UseWand(2);
         }
     }
@@ -343,8 +343,8 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
     {
         // BGM is paused while the wand text is shown; RandamMaigic pauses it again when the effect
         // starts.
-        SingletonMonoBehaviour<SoundManager>.Instance.PauseBGM();
-        SingletonMonoBehaviour<TextManager>.Instance.DisplayText(206, 209);
+        SoundManager.Instance.PauseBGM();
+        TextManager.Instance.DisplayText(206, 209);
         HideItemWindow();
     }
 
@@ -352,14 +352,14 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
     public void RainbowMagic()
     {
         RainbowScreen.SetActive(true);
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_god);
+        SoundManager.Instance.PlaySE(SoundManager.Instance.SE_god);
     }
 
     void RandamMaigic()
     {
         // The rainbow screen started by RainbowMagic is hidden here, before the effect is picked.
         RainbowScreen.SetActive(false);
-        SingletonMonoBehaviour<SoundManager>.Instance.PauseBGM();
+        SoundManager.Instance.PauseBGM();
 
         int randomRange;
         switch (PlayerPrefs.GetInt("KEY_WAND_RANK"))
@@ -384,15 +384,15 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
             case 9:
                 // Food magic only happens from level 4; below that the same roll falls back to the
                 // larger-creature effect, so these cases always produce some magic.
-                if (SingletonMonoBehaviour<DataManager>.Instance.level >= 4)
+                if (DataManager.Instance.level >= 4)
                 {
-                    SingletonMonoBehaviour<TextManager>.Instance.DisplayText(210, 212);
+                    TextManager.Instance.DisplayText(210, 212);
                     MagicFood(50);
                 }
                 else
                 {
                     GetComponent<TimeManager>().UpdateMagicalTime(4);
-                    SingletonMonoBehaviour<TextManager>.Instance.DisplayText(228, 232);
+                    TextManager.Instance.DisplayText(228, 232);
                     MagicScale(5.0f);
                 }
                 break;
@@ -400,7 +400,7 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
             //動きがゆっくりになる
             case 2:
                 GetComponent<TimeManager>().UpdateMagicalTime(1);
-                SingletonMonoBehaviour<TextManager>.Instance.DisplayText(216, 219);
+                TextManager.Instance.DisplayText(216, 219);
                 MagicTimeSpeed(0.5f);
                 break;
 
@@ -409,14 +409,14 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
             case 8:
             case 14:
                 GetComponent<TimeManager>().UpdateMagicalTime(2);
-                SingletonMonoBehaviour<TextManager>.Instance.DisplayText(220, 223);
+                TextManager.Instance.DisplayText(220, 223);
                 MagicTimeSpeed(3f);
                 break;
 
             //出てくるポックルが一段階小さくなる
             case 4:
                 GetComponent<TimeManager>().UpdateMagicalTime(3);
-                SingletonMonoBehaviour<TextManager>.Instance.DisplayText(224, 227);
+                TextManager.Instance.DisplayText(224, 227);
                 MagicScale(0.4f);
                 break;
 
@@ -425,7 +425,7 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
             case 10:
             case 15:
                 GetComponent<TimeManager>().UpdateMagicalTime(4);
-                SingletonMonoBehaviour<TextManager>.Instance.DisplayText(228, 232);
+                TextManager.Instance.DisplayText(228, 232);
                 MagicScale(5f);
                 break;
 
@@ -433,22 +433,22 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
             case 13:
                 // Same level gate as the food-50 branch, but the fallback here is the
                 // smaller-creature effect.
-                if (SingletonMonoBehaviour<DataManager>.Instance.level >= 4)
+                if (DataManager.Instance.level >= 4)
                 {
-                    SingletonMonoBehaviour<TextManager>.Instance.DisplayText(213, 215);
+                    TextManager.Instance.DisplayText(213, 215);
                     MagicFood(100);
                 }
                 else
                 {
                     GetComponent<TimeManager>().UpdateMagicalTime(3);
-                    SingletonMonoBehaviour<TextManager>.Instance.DisplayText(224, 227);
+                    TextManager.Instance.DisplayText(224, 227);
                     MagicScale(0.4f);
                 }
                 break;
 
             case 12:
                 GetComponent<TimeManager>().UpdateMagicalTime(5);
-                SingletonMonoBehaviour<TextManager>.Instance.DisplayText(235, 237);
+                TextManager.Instance.DisplayText(235, 237);
                 MagicScale(20.0f);
                 break;
         }
@@ -467,46 +467,46 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
             case 1:
                 // Checked before spending points so a purchase with no creature to point at never
                 // costs anything.
-                if(SingletonMonoBehaviour<PockleManager>.Instance.pockleValueNow != 0)
+                if(PockleManager.Instance.pockleValueNow != 0)
                 {
-                    if (SingletonMonoBehaviour<DataManager>.Instance.nowPoint >= 50)
+                    if (DataManager.Instance.nowPoint >= 50)
                     {
                         UseCompass(1);
                         // UseCompass runs before RemovePoint, but its creature check already
                         // passed above, so the points are always spent when it runs.
-                        SingletonMonoBehaviour<DataManager>.Instance.RemovePoint(50);
-                        SingletonMonoBehaviour<DataManager>.Instance.RenewPointInfo();
+                        DataManager.Instance.RemovePoint(50);
+                        DataManager.Instance.RenewPointInfo();
                     }
                     else
                     {
                         //交換に必要なポイントが足りないとき
-                        SingletonMonoBehaviour<TextManager>.Instance.DisplayText(193, 194);
+                        TextManager.Instance.DisplayText(193, 194);
                     }
                 }
                 else
                 {
                     // IsShowingText is cleared so this message can replace the confirmation text
                     // still on screen.
-                    SingletonMonoBehaviour<TextManager>.Instance.IsShowingText = false;
-                    SingletonMonoBehaviour<TextManager>.Instance.DisplayText(200, 201);
+                    TextManager.Instance.IsShowingText = false;
+                    TextManager.Instance.DisplayText(200, 201);
                 }
                 break;
 
             case 2:
                 // 500 points buys a single wand use at rank 1; the rank itself is not changed
                 // here.
-                if (SingletonMonoBehaviour<DataManager>.Instance.nowPoint >= 500)
+                if (DataManager.Instance.nowPoint >= 500)
                 {
                     UseWand(1);
-                    SingletonMonoBehaviour<DataManager>.Instance.RemovePoint(500);
-                    SingletonMonoBehaviour<DataManager>.Instance.RenewPointInfo();
-                    SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_level_up);
+                    DataManager.Instance.RemovePoint(500);
+                    DataManager.Instance.RenewPointInfo();
+                    SoundManager.Instance.PlaySE(SoundManager.Instance.SE_level_up);
                     
                 }
                 else
                 {
                     //交換に必要なポイントが足りないとき
-                    SingletonMonoBehaviour<TextManager>.Instance.DisplayText(193, 194);
+                    TextManager.Instance.DisplayText(193, 194);
                 }
                 break;
         }
@@ -520,12 +520,12 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
         // Time.timeScale scales every time-based update in the game; 0.5 halves speed and 3
         // triples it. BGM pitch follows so the music matches the speed.
         Time.timeScale = value;
-        SingletonMonoBehaviour<SoundManager>.Instance.audioBGM.pitch = value;
+        SoundManager.Instance.audioBGM.pitch = value;
     }
 
     public void MagicScale(float value)
     {
-            SingletonMonoBehaviour<PockleManager>.Instance.pockleScale = value;
+            PockleManager.Instance.pockleScale = value;
     }
 
     public void MagicFood(int value)

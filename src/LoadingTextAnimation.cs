@@ -17,7 +17,7 @@ public class LoadingTextAnimation : MonoBehaviour
     void Update()
     {
         //ローディング中だったら
-        if (SingletonMonoBehaviour<InAppPurcahse>.Instance.isLoading)
+        if (InAppPurcahse.Instance.isLoading)
         {
             timer += Time.deltaTime;
             if (timer > 0.5f)

@@ -14,7 +14,7 @@ public class PockleAttachTex : MonoBehaviour
     {
         //PokleTabの自分 new txt 用
         GameObject parentSet = transform.parent.gameObject;
-        int PockleFind = SingletonMonoBehaviour<DataManager>.Instance.pockleData[PockleNo];
+        int PockleFind = DataManager.Instance.pockleData[PockleNo];
         if (PockleFind <= 0)
         {
             // Start keeps running after deactivation, so the number label is still filled in.
@@ -22,8 +22,8 @@ public class PockleAttachTex : MonoBehaviour
         }
         else
         {
-            SingletonMonoBehaviour<ChangeTex>.Instance.SelectTexture(this.gameObject, PockleNo);
-            string _name = SingletonMonoBehaviour<ZukanScript>.Instance.GetPockleName(PockleNo);
+            ChangeTex.Instance.SelectTexture(this.gameObject, PockleNo);
+            string _name = ZukanScript.Instance.GetPockleName(PockleNo);
             parentSet.transform.FindChild("Name").GetComponent<Text>().text = _name;
         }
 
@@ -39,10 +39,10 @@ public class PockleAttachTex : MonoBehaviour
     /// </summary>
     public void DisplayDetail()//DisplayPocleスクリプト
     {
-        int PockleFind = SingletonMonoBehaviour<DataManager>.Instance.pockleData[PockleNo];
+        int PockleFind = DataManager.Instance.pockleData[PockleNo];
         if (PockleFind > 0)
         {
-            SingletonMonoBehaviour<ZukanScript>.Instance.DisplayPockle(PockleNo);
+            ZukanScript.Instance.DisplayPockle(PockleNo);
         }
     }
 }

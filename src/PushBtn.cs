@@ -10,10 +10,10 @@ public class PushBtn : MonoBehaviour
     /// </summary>
     void OnClick()
     {
-        int PockleFind = SingletonMonoBehaviour<DataManager>.Instance.pockleData[PockleNo];
+        int PockleFind = DataManager.Instance.pockleData[PockleNo];
         if (PockleFind > 0)
         {
-            SingletonMonoBehaviour<ZukanScript>.Instance.DisplayPockle(PockleNo);
+            ZukanScript.Instance.DisplayPockle(PockleNo);
         }
     }
 }

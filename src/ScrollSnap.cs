@@ -40,7 +40,7 @@ public class ScrollSnap : MonoBehaviour, IBeginDragHandler, IEndDragHandler
         index = 0;
 
         //レベルが37（5-4終わり）以上になったら、表示
-        SingletonMonoBehaviour<ZukanScript>.Instance.PockleClearGroup.SetActive(SingletonMonoBehaviour<DataManager>.Instance.level >= 37);
+        ZukanScript.Instance.PockleClearGroup.SetActive(DataManager.Instance.level >= 37);
 
         //ページの数　NORMALのポケル
         page = GetPageCount();

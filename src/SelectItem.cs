@@ -46,9 +46,9 @@ public class SelectItem : MonoBehaviour {
 	{
         // Tapping the item already selected does nothing, so the sound, tween and dialogue are not
         // repeated.
-        if (SingletonMonoBehaviour<ShopScript>.Instance.itemName != thisName)
+        if (ShopScript.Instance.itemName != thisName)
         {
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_sendMessage);
+            SoundManager.Instance.PlaySE(SoundManager.Instance.SE_sendMessage);
             //アイテムの色を反転させる
             Color onColor = new Color(124f / 255, 124f / 255, 124f / 255);
             Color offColor = new Color(1f, 1f, 1f);
@@ -83,7 +83,7 @@ public class SelectItem : MonoBehaviour {
             Sprite image = transform.FindChild("BackGround").GetComponent<Image>().sprite;
 
             // The shop keeps the selection; the dialogue range comes from thisNovelNo.
-            SingletonMonoBehaviour<ShopScript>.Instance.SpeakAboutItem(thisName, thisPrice, thisNovelNo, image, thisCategory, thisRank);
+            ShopScript.Instance.SpeakAboutItem(thisName, thisPrice, thisNovelNo, image, thisCategory, thisRank);
         }
 	}
 }

@@ -10,11 +10,11 @@ public class SetZukan : MonoBehaviour
         // Needs a PushBtn on the same object, because its number drives this label.
         int PockleNo = GetComponent<PushBtn>().PockleNo;
         gameObject.transform.FindChild("Number").GetComponent<Text>().text = string.Format("No.{0:D3}", PockleNo);
-        int PockleFind = SingletonMonoBehaviour<DataManager>.Instance.pockleData[PockleNo];
+        int PockleFind = DataManager.Instance.pockleData[PockleNo];
         // The name keeps the prefab's text until the character is found.
         if (PockleFind > 0)
         {
-            string _name = SingletonMonoBehaviour<ZukanScript>.Instance.GetPockleName(PockleNo);
+            string _name = ZukanScript.Instance.GetPockleName(PockleNo);
             gameObject.transform.FindChild("Name").GetComponent<Text>().text = _name;
         }
         if (PockleFind != 1)

@@ -50,11 +50,11 @@ public class ShopScript : SingletonMonoBehaviour<ShopScript>
     void Start()
     {
         //BGM流す
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayBGM(SingletonMonoBehaviour<SoundManager>.Instance.BGM_god);
+        SoundManager.Instance.PlayBGM(SoundManager.Instance.BGM_god);
 
         //レベル変更
-        SingletonMonoBehaviour<DataManager>.Instance.levelInfo.GetComponent<Text>().text = string.Format("{0:D2}", SingletonMonoBehaviour<DataManager>.Instance.level);
-        SingletonMonoBehaviour<DataManager>.Instance.point_Text.GetComponent<Text>().text = SingletonMonoBehaviour<DataManager>.Instance.instantPoint.ToString() + "pt";
+        DataManager.Instance.levelInfo.GetComponent<Text>().text = string.Format("{0:D2}", DataManager.Instance.level);
+        DataManager.Instance.point_Text.GetComponent<Text>().text = DataManager.Instance.instantPoint.ToString() + "pt";
 
         //神仕様に
         GameObject god = Instantiate(godModel) as GameObject;
@@ -96,7 +96,7 @@ public class ShopScript : SingletonMonoBehaviour<ShopScript>
         god.AddComponent<GodFloatSky>().floatValue = 0.02f;
 
         //文章はじめる
-        SingletonMonoBehaviour<TextManager>.Instance.DisplayText(0, 1);
+        TextManager.Instance.DisplayText(0, 1);
 
         // Passing false opens the compass tab without the switch sound at scene start.
         ShowCompass(false);
@@ -115,7 +115,7 @@ public class ShopScript : SingletonMonoBehaviour<ShopScript>
             }
             else
             {
-                SingletonMonoBehaviour<SystemManager>.Instance.ChangeScean("Main");
+                SystemManager.Instance.ChangeScean("Main");
             }
 
         }
@@ -125,7 +125,7 @@ public class ShopScript : SingletonMonoBehaviour<ShopScript>
     {
         if (_sound)
         {
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_switch);
+            SoundManager.Instance.PlaySE(SoundManager.Instance.SE_switch);
         }
 
         //選択中の物が選ばれていたら初期化
@@ -162,7 +162,7 @@ public class ShopScript : SingletonMonoBehaviour<ShopScript>
     {
         if (_sound)
         {
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_switch);
+            SoundManager.Instance.PlaySE(SoundManager.Instance.SE_switch);
         }
 
         //選択中の物が選ばれていたら初期化
@@ -243,14 +243,14 @@ public class ShopScript : SingletonMonoBehaviour<ShopScript>
     public void SpeakAboutItem(string name, int price, int novelNo, Sprite image, int category, int rank)
     {
         // Clearing the flag lets the new item text replace dialogue still being shown.
-        SingletonMonoBehaviour<TextManager>.Instance.IsShowingText = false;
+        TextManager.Instance.IsShowingText = false;
         itemName = name;
         itemPrice = price;
         itemImage = image;
         itemCategory = category;
         itemRank = rank;
         // Each item's text spans novelNo to novelNo + 10, e.g. 30 shows 30 to 40.
-        SingletonMonoBehaviour<TextManager>.Instance.DisplayText(novelNo, novelNo + 10);
+        TextManager.Instance.DisplayText(novelNo, novelNo + 10);
     }
 
     //所持金かめるかどうか
@@ -277,15 +277,15 @@ public class ShopScript : SingletonMonoBehaviour<ShopScript>
         //返事
         if (hasRank)
         {
-            SingletonMonoBehaviour<TextManager>.Instance.DisplayText(90, 100);
+            TextManager.Instance.DisplayText(90, 100);
         }
-        else if (SingletonMonoBehaviour<DataManager>.Instance.nowPoint < itemPrice)
+        else if (DataManager.Instance.nowPoint < itemPrice)
         {
-            SingletonMonoBehaviour<TextManager>.Instance.DisplayText(70, 80);
+            TextManager.Instance.DisplayText(70, 80);
         }
         else
         {
-            SingletonMonoBehaviour<TextManager>.Instance.DisplayText(80, 90);
+            TextManager.Instance.DisplayText(80, 90);
         }
     }
 
@@ -305,8 +305,8 @@ public class ShopScript : SingletonMonoBehaviour<ShopScript>
     //確認用のウィンドウを非表示にする
     public void HideConfirmExchnage()
     {
-        SingletonMonoBehaviour<TextManager>.Instance.IsShowingText = false;
-        SingletonMonoBehaviour<TextManager>.Instance.DisplayText(0, 1);
+        TextManager.Instance.IsShowingText = false;
+        TextManager.Instance.DisplayText(0, 1);
 
         // Must run before the window hides while the box is still active, so the right tab's items
         // are reset.
@@ -380,13 +380,13 @@ public class ShopScript : SingletonMonoBehaviour<ShopScript>
     //アイテム交換する
     public void ExchangeItem()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_coin);
+        SoundManager.Instance.PlaySE(SoundManager.Instance.SE_coin);
 
         //交換した分ポイントを消費する
-        SingletonMonoBehaviour<DataManager>.Instance.RemovePoint(itemPrice);
-        SingletonMonoBehaviour<DataManager>.Instance.RenewPointInfo();
+        DataManager.Instance.RemovePoint(itemPrice);
+        DataManager.Instance.RenewPointInfo();
 
-        int level = SingletonMonoBehaviour<DataManager>.Instance.level;
+        int level = DataManager.Instance.level;
 
         switch (itemCategory)
         {

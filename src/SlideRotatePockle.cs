@@ -14,7 +14,7 @@ public class SlideRotatePockle : MonoBehaviour, IPointerDownHandler, IPointerUpH
     void Update()
     {
         //表示ポケルがいない時は実行させない
-        if (SingletonMonoBehaviour<ZukanScript>.Instance.pockleNow == null)
+        if (ZukanScript.Instance.pockleNow == null)
         {
             return;
         }
@@ -26,18 +26,18 @@ public class SlideRotatePockle : MonoBehaviour, IPointerDownHandler, IPointerUpH
             if (Input.GetMouseButton(0))
             {
                 //表示の別オブジェクトを回転
-                SingletonMonoBehaviour<ZukanScript>.Instance.pockleNow.transform.Rotate(0, (startPosX - Input.mousePosition.x) / 100, 0);
+                ZukanScript.Instance.pockleNow.transform.Rotate(0, (startPosX - Input.mousePosition.x) / 100, 0);
             }
         }
-        else if (SingletonMonoBehaviour<ZukanScript>.Instance.pockleNow.transform.eulerAngles.y > 182)
+        else if (ZukanScript.Instance.pockleNow.transform.eulerAngles.y > 182)
         {
             //表示の別オブジェクトをゆっくり回す
-            SingletonMonoBehaviour<ZukanScript>.Instance.pockleNow.transform.Rotate(0, -2f, 0);
+            ZukanScript.Instance.pockleNow.transform.Rotate(0, -2f, 0);
         }
-        else if (SingletonMonoBehaviour<ZukanScript>.Instance.pockleNow.transform.eulerAngles.y < 178)
+        else if (ZukanScript.Instance.pockleNow.transform.eulerAngles.y < 178)
         {
             //表示の別オブジェクトをゆっくり回す
-            SingletonMonoBehaviour<ZukanScript>.Instance.pockleNow.transform.Rotate(0, 2f, 0);
+            ZukanScript.Instance.pockleNow.transform.Rotate(0, 2f, 0);
         }
     }
     //クリック開始

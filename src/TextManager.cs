@@ -133,7 +133,7 @@ public class TextManager : SingletonMonoBehaviour<TextManager> {
 			if(!IsShowingText){
 				//メッセージ送りの効果音
 				if (textNo != startNo) {
-					SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_sendMessage);
+					SoundManager.Instance.PlaySE(SoundManager.Instance.SE_sendMessage);
 				}
 
 				NovelText.text = string.Empty;

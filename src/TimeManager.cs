@@ -76,19 +76,19 @@ public class TimeManager : SingletonMonoBehaviour<TimeManager> {
 				// Restores the effect of a magic that was running when the game was last closed.
 				switch(magicalTimeNo){
 				case (int)Constant.MagicalTime.extreme_night:
-					SingletonMonoBehaviour<ItemManager>.Instance.MagicTimeSpeed(0.5f);
+					ItemManager.Instance.MagicTimeSpeed(0.5f);
 					break;
 				case (int)Constant.MagicalTime.extreme_daytime:
-					SingletonMonoBehaviour<ItemManager>.Instance.MagicTimeSpeed(3);
+					ItemManager.Instance.MagicTimeSpeed(3);
 					break;
 				case (int)Constant.MagicalTime.extreme_small:
-					SingletonMonoBehaviour<ItemManager>.Instance.MagicScale(0.4f);
+					ItemManager.Instance.MagicScale(0.4f);
 					break;
 				case (int)Constant.MagicalTime.small:
-					SingletonMonoBehaviour<ItemManager>.Instance.MagicScale(5);
+					ItemManager.Instance.MagicScale(5);
 					break;
 				case (int)Constant.MagicalTime.big:
-					SingletonMonoBehaviour<ItemManager>.Instance.MagicScale(20);
+					ItemManager.Instance.MagicScale(20);
 					break;
 				}
 			}
@@ -124,15 +124,15 @@ public class TimeManager : SingletonMonoBehaviour<TimeManager> {
 
 				// 元に戻す
 				magicalTimeText.SetActive (false);
-				SingletonMonoBehaviour<TextManager>.Instance.DisplayText(240,241);
-				SingletonMonoBehaviour<ItemManager>.Instance.MagicScale(1.0f);
-				SingletonMonoBehaviour<ItemManager>.Instance.MagicTimeSpeed(1.0f);
+				TextManager.Instance.DisplayText(240,241);
+				ItemManager.Instance.MagicScale(1.0f);
+				ItemManager.Instance.MagicTimeSpeed(1.0f);
 			}
 		}
 	}
 
 	void OnDestroy (){
-		SingletonMonoBehaviour<DataManager>.Instance.SaveCountUp ();
+		DataManager.Instance.SaveCountUp ();
 	}
 
 	// ゲームの時間が止まる条件
@@ -142,7 +142,7 @@ public class TimeManager : SingletonMonoBehaviour<TimeManager> {
 	void OnApplicationPause (bool pause) {
 		if (pause) {
 			// ポーズ前の処理
-			SingletonMonoBehaviour<DataManager>.Instance.SaveCountUp ();
+			DataManager.Instance.SaveCountUp ();
 			// Cleared so resuming creates food again; otherwise the flag stays true after Awake.
 			isCreatedFood = false;
 		} else {
@@ -161,7 +161,7 @@ public class TimeManager : SingletonMonoBehaviour<TimeManager> {
 		// Seconds since the last saved time; the cast to int cuts off longer spans.
 		waitCount = (int)ticks;
 
-		SingletonMonoBehaviour<DataManager>.Instance.GetCountUp ();
+		DataManager.Instance.GetCountUp ();
 	}
 
 	public void CreateWaitingFood(){

@@ -24,7 +24,7 @@ public class TitleCharacterMotion : MonoBehaviour {
 		animator = GetComponent<Animator>();
 		locomotion = new Locomotion(animator);
 
-        SingletonMonoBehaviour<ChangeTex>.Instance.SelectTexture(this.gameObject, myPockleNo);
+        ChangeTex.Instance.SelectTexture(this.gameObject, myPockleNo);
 
         // Int Random.Range gives 3 to 8, but Update overwrites this with elapsed seconds at the
         // first 60-frame tick.

@@ -20,16 +20,16 @@ public class TitleScript : MonoBehaviour
         Debug.Log("タイトルのStart");
 
         //BGM鳴らす
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayBGM(SingletonMonoBehaviour<SoundManager>.Instance.BGM_title);
+        SoundManager.Instance.PlayBGM(SoundManager.Instance.BGM_title);
 
         //Adの呼び出し
-        SingletonMonoBehaviour<AdManager>.Instance.ShowSmartBanner();
+        AdManager.Instance.ShowSmartBanner();
     }
 
     //遷移用のメゾット
     public void TransitionScean()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_duck3);
+        SoundManager.Instance.PlaySE(SoundManager.Instance.SE_duck3);
 
         // The language is chosen from the system setting only once; an existing choice is never
         // overwritten.
@@ -56,9 +56,9 @@ public class TitleScript : MonoBehaviour
             }
         }
 
-        StartCoroutine(SingletonMonoBehaviour<TransitionManager>.Instance.AnimTransition(false));
+        StartCoroutine(TransitionManager.Instance.AnimTransition(false));
         //遷移する前に広告を非表示にする
-        SingletonMonoBehaviour<AdManager>.Instance.HideBanner();
+        AdManager.Instance.HideBanner();
         //1秒後にシーン移動する
         if (playCount == 0)
         {

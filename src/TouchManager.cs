@@ -145,12 +145,12 @@ public class TouchManager : SingletonMonoBehaviour<TouchManager> {
 		if (Pockle == (int)(Constant.POCKLE.ICA)) {
 			// ICA starts the ending when the game is not yet cleared or an ending return is
 			// pending; this cancels magic and renames the body so the next tap runs TouchGod.
-			if (PlayerPrefs.GetInt ("KEY_CLEAR_GAME") == 0 || SingletonMonoBehaviour<PockleManager>.Instance.isReturnEnding) {
+			if (PlayerPrefs.GetInt ("KEY_CLEAR_GAME") == 0 || PockleManager.Instance.isReturnEnding) {
 				// ライトON、壁は透過しない
 				GetComponent<WeatherManager> ().LightOn();
 
 				// 広告を消す
-				SingletonMonoBehaviour<AdManager>.Instance.HideBanner ();
+				AdManager.Instance.HideBanner ();
 
 				// アイテムの効果を解除
 				GetComponent<TimeManager>().UpdateMagicalTime (0);
@@ -160,11 +160,11 @@ public class TouchManager : SingletonMonoBehaviour<TouchManager> {
 
 				// 会話
 				selectedGameObject.name = "GOD_BODY";
-				SingletonMonoBehaviour<TextManager>.Instance.DisplayText (250,290);
+				TextManager.Instance.DisplayText (250,290);
 				GetComponent<MainScript> ().MainPanel.SetActive (false);
 
 				// 音
-				SingletonMonoBehaviour<SoundManager>.Instance.StopBGM ();
+				SoundManager.Instance.StopBGM ();
 
 				// カメラ位置を変更
 				Camera.main.transform.parent.GetComponent<MoveCamera> ().instantPos = new Vector3 (0.53f, 4.25f, 0f);
@@ -174,7 +174,7 @@ public class TouchManager : SingletonMonoBehaviour<TouchManager> {
 
 		// 振り返るモードにネーミング変更し向かせる
 		// 所持してないと"!"を出す
-		AimingNew.SetActive(SingletonMonoBehaviour<DataManager>.Instance.pockleData [Pockle] == 0);
+		AimingNew.SetActive(DataManager.Instance.pockleData [Pockle] == 0);
 
 		LookAtCam ();
 
@@ -187,23 +187,23 @@ public class TouchManager : SingletonMonoBehaviour<TouchManager> {
 			touchedPockle.GetComponent<CharacterMotion>().isTouching = true;
 
 			if (stateInfo.IsName ("Locomotion.Sleep")) {
-				SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_duck4);
+				SoundManager.Instance.PlaySE(SoundManager.Instance.SE_duck4);
 			}else{
 				switch (UnityEngine.Random.Range (0, 5)) {
 				case 0:
-					SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_duck0);
+					SoundManager.Instance.PlaySE(SoundManager.Instance.SE_duck0);
 					break;
 				case 1:
-					SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_duck1);
+					SoundManager.Instance.PlaySE(SoundManager.Instance.SE_duck1);
 					break;
 				case 2:
-					SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_duck2);
+					SoundManager.Instance.PlaySE(SoundManager.Instance.SE_duck2);
 					break;
 				case 3:
-					SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_duck3);
+					SoundManager.Instance.PlaySE(SoundManager.Instance.SE_duck3);
 					break;
 				case 4:
-					SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_duck4);
+					SoundManager.Instance.PlaySE(SoundManager.Instance.SE_duck4);
 					break;
 				}
 
@@ -224,7 +224,7 @@ public class TouchManager : SingletonMonoBehaviour<TouchManager> {
 			// Taps 2–5 spray; the fifth tap sends it off and gives its hearts.
 			if (touchedPockle.GetComponent<CharacterMotion>().touchCount < 5) {
 				createParticle (Particle_spray, touchedPockle, 20);
-				SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_spray);
+				SoundManager.Instance.PlaySE(SoundManager.Instance.SE_spray);
 
 				if (stateInfo.IsName ("Locomotion.Dying") || stateInfo.IsName ("Locomotion.Death")) {
 					createHeart(1);
@@ -245,19 +245,19 @@ public class TouchManager : SingletonMonoBehaviour<TouchManager> {
 			} else {
 				switch (UnityEngine.Random.Range (1, 4)) {
 				case 1:
-					SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_delete1);
+					SoundManager.Instance.PlaySE(SoundManager.Instance.SE_delete1);
 					break;
 				case 2:
-					SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_delete2);
+					SoundManager.Instance.PlaySE(SoundManager.Instance.SE_delete2);
 					break;
 				case 3:
-					SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_delete3);
+					SoundManager.Instance.PlaySE(SoundManager.Instance.SE_delete3);
 					break;
 				}
 
 				createParticle (Particle_smoke, touchedPockle, 1);	// スモークパーティクルを出す
 				createHeart (myPockleHeart);						// ハートを出すよ
-				SingletonMonoBehaviour<PockleManager>.Instance.deleteCharacter (touchedPockle);	// ポケモンを削除する。
+				PockleManager.Instance.deleteCharacter (touchedPockle);	// ポケモンを削除する。
 				selectedGameObject = null;							// タッチオブジェクトから外す
 				// カメラ
 				Camera.main.transform.parent.gameObject.GetComponent<MoveCamera>().targetPockle = null;
@@ -272,10 +272,10 @@ public class TouchManager : SingletonMonoBehaviour<TouchManager> {
 		createParticle (Particle_spray, selectedGameObjectParent, 20);
 
 		// 効果音
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_spray);
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_twinkle);
+		SoundManager.Instance.PlaySE(SoundManager.Instance.SE_spray);
+		SoundManager.Instance.PlaySE(SoundManager.Instance.SE_twinkle);
 
-		SingletonMonoBehaviour<TextManager>.Instance.DisplayText(300,349);
+		TextManager.Instance.DisplayText(300,349);
 
 		// 七色に光り続ける
 		GetComponent<ItemManager>().RainbowScreen.SetActive(true);

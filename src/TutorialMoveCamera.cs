@@ -71,7 +71,7 @@ public class TutorialMoveCamera : MonoBehaviour {
 		// focus to the character.
 		if (col.name == "CamLookPos") {																	//視点目標地点に触れた場合
 			cantMove = true;
-			SingletonMonoBehaviour<TutorialScript>.Instance.FoundPockle ();
+			TutorialScript.Instance.FoundPockle ();
 			// Only the collider is destroyed, so the object stays available to later
 			// GameObject.Find calls on the same name.
 			Destroy (col);
@@ -118,7 +118,7 @@ public class TutorialMoveCamera : MonoBehaviour {
 					if (holdCountTimer >= holdTime) {
 						boolHold = true;																//2指目がホールドしていると判定
 						touchMark.SetActive (false);
-						SingletonMonoBehaviour<TutorialScript>.Instance.HandMarkMove(2);										//左スワイプのHPを表示
+						TutorialScript.Instance.HandMarkMove(2);										//左スワイプのHPを表示
 					}
 				}
 
@@ -198,7 +198,7 @@ public class TutorialMoveCamera : MonoBehaviour {
 		if (Input.GetMouseButtonUp (0)) {
 			// Fires on every release, even with movement disabled; TutorialScript ignores it
 			// unless the hand tutorial is active.
-			SingletonMonoBehaviour<TutorialScript>.Instance.HandMarkMove (1);
+			TutorialScript.Instance.HandMarkMove (1);
 		}
 
 		//フォーカスなし
@@ -257,7 +257,7 @@ public class TutorialMoveCamera : MonoBehaviour {
 				aimingMark.SetActive (false);
 
 				if (!cantMove) {
-					SingletonMonoBehaviour<TutorialScript>.Instance.StopCameraForTap ();
+					TutorialScript.Instance.StopCameraForTap ();
 				}
 				cantMove = true;
 
@@ -293,7 +293,7 @@ public class TutorialMoveCamera : MonoBehaviour {
 	//画面をドラッグしていて当たり判定に触れた場合
 	void OnCollisionEnter(Collision col){
 		boolHit = true;
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_hit_wall);
+		SoundManager.Instance.PlaySE(SoundManager.Instance.SE_hit_wall);
 
 		// On hitting the floor, the press point's Y is reset to the current finger, zeroing
 		// vertical drag so the rig stops pressing downward.

@@ -76,7 +76,7 @@ public class TutorialScript : SingletonMonoBehaviour<TutorialScript> {
 		MainCameraParent.GetComponent<TutorialMoveCamera> ().enabled = false;
 
 		//タッチ操作無効
-		SingletonMonoBehaviour<TutorialTouchManager>.Instance.enabled = false;
+		TutorialTouchManager.Instance.enabled = false;
 
 
 
@@ -94,7 +94,7 @@ public class TutorialScript : SingletonMonoBehaviour<TutorialScript> {
 		// Starts the room in near-darkness; RoomLightOn later raises the ambient colour.
 		RenderSettings.ambientLight = new Color(wlightR, wlightG, wlightB);
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayStopSE (SingletonMonoBehaviour<SoundManager>.Instance.SE_levelup, true);
+		SoundManager.Instance.PlayStopSE (SoundManager.Instance.SE_levelup, true);
 		// Auto-advances after 8.8 s; StartTutorial cancels this Invoke so calling it early from a
 		// button does not run it twice.
 		Invoke ("StartTutorial", 8.8f);
@@ -102,14 +102,14 @@ public class TutorialScript : SingletonMonoBehaviour<TutorialScript> {
 
 	public void StartTutorial () {
 		CancelInvoke("StartTutorial");
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayStopSE (SingletonMonoBehaviour<SoundManager>.Instance.SE_levelup, false);
+		SoundManager.Instance.PlayStopSE (SoundManager.Instance.SE_levelup, false);
 		ProloguePanel.SetActive (false);
 
 		//BGM開始
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayBGM(SingletonMonoBehaviour<SoundManager>.Instance.BGM_zukan);
+		SoundManager.Instance.PlayBGM(SoundManager.Instance.BGM_zukan);
 
 		//最初の会話開始
-		SingletonMonoBehaviour<TextManager>.Instance.DisplayText(0, 3);
+		TextManager.Instance.DisplayText(0, 3);
 	}
 
 	// Update is called once per frame
@@ -125,8 +125,8 @@ public class TutorialScript : SingletonMonoBehaviour<TutorialScript> {
 				// Resets the camera before the next dialogue so the pan does not continue from the
 				// close-up field of view.
 				SetCameraDefPos ();
-				SingletonMonoBehaviour<TextManager>.Instance.DisplayText (31, 33);
-				SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_spring5);
+				TextManager.Instance.DisplayText (31, 33);
+				SoundManager.Instance.PlaySE(SoundManager.Instance.SE_spring5);
 				Invoke ("playBGM", 2);
 			}
 
@@ -142,7 +142,7 @@ public class TutorialScript : SingletonMonoBehaviour<TutorialScript> {
 
 	//メイン画面に遷移
 	public void TransitionMain () {
-		StartCoroutine (SingletonMonoBehaviour<TransitionManager>.Instance.AnimTransition (false));
+		StartCoroutine (TransitionManager.Instance.AnimTransition (false));
 		// The one-second delay lets the transition animation play before the scene is replaced.
 		Invoke ("TransitionMain2", 1);
 	}
@@ -154,20 +154,20 @@ public class TutorialScript : SingletonMonoBehaviour<TutorialScript> {
 
 	//忙しいほどのBGMOff（↓長いから省略）
 	public void pauseBGM () {
-		SingletonMonoBehaviour<SoundManager>.Instance.PauseBGM();
+		SoundManager.Instance.PauseBGM();
 	}
 		
 	//BGMストップ
 	public void stopBGM() {
-		SingletonMonoBehaviour<SoundManager>.Instance.StopBGM();
+		SoundManager.Instance.StopBGM();
 	}
 	//図鑑のBGM（↓同上）
 	public void playBGM() {
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayBGM(SingletonMonoBehaviour<SoundManager>.Instance.BGM_zukan);
+		SoundManager.Instance.PlayBGM(SoundManager.Instance.BGM_zukan);
 	}
 	//女神のBGM（↓同上）
 	public void playBGM_God() {
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayBGM(SingletonMonoBehaviour<SoundManager>.Instance.BGM_god);
+		SoundManager.Instance.PlayBGM(SoundManager.Instance.BGM_god);
 	}
 
 
@@ -198,7 +198,7 @@ public class TutorialScript : SingletonMonoBehaviour<TutorialScript> {
 
 	//帰宅
 	public void GoHome () {
-		SingletonMonoBehaviour<TextManager>.Instance.DisplayText(10, 30);
+		TextManager.Instance.DisplayText(10, 30);
 		CreateHaramaki ();
 	}
 
@@ -243,7 +243,7 @@ public class TutorialScript : SingletonMonoBehaviour<TutorialScript> {
 
 		roomLight.SetActive (true);
 		entranceLight.SetActive (false);		//玄関ライトオフ
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE (SingletonMonoBehaviour<SoundManager>.Instance.SE_light);
+		SoundManager.Instance.PlaySE (SoundManager.Instance.SE_light);
 
 		wlightR = r;
 		wlightG = g;
@@ -255,14 +255,14 @@ public class TutorialScript : SingletonMonoBehaviour<TutorialScript> {
 	//ポテチ1枚
 	public void PotatoSound() {
 		FontSizeUp50();
-		SingletonMonoBehaviour<SoundManager>.Instance.StopBGM();
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE (SingletonMonoBehaviour<SoundManager>.Instance.SE_chips);
+		SoundManager.Instance.StopBGM();
+		SoundManager.Instance.PlaySE (SoundManager.Instance.SE_chips);
 	}
 
 
 	//ホラー音
 	public void HorrorSound() {
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE (SingletonMonoBehaviour<SoundManager>.Instance.SE_horror);
+		SoundManager.Instance.PlaySE (SoundManager.Instance.SE_horror);
 	}
 
 
@@ -292,35 +292,35 @@ public class TutorialScript : SingletonMonoBehaviour<TutorialScript> {
 
 		// Dialogue panel stops taking raycasts so touches reach the camera; FoundPockle turns this
 		// back on.
-		SingletonMonoBehaviour<TextManager>.Instance.NovelPanel.GetComponent<Image>().raycastTarget = false;
+		TextManager.Instance.NovelPanel.GetComponent<Image>().raycastTarget = false;
 	}
 	//ポックルを見つけた
 	public void FoundPockle () {
-		SingletonMonoBehaviour<TextManager>.Instance.DisplayText (34, 36);
+		TextManager.Instance.DisplayText (34, 36);
 
-		SingletonMonoBehaviour<TextManager>.Instance.NovelPanel.GetComponent<Image>().raycastTarget = true;
+		TextManager.Instance.NovelPanel.GetComponent<Image>().raycastTarget = true;
 	}
 
 
 	//タッチを有効にする
 	public void EnableTouch () {
-		SingletonMonoBehaviour<TutorialTouchManager>.Instance.enabled = true;
+		TutorialTouchManager.Instance.enabled = true;
 	}
 
 
 	//見えているポックルでポックルを掴もうとする
 	public void PickPockle_1 () {
-		SingletonMonoBehaviour<TextManager>.Instance.DisplayText(37, 37);
+		TextManager.Instance.DisplayText(37, 37);
 	}
 
 	//部屋中を飛び回る
 	public void PickPockle_2 () {
-		SingletonMonoBehaviour<TextManager>.Instance.DisplayText(38, 38);
+		TextManager.Instance.DisplayText(38, 38);
 	}
 
 	//プラモデルを取り出す
 	public void PickPockle_3 () {
-		SingletonMonoBehaviour<TextManager>.Instance.DisplayText(39, 44);
+		TextManager.Instance.DisplayText(39, 44);
 
 		CreateGod ();
 	}
@@ -389,9 +389,9 @@ public class TutorialScript : SingletonMonoBehaviour<TutorialScript> {
 
 	//女神のBGMと会話開始
 	void GodBGM () {
-		SingletonMonoBehaviour<TextManager>.Instance.DisplayText(45, 90);
-		SingletonMonoBehaviour<SoundManager>.Instance.StopBGM();
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_god);
+		TextManager.Instance.DisplayText(45, 90);
+		SoundManager.Instance.StopBGM();
+		SoundManager.Instance.PlaySE(SoundManager.Instance.SE_god);
 		Invoke ("playBGM_God", 3);
 	}
 
@@ -406,7 +406,7 @@ public class TutorialScript : SingletonMonoBehaviour<TutorialScript> {
 
 	//スプレー表示かつジェスチャー
 	void ShowSpray () {
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE (SingletonMonoBehaviour<SoundManager>.Instance.SE_delete2);
+		SoundManager.Instance.PlaySE (SoundManager.Instance.SE_delete2);
 		spray.SetActive (true);
 
 		iTween.RotateTo (spray, iTween.Hash(
@@ -461,7 +461,7 @@ public class TutorialScript : SingletonMonoBehaviour<TutorialScript> {
 		handMark.SetActive (true);
 		isHandTutorial = true;
 
-		SingletonMonoBehaviour<TextManager>.Instance.NovelPanel.GetComponent<Image>().raycastTarget = false;
+		TextManager.Instance.NovelPanel.GetComponent<Image>().raycastTarget = false;
 
 
 	}
@@ -478,7 +478,7 @@ public class TutorialScript : SingletonMonoBehaviour<TutorialScript> {
 			case 1:
 				Hold.SetActive (true);
 				Slide.SetActive (false);
-				SingletonMonoBehaviour<TextManager>.Instance.DisplayText (88, 88);
+				TextManager.Instance.DisplayText (88, 88);
 
 				iTween.Stop (handMark);
 				// Resets to a fixed anchor because the drag loop shifts the mark by relative
@@ -488,7 +488,7 @@ public class TutorialScript : SingletonMonoBehaviour<TutorialScript> {
 			case 2:
 				Hold.SetActive (false);
 				Slide.SetActive (true);
-				SingletonMonoBehaviour<TextManager>.Instance.DisplayText (89, 89);
+				TextManager.Instance.DisplayText (89, 89);
 
 				horizontalMove ();
 				break;
@@ -547,7 +547,7 @@ public class TutorialScript : SingletonMonoBehaviour<TutorialScript> {
 
 	//見つからない時のヒント
 	public void ShowHint () {
-		SingletonMonoBehaviour<TextManager>.Instance.DisplayText(160, 160);
+		TextManager.Instance.DisplayText(160, 160);
 	}
 
 	//視点の場所を変える
@@ -581,7 +581,7 @@ public class TutorialScript : SingletonMonoBehaviour<TutorialScript> {
 
 	//2体目のポックルを発見
 	public void Found2ndPockle () {
-		SingletonMonoBehaviour<TextManager>.Instance.NovelPanel.GetComponent<Image>().raycastTarget = true;
+		TextManager.Instance.NovelPanel.GetComponent<Image>().raycastTarget = true;
 		HintBtn.SetActive (false);
 		CamPosBtn.SetActive (false);
 
@@ -591,11 +591,11 @@ public class TutorialScript : SingletonMonoBehaviour<TutorialScript> {
 		float tmpTargetDis = Vector3.Distance (MainCameraParent.transform.position, targetTransform.position);
 		if (tmpTargetDis > 2) {
 			//まだちょっと距離がある場合
-			SingletonMonoBehaviour<TextManager>.Instance.DisplayText (165, 166);
+			TextManager.Instance.DisplayText (165, 166);
 			handMark.SetActive (false);
 		} else {
 			//このまま見つめるように誘導
-			SingletonMonoBehaviour<TextManager>.Instance.DisplayText (170, 171);
+			TextManager.Instance.DisplayText (170, 171);
 			handMark.SetActive (false);
 		}
 
@@ -605,12 +605,12 @@ public class TutorialScript : SingletonMonoBehaviour<TutorialScript> {
 	//タップ警告
 	public void StopCameraForTap () {
 		//ハンドマークも消えるからヒントもここに
-		SingletonMonoBehaviour<TextManager>.Instance.DisplayText (175, 175);
+		TextManager.Instance.DisplayText (175, 175);
 	}
 
 	//ミッションコンプリート
 	public void CompleteMission () {
-		SingletonMonoBehaviour<TextManager>.Instance.DisplayText(90, 101);
+		TextManager.Instance.DisplayText(90, 101);
 	}
 
 
@@ -642,7 +642,7 @@ public class TutorialScript : SingletonMonoBehaviour<TutorialScript> {
 	//ハートゲットして、戻ったらカメラ縮小してポックルに触りましょう
 	public void GetAllHeart () {
 		handMark.SetActive (false);
-		SingletonMonoBehaviour<TextManager>.Instance.DisplayText(102, 140);
+		TextManager.Instance.DisplayText(102, 140);
 
 		AinimgMark.GetComponent<Image> ().enabled = false;
 		MainCameraParent.GetComponent<TutorialMoveCamera> ().targetPockle = GameObject.Find ("CamLookPos");
@@ -656,10 +656,10 @@ public class TutorialScript : SingletonMonoBehaviour<TutorialScript> {
 
 	//女神を消す
 	public void DeleteGod () {
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_delete1);
+		SoundManager.Instance.PlaySE(SoundManager.Instance.SE_delete1);
 		// Hidden at once, with smoke spawned at it, then destroyed after one second.
 		GOD.SetActive (false);
-		SingletonMonoBehaviour<TutorialTouchManager>.Instance.createParticle(SingletonMonoBehaviour<TutorialTouchManager>.Instance.Particle_smoke, GOD, 1);
+		TutorialTouchManager.Instance.createParticle(TutorialTouchManager.Instance.Particle_smoke, GOD, 1);
 		Destroy (GOD, 1);
 	}
 

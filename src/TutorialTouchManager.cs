@@ -126,9 +126,9 @@ public class TutorialTouchManager : SingletonMonoBehaviour<TutorialTouchManager>
         switch (userObj.GetComponent<TutorialCharacterMotion>().touchCount)
         {
             case 1:
-                SingletonMonoBehaviour<TutorialScript>.Instance.PickPockle_1();
+                TutorialScript.Instance.PickPockle_1();
 
-                SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_duck1);
+                SoundManager.Instance.PlaySE(SoundManager.Instance.SE_duck1);
 
                 createParticle(Particle_shock, userObj, 1);
 
@@ -142,9 +142,9 @@ public class TutorialTouchManager : SingletonMonoBehaviour<TutorialTouchManager>
 
                 createParticle(Particle_sweat, userObj, 15);
 
-                SingletonMonoBehaviour<TutorialScript>.Instance.PickPockle_2();
+                TutorialScript.Instance.PickPockle_2();
 
-                SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_duck4);
+                SoundManager.Instance.PlaySE(SoundManager.Instance.SE_duck4);
 
                 iTween.ShakeScale(userObj, iTween.Hash("amount", Vector3.one * 0.02f, "time", 0.8f));
 
@@ -154,9 +154,9 @@ public class TutorialTouchManager : SingletonMonoBehaviour<TutorialTouchManager>
 
                 createParticle(Particle_sweat, userObj, 30);
 
-                SingletonMonoBehaviour<TutorialScript>.Instance.PickPockle_2();
+                TutorialScript.Instance.PickPockle_2();
 
-                SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_duck4);
+                SoundManager.Instance.PlaySE(SoundManager.Instance.SE_duck4);
 
                 iTween.ShakeScale(userObj, iTween.Hash("amount", Vector3.one * 0.02f, "time", 0.8f));
 
@@ -166,17 +166,17 @@ public class TutorialTouchManager : SingletonMonoBehaviour<TutorialTouchManager>
 
                 createParticle(Particle_sweat, userObj, 50);
 
-                SingletonMonoBehaviour<TutorialScript>.Instance.PickPockle_2();
+                TutorialScript.Instance.PickPockle_2();
 
-                SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_duck4);
+                SoundManager.Instance.PlaySE(SoundManager.Instance.SE_duck4);
 
                 iTween.ShakeScale(userObj, iTween.Hash("amount", Vector3.one * 0.02f, "time", 0.8f));
 
                 break;
             case 5:
-                SingletonMonoBehaviour<TutorialScript>.Instance.PickPockle_3();
+                TutorialScript.Instance.PickPockle_3();
 
-                SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_delete1);
+                SoundManager.Instance.PlaySE(SoundManager.Instance.SE_delete1);
 
                 createParticle(Particle_smoke, userObj, 1);
 
@@ -192,14 +192,14 @@ public class TutorialTouchManager : SingletonMonoBehaviour<TutorialTouchManager>
             case 6:
                 LookAtCam();
 
-                SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_duck1);
+                SoundManager.Instance.PlaySE(SoundManager.Instance.SE_duck1);
 
-                SingletonMonoBehaviour<TutorialScript>.Instance.isHandTutorial = false;
-                SingletonMonoBehaviour<TutorialScript>.Instance.Found2ndPockle();
+                TutorialScript.Instance.isHandTutorial = false;
+                TutorialScript.Instance.Found2ndPockle();
                 break;
             case 7:
             case 8:
-                SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_spray);
+                SoundManager.Instance.PlaySE(SoundManager.Instance.SE_spray);
 
                 createParticle(Particle_spray, userObj, 20);
 
@@ -207,7 +207,7 @@ public class TutorialTouchManager : SingletonMonoBehaviour<TutorialTouchManager>
 
                 break;
             case 9:
-                SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_delete1);
+                SoundManager.Instance.PlaySE(SoundManager.Instance.SE_delete1);
 
                 createParticle(Particle_smoke, userObj, 1);
 
@@ -218,7 +218,7 @@ public class TutorialTouchManager : SingletonMonoBehaviour<TutorialTouchManager>
 
                 selectedGameObject = null;
                 cameraObj.GetComponent<TutorialMoveCamera>().targetPockle = null;
-                SingletonMonoBehaviour<TutorialScript>.Instance.CompleteMission();
+                TutorialScript.Instance.CompleteMission();
                 break;
         }
     }

@@ -25,7 +25,7 @@ public class VolumeChanger : MonoBehaviour
             _slider.onValueChanged.AddListener((value) =>
             {
                 PlayerPrefs.SetFloat("SETTING_BGM_VOLUME", value);
-                SingletonMonoBehaviour<SoundManager>.Instance.audioBGM.volume = value * 0.1f;
+                SoundManager.Instance.audioBGM.volume = value * 0.1f;
                 volumeText.text = (int)PlayerPrefs.GetFloat("SETTING_BGM_VOLUME") * 10 + "%";
             });
         }
@@ -40,7 +40,7 @@ public class VolumeChanger : MonoBehaviour
             _slider.onValueChanged.AddListener((value) =>
             {
                 PlayerPrefs.SetFloat("SETTING_SE_VOLUME", value);
-                SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_duck1);
+                SoundManager.Instance.PlaySE(SoundManager.Instance.SE_duck1);
                 volumeText.text = (int)PlayerPrefs.GetFloat("SETTING_SE_VOLUME") * 10 + "%";
             });
         }

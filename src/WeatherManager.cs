@@ -56,7 +56,7 @@ public class WeatherManager : SingletonMonoBehaviour<WeatherManager>
 	public void ChangeWeather(){
 		// At level 3 or below the clock is ignored and the room is always shown at 20:00, so the
 		// night band, room lamp and night skybox always apply.
-		if(SingletonMonoBehaviour<DataManager>.Instance.level<=3){
+		if(DataManager.Instance.level<=3){
 			TimeHour = 20;
 			TimeMinute = 0;
 			ChangeCurtain();
@@ -222,7 +222,7 @@ public class WeatherManager : SingletonMonoBehaviour<WeatherManager>
 	//ルームライトボタン
 	public void LightOnOff(){
 		// The switch sound plays even in daytime, when nothing else changes.
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_switch);
+		SoundManager.Instance.PlaySE(SoundManager.Instance.SE_switch);
 		// Toggles between lamp-on (warm ambient) and lamp-off (dark blue, TV light on), using the
 		// same colours as the two night bands.
 		if (weatherTime >= 1140||weatherTime < 360){
@@ -247,7 +247,7 @@ public class WeatherManager : SingletonMonoBehaviour<WeatherManager>
 				sunLight.SetActive(false);
 				roomLight.SetActive(true);
 				tvLight.SetActive(false);
-				SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_light);
+				SoundManager.Instance.PlaySE(SoundManager.Instance.SE_light);
 			}
 			//色変化
 			wlightR = r;

@@ -17,17 +17,17 @@ public class WebViewManager : SingletonMonoBehaviour<WebViewManager>
 	public void OpenCredit(){
 		// The four strings passed are one title per language, in the order the translation helper
 		// expects.
-		OpenURL(MivanixServerPath+"Webview/credit",SingletonMonoBehaviour<SystemManager>.Instance.StringTranslationText("クレジット","CREDIT","CREDIT","CREDIT"));
+		OpenURL(MivanixServerPath+"Webview/credit",SystemManager.Instance.StringTranslationText("クレジット","CREDIT","CREDIT","CREDIT"));
 	}
 	
 	//新着・アップデート情報を表示
 	public void OpenNewInfo(){
-		OpenURL(MivanixServerPath+"Webview/newinfo",SingletonMonoBehaviour<SystemManager>.Instance.StringTranslationText("新着情報","NEWS","新到信息","NEWS"));
+		OpenURL(MivanixServerPath+"Webview/newinfo",SystemManager.Instance.StringTranslationText("新着情報","NEWS","新到信息","NEWS"));
 	}
 	
 	//操作説明
 	public void OpenHelp_Room(){
-		OpenURL(MivanixServerPath+"Webview/help_room",SingletonMonoBehaviour<SystemManager>.Instance.StringTranslationText("操作説明","CONTROL YOURSELF","控制方式","CONTROL YOURSELF"));
+		OpenURL(MivanixServerPath+"Webview/help_room",SystemManager.Instance.StringTranslationText("操作説明","CONTROL YOURSELF","控制方式","CONTROL YOURSELF"));
 	}
 	
 	//Mivanixホームページ
@@ -42,7 +42,7 @@ public class WebViewManager : SingletonMonoBehaviour<WebViewManager>
 		// The banner is hidden only in the "Main" scene, where the ad manager is expected to be
 		// present.
 		if(SceneManager.GetActiveScene().name=="Main"){
-			SingletonMonoBehaviour<AdManager>.Instance.HideBanner();
+			AdManager.Instance.HideBanner();
 		}
 
 		webViewTitle.text = _title;
@@ -68,7 +68,7 @@ public class WebViewManager : SingletonMonoBehaviour<WebViewManager>
 		_webView.Load();
 		//リロード
 		_webView.Reload();
-		SingletonMonoBehaviour<SoundManager>.Instance.PauseBGM();
+		SoundManager.Instance.PauseBGM();
 	}
 	
 	//WebViewを閉じる関数
@@ -83,7 +83,7 @@ public class WebViewManager : SingletonMonoBehaviour<WebViewManager>
 			Destroy(_webView);
 			_webView = null;
 		}
-		SingletonMonoBehaviour<SoundManager>.Instance.PauseBGM();
+		SoundManager.Instance.PauseBGM();
 	}
 	
 	//外部URLへ飛ばす場合はこの関数
@@ -110,7 +110,7 @@ public class WebViewManager : SingletonMonoBehaviour<WebViewManager>
 		if (webView == _webView) {
 			_webView = null;
 			// Resumes the music OpenURL paused, as CloseWebView does.
-			SingletonMonoBehaviour<SoundManager>.Instance.PauseBGM();
+			SoundManager.Instance.PauseBGM();
 			return true;
 		}
 		return false;

@@ -11,17 +11,17 @@ public class ZukanBoxInfo : MonoBehaviour {
     {
         // Same rule as the list cells: 0 or less hides the model, and exactly 1 keeps the New
         // badge.
-        int PockleFind = SingletonMonoBehaviour<DataManager>.Instance.pockleData[PockleNo];
+        int PockleFind = DataManager.Instance.pockleData[PockleNo];
         if (PockleFind <= 0)
         {
             myPockle.SetActive(false);
         }
         else
         {
-            SingletonMonoBehaviour<ChangeTex>.Instance.SelectTexture(myPockle, PockleNo);
+            ChangeTex.Instance.SelectTexture(myPockle, PockleNo);
             // Same 180° Y turn that DisplayPockle gives the detail model.
             myPockle.transform.localEulerAngles = new Vector3(0, 180, 0);
-            string _name = SingletonMonoBehaviour<ZukanScript>.Instance.GetPockleName(PockleNo);
+            string _name = ZukanScript.Instance.GetPockleName(PockleNo);
             transform.FindChild("Name").GetComponent<Text>().text = _name;
         }
 
@@ -37,10 +37,10 @@ public class ZukanBoxInfo : MonoBehaviour {
     /// </summary>
     public void DisplayDetail()//DisplayPocleスクリプト
     {
-        int PockleFind = SingletonMonoBehaviour<DataManager>.Instance.pockleData[PockleNo];
+        int PockleFind = DataManager.Instance.pockleData[PockleNo];
         if (PockleFind > 0)
         {
-            SingletonMonoBehaviour<ZukanScript>.Instance.DisplayPockle(PockleNo);
+            ZukanScript.Instance.DisplayPockle(PockleNo);
         }
     }
 }

@@ -46,8 +46,8 @@ public class ZukanScript : SingletonMonoBehaviour<ZukanScript>
     void Start()
     {
         Debug.Log("図鑑のStart");
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayBGM(SingletonMonoBehaviour<SoundManager>.Instance.BGM_zukan);
-        SingletonMonoBehaviour<AdManager>.Instance.ShowBanner();
+        SoundManager.Instance.PlayBGM(SoundManager.Instance.BGM_zukan);
+        AdManager.Instance.ShowBanner();
         // false keeps the tab switch sound silent on entry.
         ShowPockleScrollView(false);
         DetailPanel.SetActive(false);//ズーム前は当然DetailPanel見えない
@@ -57,7 +57,7 @@ public class ZukanScript : SingletonMonoBehaviour<ZukanScript>
         // entries.
         for (int j = 1; j <= 36; j++)//発見率を求めて充当
         {
-            if (SingletonMonoBehaviour<DataManager>.Instance.pockleData[j] > 0)
+            if (DataManager.Instance.pockleData[j] > 0)
             {
                 FoundValue++;
             }
@@ -75,7 +75,7 @@ public class ZukanScript : SingletonMonoBehaviour<ZukanScript>
         {
             if (Time.timeScale == 0)//ズーム想定
             {
-                SingletonMonoBehaviour<ScreenShotManager>.Instance.TakePicture();//ポーズ中に押すとスクリーンショットとる
+                ScreenShotManager.Instance.TakePicture();//ポーズ中に押すとスクリーンショットとる
             }
             else
             {
@@ -91,7 +91,7 @@ public class ZukanScript : SingletonMonoBehaviour<ZukanScript>
                     }
                     else
                     {
-                        SingletonMonoBehaviour<SystemManager>.Instance.ChangeScean("Main");
+                        SystemManager.Instance.ChangeScean("Main");
                     }
                 }
             }
@@ -100,7 +100,7 @@ public class ZukanScript : SingletonMonoBehaviour<ZukanScript>
 
     public void ShowPockleScrollView(bool _sound)
     {
-        if (_sound == true)SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_switch);
+        if (_sound == true)SoundManager.Instance.PlaySE(SoundManager.Instance.SE_switch);
         // The shown tab is opaque, and the other is faded to alpha 200/255, about 0.78.
         UnityEngine.Color col = new UnityEngine.Color(1f, 1f, 1f, (200f / 255f));
         UnityEngine.Color col_notReady = new UnityEngine.Color(1f, 1f, 1f, 1);
@@ -118,7 +118,7 @@ public class ZukanScript : SingletonMonoBehaviour<ZukanScript>
 
     public void ShowFoodScrollView(bool _sound)
     {
-        if (_sound == true) SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SingletonMonoBehaviour<SoundManager>.Instance.SE_switch);
+        if (_sound == true) SoundManager.Instance.PlaySE(SoundManager.Instance.SE_switch);
         UnityEngine.Color col = new UnityEngine.Color(1f, 1f, 1f, (200f / 255f));
         UnityEngine.Color col_notReady = new UnityEngine.Color(1f, 1f, 1f, 1);
         PockleScrollView.SetActive(false);
@@ -150,7 +150,7 @@ public class ZukanScript : SingletonMonoBehaviour<ZukanScript>
         int pt = PockleFile.sheets[0].list[No].Heart * 10; //pocle数値定義
         heartPt.GetComponent<Text>().text = pt + " pt";
         // Shows the raw pockleData value for this number.
-        findPt.GetComponent<Text>().text = SingletonMonoBehaviour<DataManager>.Instance.pockleData[No] + "";//オジさん数値定義
+        findPt.GetComponent<Text>().text = DataManager.Instance.pockleData[No] + "";//オジさん数値定義
 
         // The tabs stay hidden until DeletePockle restores them.
         PockleTab.SetActive(false);//詳細を表示するのでtab消す

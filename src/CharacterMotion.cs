@@ -156,7 +156,7 @@ public class CharacterMotion : MonoBehaviour {
 					transform.localPosition = new Vector3(transform.localPosition.x,5.1f,transform.localPosition.z);
 					if(!isSweat){
 						isSweat = true;
-						GameObject sweat = Instantiate(TouchManager.Instance.Particle_sweat) as GameObject;
+						GameObject sweat = Instantiate(TouchManager.Instance.Particle_sweat);
 						sweat.transform.position = transform.position + Vector3.up*0.1f;
 						sweat.transform.parent = transform;
 						sweat.GetComponent<ParticleSystem>().Play();
@@ -190,7 +190,7 @@ public class CharacterMotion : MonoBehaviour {
 				animator.SetBool("Sleep",true);
 				//風船を生成
 				if(balloon==null){
-					balloon = Instantiate(balloonModel) as GameObject;
+					balloon = Instantiate(balloonModel);
 					balloon.transform.parent = transform.Find("metarig/hips/spine/neck/head/nose").gameObject.transform;
 					balloon.transform.position = transform.Find("metarig/hips/spine/neck/head/nose").gameObject.transform.position;
 					balloon.transform.eulerAngles = transform.eulerAngles;

@@ -483,7 +483,7 @@ public class MainScript : SingletonMonoBehaviour<MainScript>
 		// Scatters 100 money models in a box from -2 to 2 on x and z and 6 to 8 on y, each with a
 		// random rotation.
 		for( int i=1; i<=100; i++ ){
-			GameObject money = Instantiate(MoneyModel) as GameObject;
+			GameObject money = Instantiate(MoneyModel);
 			money.transform.parent = this.transform;
 			money.transform.position = new Vector3(UnityEngine.Random.Range(-2f,2f), UnityEngine.Random.Range(6f,8f), UnityEngine.Random.Range(-2f,2f));
 			money.transform.eulerAngles = new Vector3(UnityEngine.Random.Range(0f,360f), UnityEngine.Random.Range(0f,360f), UnityEngine.Random.Range(0f,360f));
@@ -496,7 +496,7 @@ public class MainScript : SingletonMonoBehaviour<MainScript>
 	}
 
 	public void ShowMoney(){
-		GameObject image = Instantiate(Money2D) as GameObject;
+		GameObject image = Instantiate(Money2D);
 		iTween.ScaleTo(image, iTween.Hash("x",33,"y",33,"z",33,"time",1.0f, "easeType","easeInOutQuad", "loopType","pingPong"));
 		this.FontSizeUp50();
         SoundManager.Instance.StopBGM();
@@ -507,11 +507,11 @@ public class MainScript : SingletonMonoBehaviour<MainScript>
         SoundManager.Instance.PlayBGM(SoundManager.Instance.BGM_god);
 		GameObject player = Camera.main.transform.parent.gameObject;
 		ItemManager.Instance.RainbowScreen.SetActive(false);
-		GameObject oba = Instantiate(PockleManager.Instance.pockleModel) as GameObject;
+		GameObject oba = Instantiate(PockleManager.Instance.pockleModel);
 		oba.name = "obapockle";
 		oba.transform.parent = PockleManager.Instance.pockleFolder.transform;
 		oba.transform.FindChild("BODY").GetComponent<Renderer>().material.mainTexture = ChangeTex.Instance.tex[0];
-		GameObject head = Instantiate(ChangeTex.Instance.head[17]) as GameObject;
+		GameObject head = Instantiate(ChangeTex.Instance.head[17]);
 		head.transform.FindChild("BODY").GetComponent<Renderer>().material.mainTexture = ChangeTex.Instance.tex[17];
 		head.transform.parent = oba.transform.Find("metarig/hips/spine/neck/head").gameObject.transform;
 		head.transform.position = oba.transform.position + new Vector3(0,0.05f,0);
@@ -599,7 +599,7 @@ public class MainScript : SingletonMonoBehaviour<MainScript>
                     EndingPockleName.GetComponent<Text>().text = PockleFile.sheets[0].list[apperNo].Name_En;
                     break;
             }
-			GameObject pockle = Instantiate(PockleManager.Instance.pockleModel) as GameObject;
+			GameObject pockle = Instantiate(PockleManager.Instance.pockleModel);
             pockle.transform.parent = PockleManager.Instance.pockleFolder.transform;
             pockle.name = "pockle"+apperNo;
 			ChangeTex.Instance.SelectTexture(pockle, apperNo);

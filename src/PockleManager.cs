@@ -192,7 +192,7 @@ public class PockleManager : SingletonMonoBehaviour<PockleManager>{
 			// CharacterController are removed, it floats, and this manager stops updating.
 			pockleValueNow ++;
 			instantPockleNo = 36;
-			GameObject _instant = Instantiate(pockleModel) as GameObject;
+			GameObject _instant = Instantiate(pockleModel);
 			_instant.transform.parent = pockleFolder.transform;
 			_instant.name = "pockle" + instantPockleNo;
 			GetComponent<ChangeTex>().SelectTexture(_instant, instantPockleNo);
@@ -232,7 +232,7 @@ public class PockleManager : SingletonMonoBehaviour<PockleManager>{
 		}
 		
 		
-		GameObject instant = Instantiate(pockleModel) as GameObject;
+		GameObject instant = Instantiate(pockleModel);
 		instant.transform.parent = pockleFolder.transform;
 		instant.name = "pockle" + instantPockleNo;
 		GetComponent<ChangeTex>().SelectTexture(instant, instantPockleNo);
@@ -292,7 +292,7 @@ public class PockleManager : SingletonMonoBehaviour<PockleManager>{
 			instant.transform.position = NewPocklePos(instantPockleNo);
 		} else if(instantPockleNo == 35 && !isKingHouseApper){
 			isKingHouseApper = true;
-			GameObject _instant = Instantiate(KingHouseModel) as GameObject;
+			GameObject _instant = Instantiate(KingHouseModel);
 			instant.transform.position = NewPocklePos(instantPockleNo);
 			instant.transform.eulerAngles = NewPockleAngle(instantPockleNo);
 			instant.GetComponent<CharacterMotion>().enabled = false;
@@ -321,7 +321,7 @@ public class PockleManager : SingletonMonoBehaviour<PockleManager>{
 			instantPockleNo = i;
 			
 			
-			GameObject instant = Instantiate(pockleModel) as GameObject;
+			GameObject instant = Instantiate(pockleModel);
 			instant.transform.parent = pockleFolder.transform;
 			instant.name = "pockle" + instantPockleNo;
 			GetComponent<ChangeTex>().SelectTexture(instant, instantPockleNo);

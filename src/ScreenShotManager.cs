@@ -179,7 +179,7 @@ public class ScreenShotManager : SingletonMonoBehaviour<ScreenShotManager> {
 		
 		
 		//画面の縦横比に合わせて表示サイズを設定
-		float _val = (float)Screen.width / (float)Screen.height;
+		float _val = (float)Screen.width / Screen.height;
 		// Shown 512 high, with the width following the screen: a 1080 by 1920 screen gives 288 by
 		// 512, and the frame is 10 larger each way.
 		int _h = 512;

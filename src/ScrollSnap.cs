@@ -143,7 +143,7 @@ public class ScrollSnap : MonoBehaviour, IBeginDragHandler, IEndDragHandler
     {
         int total = 0;
         // Only direct children with activeSelf set count as pages.
-        foreach (Transform tf in GetComponent<ScrollRect>().content.gameObject.transform as Transform)
+        foreach (Transform tf in GetComponent<ScrollRect>().content)
         {
             if (tf.gameObject.activeSelf)
             {

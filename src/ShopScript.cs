@@ -57,11 +57,11 @@ public class ShopScript : SingletonMonoBehaviour<ShopScript>
         DataManager.Instance.point_Text.GetComponent<Text>().text = DataManager.Instance.instantPoint.ToString() + "pt";
 
         //神仕様に
-        GameObject god = Instantiate(godModel) as GameObject;
+        GameObject god = Instantiate(godModel);
         god.name = "GOD";
         god.transform.FindChild("BODY").GetComponent<Renderer>().material.mainTexture = godTex;
 
-        GameObject head = Instantiate(godHead) as GameObject;
+        GameObject head = Instantiate(godHead);
         head.transform.FindChild("BODY").GetComponent<Renderer>().material = gold;
         head.transform.FindChild("BODY").GetComponent<Renderer>().material.mainTexture = godTex;
         // Head and face follow the rig's head bone; the path must match the bone names in
@@ -72,20 +72,20 @@ public class ShopScript : SingletonMonoBehaviour<ShopScript>
         head.transform.position = god.transform.position;
         head.transform.localScale = new Vector3(1, 1, 1);
 
-        GameObject face = Instantiate(godFace) as GameObject;
+        GameObject face = Instantiate(godFace);
         face.transform.FindChild("BODY").GetComponent<Renderer>().material.mainTexture = godTex;
         face.transform.parent = god.transform.Find("metarig/hips/spine/neck/head").gameObject.transform;
         face.transform.position = god.transform.position;
         face.transform.localScale = new Vector3(1, 1, 1);
 
-        GameObject body = Instantiate(godBody) as GameObject;
+        GameObject body = Instantiate(godBody);
         body.transform.FindChild("BODY").GetComponent<Renderer>().material = gold;
         body.transform.FindChild("BODY").GetComponent<Renderer>().material.mainTexture = godTex;
         body.transform.parent = god.transform.Find("metarig/hips").gameObject.transform;
         body.transform.position = god.transform.position;
         body.transform.localScale = new Vector3(1, 1, 1);
 
-        GameObject hand = Instantiate(godHand) as GameObject;
+        GameObject hand = Instantiate(godHand);
         hand.transform.FindChild("BODY").GetComponent<Renderer>().material.mainTexture = godTex;
         hand.transform.parent = god.transform.Find("metarig/hips/spine/shoulder_R/upper_arm_R/forearm_R").gameObject.transform;
         hand.transform.position = god.transform.position;

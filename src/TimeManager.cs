@@ -110,7 +110,7 @@ public class TimeManager : SingletonMonoBehaviour<TimeManager> {
 			long magicalTimeRemaining = (DateTime.UtcNow.Ticks - lastMagicalTimeLong) / TimeSpan.TicksPerSecond;
 			// Seconds left out of ten minutes, counted from the saved start, so the countdown goes
 			// on across restarts.
-			magicalTimeCount = (int)Constant.SECOND_10_MINUTE - (int)magicalTimeRemaining;
+			magicalTimeCount = Constant.SECOND_10_MINUTE - (int)magicalTimeRemaining;
 
 			string m = string.Format("{0:D2}", magicalTimeCount / 60);
 			string s = string.Format("{0:D2}", magicalTimeCount % 60);

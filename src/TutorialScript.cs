@@ -207,7 +207,7 @@ public class TutorialScript : SingletonMonoBehaviour<TutorialScript> {
 	void CreateHaramaki() {
 		// The hungry character reuses the god model, renamed "POCKLE" so the camera and MovePockle
 		// can find it by name.
-		GameObject tmpGOD = Instantiate (godModel) as GameObject;
+		GameObject tmpGOD = Instantiate (godModel);
 		tmpGOD.name = "POCKLE";
 		tmpGOD.transform.FindChild("BODY").GetComponent<Renderer>().material.mainTexture = haramakiTex;
 		// Swaps the regular motion component for the tutorial one, with fixed number, heart and
@@ -217,7 +217,7 @@ public class TutorialScript : SingletonMonoBehaviour<TutorialScript> {
 		tmpGOD.GetComponent<TutorialCharacterMotion> ().myPockleHeart = 9;
 		tmpGOD.GetComponent<TutorialCharacterMotion> ().myPocklePower = 3;
 
-		GameObject tmpHead = Instantiate (haramakiHead) as GameObject;
+		GameObject tmpHead = Instantiate (haramakiHead);
 		// The extra head is parented to the head bone so it follows the animation.
 		tmpHead.transform.parent = tmpGOD.transform.Find ("metarig/hips/spine/neck/head").gameObject.transform;
 		tmpHead.transform.position = tmpGOD.transform.position;
@@ -332,13 +332,13 @@ public class TutorialScript : SingletonMonoBehaviour<TutorialScript> {
 	//女神を作る
 	void CreateGod () {
 
-		GameObject tmpGOD = Instantiate (godModel) as GameObject;
+		GameObject tmpGOD = Instantiate (godModel);
 		// Kept in GOD so DeleteGod can remove it without a name lookup.
 		GOD = tmpGOD;
 		tmpGOD.name = "GOD";
 		tmpGOD.transform.FindChild("BODY").GetComponent<Renderer>().material.mainTexture = godTex;
 
-		GameObject tmpHEAD = Instantiate (godHead) as GameObject;
+		GameObject tmpHEAD = Instantiate (godHead);
 		// Assigning the shared gold material first means the texture is set on the renderer's
 		// instance of it.
 		tmpHEAD.transform.FindChild ("BODY").GetComponent<Renderer> ().material = gold;
@@ -347,20 +347,20 @@ public class TutorialScript : SingletonMonoBehaviour<TutorialScript> {
 		tmpHEAD.transform.position = tmpGOD.transform.position;
 		tmpHEAD.transform.localScale = new Vector3 (1, 1, 1);
 
-		GameObject tmpFACE = Instantiate (godFace) as GameObject;
+		GameObject tmpFACE = Instantiate (godFace);
 		tmpFACE.transform.FindChild("BODY").GetComponent<Renderer>().material.mainTexture = godTex;
 		tmpFACE.transform.parent = tmpGOD.transform.Find ("metarig/hips/spine/neck/head").gameObject.transform;
 		tmpFACE.transform.position = tmpGOD.transform.position;
 		tmpFACE.transform.localScale = new Vector3 (1, 1, 1);
 
-		GameObject tmpBODY = Instantiate (godBody) as GameObject;
+		GameObject tmpBODY = Instantiate (godBody);
 		tmpBODY.transform.FindChild ("BODY").GetComponent<Renderer> ().material = gold;
 		tmpBODY.transform.FindChild ("BODY").GetComponent<Renderer> ().material.mainTexture = godTex;
 		tmpBODY.transform.parent = tmpGOD.transform.Find ("metarig/hips").gameObject.transform;
 		tmpBODY.transform.position = tmpGOD.transform.position;
 		tmpBODY.transform.localScale = new Vector3 (1, 1, 1);
 
-		GameObject tmpHAND = Instantiate (godHand) as GameObject;
+		GameObject tmpHAND = Instantiate (godHand);
 		tmpHAND.transform.FindChild("BODY").GetComponent<Renderer>().material.mainTexture = godTex;
 		tmpHAND.transform.parent = tmpGOD.transform.Find ("metarig/hips/spine/shoulder_R/upper_arm_R/forearm_R").gameObject.transform;
 		tmpHAND.transform.position = tmpGOD.transform.position;

@@ -64,7 +64,7 @@ public class ZukanScript : SingletonMonoBehaviour<ZukanScript>
         }
         // Float division keeps integer division from giving 0. Seven found gives 19.44, shown as
         // "19%".
-        CompleteLevel.GetComponent<Text>().text = (int)((float)FoundValue / 36f * 100) + "%";//普通にやるとだめ
+        CompleteLevel.GetComponent<Text>().text = (int)(FoundValue / 36f * 100) + "%";//普通にやるとだめ
     }
 
     void Update()
@@ -138,7 +138,7 @@ public class ZukanScript : SingletonMonoBehaviour<ZukanScript>
         PockleScrollView.SetActive(false);
 
         //instantiate
-        pockleNow = Instantiate(pockleModelData) as GameObject;
+        pockleNow = Instantiate(pockleModelData);
         GetComponent<ChangeTex>().SelectTextureFor2DCamera(pockleNow, ossanNo);
         pockleNow.transform.localEulerAngles = new Vector3(0, 180, 0);
 

@@ -83,7 +83,7 @@ namespace Player
 		{
 			var cell = Kit.Go("PockleBox" + no, page);
 			var info = cell.Add<ZukanBoxInfo>(z => z.PockleNo = no);
-			info.myPockle = (GameObject)Object.Instantiate(model, cell.transform);
+			info.myPockle = Object.Instantiate(model, cell.transform);
 			info.myPockle.name = "Model";
 			Kit.Text("Name", cell.transform, "???");
 			Kit.Text("Number", cell.transform);

@@ -80,7 +80,7 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 	{
 		// Any KEY_LANGUAGE other than 1, including an unset key read as 0, always uses AdMob and
 		// ignores ad_banner.
-		if(PlayerPrefs.GetInt("KEY_LANGUAGE") != 1) // 日本語でないなら標準処理（admob）へ行く
+		if(PlayerPrefs.GetInt("KEY_LANGUAGE") != (int)Constant.Language.ja) // 日本語でないなら標準処理（admob）へ行く
 		{
 			ShowBannerAdMob();
 			return;
@@ -150,7 +150,7 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 	{
 		// Non-Japanese players skip HideBanner and the switch and always get the AdMob
 		// interstitial.
-		if(PlayerPrefs.GetInt("KEY_LANGUAGE") != 1) // 日本語でないなら標準処理（admob）へ行く
+		if(PlayerPrefs.GetInt("KEY_LANGUAGE") != (int)Constant.Language.ja) // 日本語でないなら標準処理（admob）へ行く
 		{
 			ShowIntersAdMob();
 			return;

@@ -196,7 +196,7 @@ public class DebugBtn : MonoBehaviour
 		}
 
 		//調整したいだけ
-		if (GUI.Button (new Rect (0, 200, 120, 40), "待機:waitCountは\n" + GetComponent<TimeManager>().waitCount + " (" + (GetComponent<TimeManager>().waitCount/3600) + ":" + (GetComponent<TimeManager>().waitCount / 60)%60 + ":" + (GetComponent<TimeManager>().waitCount)%60 + ")")) {
+		if (GUI.Button (new Rect (0, 200, 120, 40), "待機:waitCountは\n" + GetComponent<TimeManager>().waitCount + " (" + (GetComponent<TimeManager>().waitCount/Constant.SECOND_1_HOUR) + ":" + (GetComponent<TimeManager>().waitCount / Constant.SECOND_01_MINUTE)%60 + ":" + (GetComponent<TimeManager>().waitCount)%Constant.SECOND_01_MINUTE + ")")) {
 			GetComponent<TimeManager>().UpdateTime ();
 		}
 		

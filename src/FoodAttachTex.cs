@@ -26,7 +26,7 @@ public class FoodAttachTex : MonoBehaviour
 
             // Languages 1 and 3 take foodName and all others take foodName_en, matching
             // GetPockleName.
-            if (PlayerPrefs.GetInt("KEY_LANGUAGE") == 1 || PlayerPrefs.GetInt("KEY_LANGUAGE") == 3)
+            if (PlayerPrefs.GetInt("KEY_LANGUAGE") == (int)Constant.Language.ja || PlayerPrefs.GetInt("KEY_LANGUAGE") == (int)Constant.Language.tw)
             {
                 transform.parent.FindChild("Name/Text").GetComponent<UnityEngine.UI.Text>().text = foodName;
             }

@@ -64,19 +64,19 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
                     BtnItemCompass.GetComponent<Image>().color = colorDarkType;
                     break;
                 case 1:
-                    if (PlayerPrefs.GetInt("KEY_LANGUAGE") == 1)
+                    if (PlayerPrefs.GetInt("KEY_LANGUAGE") == (int)Constant.Language.ja)
                         BtnItemCompass.GetComponent<Image>().sprite = Compass1;
                     else
                         BtnItemCompass.GetComponent<Image>().sprite = Compass1_en;
                     break;
                 case 2:
-                    if (PlayerPrefs.GetInt("KEY_LANGUAGE") == 1)
+                    if (PlayerPrefs.GetInt("KEY_LANGUAGE") == (int)Constant.Language.ja)
                         BtnItemCompass.GetComponent<Image>().sprite = Compass2;
                     else
                         BtnItemCompass.GetComponent<Image>().sprite = Compass2_en;
                     break;
                 case 3:
-                    if (PlayerPrefs.GetInt("KEY_LANGUAGE") == 1)
+                    if (PlayerPrefs.GetInt("KEY_LANGUAGE") == (int)Constant.Language.ja)
                         BtnItemCompass.GetComponent<Image>().sprite = Compass3;
                     else
                         BtnItemCompass.GetComponent<Image>().sprite = Compass3_en;
@@ -89,19 +89,19 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
                     BtnItemWand.GetComponent<Image>().color = colorDarkType;
                     break;
                 case 1:
-                    if (PlayerPrefs.GetInt("KEY_LANGUAGE") == 1)
+                    if (PlayerPrefs.GetInt("KEY_LANGUAGE") == (int)Constant.Language.ja)
                         BtnItemWand.GetComponent<Image>().sprite = Wand1;
                     else
                         BtnItemWand.GetComponent<Image>().sprite = Wand1_en;
                     break;
                 case 2:
-                    if (PlayerPrefs.GetInt("KEY_LANGUAGE") == 1)
+                    if (PlayerPrefs.GetInt("KEY_LANGUAGE") == (int)Constant.Language.ja)
                         BtnItemWand.GetComponent<Image>().sprite = Wand2;
                     else
                         BtnItemWand.GetComponent<Image>().sprite = Wand2_en;
                     break;
                 case 3:
-                    if (PlayerPrefs.GetInt("KEY_LANGUAGE") == 1)
+                    if (PlayerPrefs.GetInt("KEY_LANGUAGE") == (int)Constant.Language.ja)
                         BtnItemWand.GetComponent<Image>().sprite = Wand3;
                     else
                         BtnItemWand.GetComponent<Image>().sprite = Wand3_en;
@@ -206,7 +206,7 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
         HideItemWindow();
         ConfirmExchnage.SetActive(true);
         ConfirmExchnage.transform.FindChild("PriceText").GetComponent<Text>().text = "50pt";
-        if (PlayerPrefs.GetInt("KEY_LANGUAGE") == 1)
+        if (PlayerPrefs.GetInt("KEY_LANGUAGE") == (int)Constant.Language.ja)
             ConfirmExchnage.transform.FindChild("Item").GetComponent<Image>().sprite = Compass1;
         else
             ConfirmExchnage.transform.FindChild("Item").GetComponent<Image>().sprite = Compass1_en;
@@ -319,7 +319,7 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
         HideItemWindow();
         ConfirmExchnage.SetActive(true);
         ConfirmExchnage.transform.Find("PriceText").GetComponent<Text>().text = "500pt";
-        if (PlayerPrefs.GetInt("KEY_LANGUAGE") == 1)
+        if (PlayerPrefs.GetInt("KEY_LANGUAGE") == (int)Constant.Language.ja)
             ConfirmExchnage.transform.Find("Item").GetComponent<Image>().sprite = Wand1;
         else
             ConfirmExchnage.transform.Find("Item").GetComponent<Image>().sprite = Wand1_en;
@@ -391,7 +391,7 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
                 }
                 else
                 {
-                    GetComponent<TimeManager>().UpdateMagicalTime(4);
+                    GetComponent<TimeManager>().UpdateMagicalTime((int)Constant.MagicalTime.small);
                     TextManager.Instance.DisplayText(228, 232);
                     MagicScale(5.0f);
                 }
@@ -399,7 +399,7 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
 
             //動きがゆっくりになる
             case 2:
-                GetComponent<TimeManager>().UpdateMagicalTime(1);
+                GetComponent<TimeManager>().UpdateMagicalTime((int)Constant.MagicalTime.extreme_night);
                 TextManager.Instance.DisplayText(216, 219);
                 MagicTimeSpeed(0.5f);
                 break;
@@ -408,14 +408,14 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
             case 3:
             case 8:
             case 14:
-                GetComponent<TimeManager>().UpdateMagicalTime(2);
+                GetComponent<TimeManager>().UpdateMagicalTime((int)Constant.MagicalTime.extreme_daytime);
                 TextManager.Instance.DisplayText(220, 223);
                 MagicTimeSpeed(3f);
                 break;
 
             //出てくるポックルが一段階小さくなる
             case 4:
-                GetComponent<TimeManager>().UpdateMagicalTime(3);
+                GetComponent<TimeManager>().UpdateMagicalTime((int)Constant.MagicalTime.extreme_small);
                 TextManager.Instance.DisplayText(224, 227);
                 MagicScale(0.4f);
                 break;
@@ -424,7 +424,7 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
             case 5:
             case 10:
             case 15:
-                GetComponent<TimeManager>().UpdateMagicalTime(4);
+                GetComponent<TimeManager>().UpdateMagicalTime((int)Constant.MagicalTime.small);
                 TextManager.Instance.DisplayText(228, 232);
                 MagicScale(5f);
                 break;
@@ -440,14 +440,14 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
                 }
                 else
                 {
-                    GetComponent<TimeManager>().UpdateMagicalTime(3);
+                    GetComponent<TimeManager>().UpdateMagicalTime((int)Constant.MagicalTime.extreme_small);
                     TextManager.Instance.DisplayText(224, 227);
                     MagicScale(0.4f);
                 }
                 break;
 
             case 12:
-                GetComponent<TimeManager>().UpdateMagicalTime(5);
+                GetComponent<TimeManager>().UpdateMagicalTime((int)Constant.MagicalTime.big);
                 TextManager.Instance.DisplayText(235, 237);
                 MagicScale(20.0f);
                 break;

@@ -12,9 +12,9 @@ public class LocalizeImage : MonoBehaviour
         switch (PlayerPrefs.GetInt("KEY_LANGUAGE"))
         {
             //2は英語
-            case 2:
-            case 3:
-            case 4:
+            case (int)Constant.Language.en:
+            case (int)Constant.Language.tw:
+            case (int)Constant.Language.cn:
                 if (englishImage)
                 {
                     GetComponent<UnityEngine.UI.Image>().sprite = englishImage;

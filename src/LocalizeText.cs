@@ -22,7 +22,7 @@ public class LocalizeText : MonoBehaviour
         switch (PlayerPrefs.GetInt("KEY_LANGUAGE"))
         {
             //2は英語
-            case 2:
+            case (int)Constant.Language.en:
                 GetComponent<UnityEngine.UI.Text>().text = englishText;
                 // A font size of 0 means keep the current size.
                 if (englishFontSize != 0)
@@ -32,7 +32,7 @@ public class LocalizeText : MonoBehaviour
                 break;
 
             //3は繁体字
-            case 3:
+            case (int)Constant.Language.tw:
                 GetComponent<UnityEngine.UI.Text>().text = tiwaniseText;
                 if (tiwaniseFontSize != 0)
                 {
@@ -40,7 +40,7 @@ public class LocalizeText : MonoBehaviour
                 }
                 break;
             //4は簡体字
-            case 4:
+            case (int)Constant.Language.cn:
                 GetComponent<UnityEngine.UI.Text>().text = chineseText;
                 if (chineseFontSize != 0)
                 {

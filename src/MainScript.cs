@@ -207,42 +207,42 @@ public class MainScript : SingletonMonoBehaviour<MainScript>
             case 6: //おすわり
                 // Language 1 gets Japanese text and every other value gets English, unlike the
                 // ending names, where 3 is also Japanese.
-                if(PlayerPrefs.GetInt("KEY_LANGUAGE") == 1)
+                if(PlayerPrefs.GetInt("KEY_LANGUAGE") == (int)Constant.Language.ja)
                     LevelUp4Text.GetComponent<Text>().text = "おじぽっくるが\nおすわり をおぼえました！";
                 else
                     LevelUp4Text.GetComponent<Text>().text = "Ojipockles learned\n [Sitting]";
                 LevelUp4.SetActive(true);
                 break;
             case 9: //いねむり
-                if(PlayerPrefs.GetInt("KEY_LANGUAGE") == 1)
+                if(PlayerPrefs.GetInt("KEY_LANGUAGE") == (int)Constant.Language.ja)
                     LevelUp4Text.GetComponent<Text>().text = "おじぽっくるが\nいねむり をおぼえました！";
                 else
                     LevelUp4Text.GetComponent<Text>().text = "Ojipockles learned\n [Sleeping]";
                 LevelUp4.SetActive(true);
                 break;
             case 14: //ほふくぜんしん
-                if(PlayerPrefs.GetInt("KEY_LANGUAGE") == 1)
+                if(PlayerPrefs.GetInt("KEY_LANGUAGE") == (int)Constant.Language.ja)
                     LevelUp4Text.GetComponent<Text>().text = "おじぽっくるが\nほふくぜんしん をおぼえました！";
                 else
                     LevelUp4Text.GetComponent<Text>().text = "Ojipockles learned\n [Crawling along]";
                 LevelUp4.SetActive(true);
                 break;
             case 17: //かべのぼり
-                if(PlayerPrefs.GetInt("KEY_LANGUAGE") == 1)
+                if(PlayerPrefs.GetInt("KEY_LANGUAGE") == (int)Constant.Language.ja)
                     LevelUp4Text.GetComponent<Text>().text = "おじぽっくるが\nかべのぼり をおぼえました！";
                 else
                     LevelUp4Text.GetComponent<Text>().text = "Ojipockles learned\n [Climbing wall]";
                 LevelUp4.SetActive(true);
                 break;
             case 20: //ブレイクダンス
-                if(PlayerPrefs.GetInt("KEY_LANGUAGE") == 1)
+                if(PlayerPrefs.GetInt("KEY_LANGUAGE") == (int)Constant.Language.ja)
                     LevelUp4Text.GetComponent<Text>().text = "おじぽっくるが\nブレイクダンス をおぼえました！";
                 else
                     LevelUp4Text.GetComponent<Text>().text = "Ojipockles learned\n [BreakDance]";
                 LevelUp4.SetActive(true);
                 break;
             case 24: //そらのぼり
-                if(PlayerPrefs.GetInt("KEY_LANGUAGE") == 1)
+                if(PlayerPrefs.GetInt("KEY_LANGUAGE") == (int)Constant.Language.ja)
                     LevelUp4Text.GetComponent<Text>().text = "おじぽっくるが\nそらのぼり をおぼえました！";
                 else
                     LevelUp4Text.GetComponent<Text>().text = "Ojipockles learned\n [Climbing sky]";
@@ -407,7 +407,7 @@ public class MainScript : SingletonMonoBehaviour<MainScript>
 
     public void FontSizeDown(){
         // Language 2 uses a smaller 30 point font; every other language uses 32.
-        if( PlayerPrefs.GetInt("KEY_LANGUAGE") == 2 ) TextManager.Instance.NovelText.GetComponent<Text>().fontSize = 30;
+        if( PlayerPrefs.GetInt("KEY_LANGUAGE") == (int)Constant.Language.en ) TextManager.Instance.NovelText.GetComponent<Text>().fontSize = 30;
         else TextManager.Instance.NovelText.GetComponent<Text>().fontSize = 32;
     }
 
@@ -590,7 +590,7 @@ public class MainScript : SingletonMonoBehaviour<MainScript>
 		// tracked creature and saves the clear.
 		if( apperNo < 36 ){
             switch ( PlayerPrefs.GetInt("KEY_LANGUAGE") ) {
-                case 1: case 3:
+                case (int)Constant.Language.ja: case (int)Constant.Language.tw:
                     // Languages 1 and 3 show the Japanese name; every other value, including an
                     // unset key (0), falls back to English.
                     EndingPockleName.GetComponent<Text>().text = PockleFile.sheets[0].list[apperNo].Name_Ja;
@@ -625,9 +625,8 @@ public class MainScript : SingletonMonoBehaviour<MainScript>
 			TextManager.Instance.NovelPanel.GetComponent<Button>().enabled = false;
 			Invoke( "AutoNextText", 1.5f);
             //ポックルデータをDataManagerにアップデート&新規ゲット後保存
-            DataManager.Instance.pockleData[36]++;
-            int newData = DataManager.Instance.pockleData[36];
-            PlayerPrefs.SetInt("KEY_POCKLE_"+36, newData);
+            DataManager.Instance.pockleData[(int)Constant.POCKLE.ICA]++;
+            PlayerPrefs.SetInt("KEY_POCKLE_"+(int)Constant.POCKLE.ICA, DataManager.Instance.pockleData[(int)Constant.POCKLE.ICA]);
 
             //クリアA保存
             PlayerPrefs.SetInt("KEY_CLEAR_GAME", 1);
@@ -742,9 +741,9 @@ public class MainScript : SingletonMonoBehaviour<MainScript>
                 // The stored value is a tick count saved as a string; a non-numeric string here
                 // throws a FormatException from Convert.ToInt64.
                 Int64 lastMovieTimeData = Convert.ToInt64(PlayerPrefs.GetString("lastMovieTimeData"));
-                // Ticks count 100-nanosecond units, so dividing by 10,000,000 gives whole seconds;
+                // Ticks count 100-nanosecond units, so dividing by TicksPerSecond (10,000,000) gives whole seconds;
                 // 21600 seconds is six hours before the reward video unlocks again.
-                Int64 timeEllapsed = (DateTime.UtcNow.Ticks - lastMovieTimeData) / 10000000L;
+                Int64 timeEllapsed = (DateTime.UtcNow.Ticks - lastMovieTimeData) / TimeSpan.TicksPerSecond;
                 if(timeEllapsed >= 21600L)
                     AdManager.Instance.canWacthMovie = true;
             }

@@ -158,7 +158,7 @@ public class PockleManager : SingletonMonoBehaviour<PockleManager>{
 			timerMark.GetComponentInChildren<Text>().text = (downTimer +1) + "";
 			// The bar is scaled against a fixed 60, so it fills fully only when nextApperTime is
 			// 60.
-			float addTimer = ((float)(downTimer +1)/ (60));
+			float addTimer = ((float)(downTimer +1)/ Constant.SECOND_01_MINUTE);
 			TimeBar.GetComponent<Image>().fillAmount = addTimer;
 			
 			//10秒CUTボタン表示
@@ -191,7 +191,7 @@ public class PockleManager : SingletonMonoBehaviour<PockleManager>{
 			// Final ending: the character 36 is placed at its fixed spot, its movement and
 			// CharacterController are removed, it floats, and this manager stops updating.
 			pockleValueNow ++;
-			instantPockleNo = 36;
+			instantPockleNo = (int)Constant.POCKLE.ICA;
 			GameObject _instant = Instantiate(pockleModel);
 			_instant.transform.parent = pockleFolder.transform;
 			_instant.name = "pockle" + instantPockleNo;
@@ -254,7 +254,7 @@ public class PockleManager : SingletonMonoBehaviour<PockleManager>{
 			instant.GetComponent<CharacterMotion>().enabled = false;
 			// Character 36 appearing for the first time ends play: it floats and every other shown
 			// character is destroyed.
-			if(instantPockleNo == 36){
+			if(instantPockleNo == (int)Constant.POCKLE.ICA){
 				instant.transform.localScale = new Vector3(1,1,1);
 				Destroy(instant.GetComponent<CharacterController>());
 				instant.AddComponent<GodFloatSky>();

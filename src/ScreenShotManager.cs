@@ -203,18 +203,18 @@ public class ScreenShotManager : SingletonMonoBehaviour<ScreenShotManager> {
 	public void ShareImage(){
 		
 		switch (PlayerPrefs.GetInt("KEY_LANGUAGE")) {
-		case 1:
+		case (int)Constant.Language.ja:
 			// Language 1 is Japanese, 3 and 4 are Chinese, and 2 or any other value is English;
 			// all share the last saved image.
 			SocialConnector.Share("【Android/iPhoneアプリ ちっさいおっさん収集ゲーム】#おじぽっくる","http://share.example/app", ScreenShotImagePath );
 			break;
-		case 2:
+		case (int)Constant.Language.en:
 			SocialConnector.Share(" [Android/iPhone] Little bitty man collecting game #Ojipockle","http://share.example/app", ScreenShotImagePath );
 			break;
-		case 3:
+		case (int)Constant.Language.tw:
 			SocialConnector.Share(" [Android/iPhone] 收集小矮人遊戲 #Ojipockle","http://share.example/app", ScreenShotImagePath );
 			break;
-		case 4:
+		case (int)Constant.Language.cn:
 			SocialConnector.Share(" [Android/iPhone] 小小人收集游戏 #Ojipockle","http://share.example/app", ScreenShotImagePath );
 			break;	
 		default:

@@ -295,7 +295,7 @@ public class ShopScript : SingletonMonoBehaviour<ShopScript>
         ConfirmExchnage.SetActive(true);
 
         // Language 1 gets the Japanese prompt; every other value falls back to English.
-        if (PlayerPrefs.GetInt("KEY_LANGUAGE") == 1) { 
+        if (PlayerPrefs.GetInt("KEY_LANGUAGE") == (int)Constant.Language.ja) { 
             ConfirmExchnage.transform.Find("Item/Text").GetComponent<Text>().text = itemPrice + "ptとこうかんする？"; 
         } else { ConfirmExchnage.transform.Find("Item/Text").GetComponent<Text>().text = "Exchange " + itemPrice + "pt?"; }
 

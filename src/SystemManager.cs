@@ -133,16 +133,16 @@ public class SystemManager : SingletonMonoBehaviour<SystemManager>
 		switch( PlayerPrefs.GetInt("KEY_LANGUAGE") )
 		{
 		// An unset key reads 0. Like any value outside 1 to 4, it keeps the English default.
-		case 1: // 日本語
+		case (int)Constant.Language.ja: // 日本語
 			langText = jp;
 			break;
-		case 2: // 英語
+		case (int)Constant.Language.en: // 英語
 			langText = en;
 			break;
-		case 3: // 繁体字
+		case (int)Constant.Language.tw: // 繁体字
 			langText = tw;
 			break;
-		case 4: // 簡体字
+		case (int)Constant.Language.cn: // 簡体字
 			langText = cn;
 			break;
 		}

@@ -112,8 +112,8 @@ public class TimeManager : SingletonMonoBehaviour<TimeManager> {
 			// on across restarts.
 			magicalTimeCount = Constant.SECOND_10_MINUTE - (int)magicalTimeRemaining;
 
-			string m = string.Format("{0:D2}", magicalTimeCount / 60);
-			string s = string.Format("{0:D2}", magicalTimeCount % 60);
+			string m = string.Format("{0:D2}", magicalTimeCount / Constant.SECOND_01_MINUTE);
+			string s = string.Format("{0:D2}", magicalTimeCount % Constant.SECOND_01_MINUTE);
 
 			magicalTimeText.GetComponent<Text>().text = m + ":" + s;
 

@@ -38,20 +38,20 @@ public class TitleScript : MonoBehaviour
             switch (Application.systemLanguage)
             {
                 case SystemLanguage.Japanese:
-                    PlayerPrefs.SetInt("KEY_LANGUAGE", 1);
+                    PlayerPrefs.SetInt("KEY_LANGUAGE", (int)Constant.Language.ja);
                     break;
                 case SystemLanguage.English:
-                    PlayerPrefs.SetInt("KEY_LANGUAGE", 2);
+                    PlayerPrefs.SetInt("KEY_LANGUAGE", (int)Constant.Language.en);
                     break;
                 case SystemLanguage.ChineseTraditional:
-                    PlayerPrefs.SetInt("KEY_LANGUAGE", 3);
+                    PlayerPrefs.SetInt("KEY_LANGUAGE", (int)Constant.Language.tw);
                     break;
                 case SystemLanguage.ChineseSimplified:
-                    PlayerPrefs.SetInt("KEY_LANGUAGE", 4);
+                    PlayerPrefs.SetInt("KEY_LANGUAGE", (int)Constant.Language.cn);
                     break;
                 // Unlisted system languages default to English (2).
                 default:
-                    PlayerPrefs.SetInt("KEY_LANGUAGE", 2);
+                    PlayerPrefs.SetInt("KEY_LANGUAGE", (int)Constant.Language.en);
                     break;
             }
         }

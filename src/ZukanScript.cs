@@ -181,8 +181,8 @@ public class ZukanScript : SingletonMonoBehaviour<ZukanScript>
         // Japanese name, and 4 gets English.
         switch (PlayerPrefs.GetInt("KEY_LANGUAGE"))
         {
-            case 1:
-            case 3:
+            case (int)Constant.Language.ja:
+            case (int)Constant.Language.tw:
                 _name = PockleFile.sheets[0].list[No].Name_Ja;
                 break;
             default:
@@ -197,16 +197,16 @@ public class ZukanScript : SingletonMonoBehaviour<ZukanScript>
         // Captions have a column for each language 1 to 4, and any other value uses English.
         switch (PlayerPrefs.GetInt("KEY_LANGUAGE"))
         {
-            case 1:
+            case (int)Constant.Language.ja:
                 _name = PockleFile.sheets[0].list[No].Caption_Ja;
                 break;
-            case 2:
+            case (int)Constant.Language.en:
                 _name = PockleFile.sheets[0].list[No].Caption_En;
                 break;
-            case 3:
+            case (int)Constant.Language.tw:
                 _name = PockleFile.sheets[0].list[No].Caption_Tw;
                 break;
-            case 4:
+            case (int)Constant.Language.cn:
                 _name = PockleFile.sheets[0].list[No].Caption_Cn;
                 break;
             default:

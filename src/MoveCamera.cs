@@ -51,9 +51,9 @@ public class MoveCamera : MonoBehaviour {
 		// Scales pixel thresholds to a 640-pixel-high reference screen; on a 1280-pixel-high
 		// screen the ratio is 0.5, so the 20-pixel hold radius becomes 10 pixels.
 		displayRatio = (640f / Screen.height);
-		int playerNum = LayerMask.NameToLayer ("Camera");	//カメラ用のレイヤー情報を所得
-		int operatNum = LayerMask.NameToLayer ("Pockle");	//ぽっくる用のレイヤー情報を所得
-		Physics.IgnoreLayerCollision (playerNum, operatNum);	//カメラとぽっくるの当たり判定をオフにする。
+		int cameraLayer = LayerMask.NameToLayer ("Camera");	//カメラ用のレイヤー情報を所得
+		int pockleLayer = LayerMask.NameToLayer ("Pockle");	//ぽっくる用のレイヤー情報を所得
+		Physics.IgnoreLayerCollision (cameraLayer, pockleLayer);	//カメラとぽっくるの当たり判定をオフにする。
 		holdMark.SetActive (false);	//フラグ立ってしまうまで非アクティブ
 		touchMark.SetActive (false);	//フラグ立ってしまうまで非アクティブ
 		aimingMark.SetActive (false);	//フラグ立ってしまうまで非アクティブ

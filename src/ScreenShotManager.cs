@@ -133,17 +133,17 @@ public class ScreenShotManager : SingletonMonoBehaviour<ScreenShotManager> {
 	IEnumerator SaveScreenCaptureImage(string fileName)
 	{
 		// 保存先のディレクトリ
-		string filePath = Application.persistentDataPath + "/screenshot/";
-		if(!Directory.Exists(filePath)){
+		string directoryPath = Application.persistentDataPath + "/screenshot/";
+		if(!Directory.Exists(directoryPath)){
 			//ディレクトリを作る
-			Directory.CreateDirectory(filePath);
+			Directory.CreateDirectory(directoryPath);
 		}
 		
 		// レンダリング完了まで待機
 		yield return new WaitForEndOfFrame();
 		
 		//パスを変数に保存
-		ScreenShotImagePath = filePath + fileName;
+		ScreenShotImagePath = directoryPath + fileName;
 		
 		// スクリーンショットのテクスチャを保存
 		Texture2D screenShotTexture = new Texture2D(Screen.width,Screen.height,TextureFormat.RGB24,false);
@@ -175,19 +175,19 @@ public class ScreenShotManager : SingletonMonoBehaviour<ScreenShotManager> {
 		
 		//表示UIを取得
 		Image image = ScreenShotImage.GetComponent<Image>();
-		Image image2 = ScreenShotFrame.GetComponent<Image>();
+		Image frameImage = ScreenShotFrame.GetComponent<Image>();
 		
 		
 		//画面の縦横比に合わせて表示サイズを設定
-		float _val = (float)Screen.width / Screen.height;
+		float aspectRatio = (float)Screen.width / Screen.height;
 		// Shown 512 high, with the width following the screen: a 1080 by 1920 screen gives 288 by
 		// 512, and the frame is 10 larger each way.
 		int _h = 512;
 		
-		int _w = (int)(_h * _val);
+		int _w = (int)(_h * aspectRatio);
 		
 		image.GetComponent<RectTransform>().sizeDelta = new Vector2(_w,_h);
-		image2.GetComponent<RectTransform>().sizeDelta = new Vector2(_w + 10,_h + 10);
+		frameImage.GetComponent<RectTransform>().sizeDelta = new Vector2(_w + 10,_h + 10);
 		
 		//スプライト化して画像を代入
 		if(ScreenShotSprite){

@@ -132,8 +132,8 @@ public class ShopScript : SingletonMonoBehaviour<ShopScript>
         ResetItemInfo();
 
         //タブの色
-        Color selectColor = new Color(255f / 255, 255f / 255, 255f / 255, 200f / 255);
-        Color selectColor2 = new Color(255f / 255, 255f / 255, 255f / 255, 255f / 255);
+        Color backTabColor = new Color(255f / 255, 255f / 255, 255f / 255, 200f / 255);
+        Color frontTabColor = new Color(255f / 255, 255f / 255, 255f / 255, 255f / 255);
 
         //コンパステーブを表示する
         CompassBox.SetActive(true);
@@ -147,8 +147,8 @@ public class ShopScript : SingletonMonoBehaviour<ShopScript>
         WandBox.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
 
         //コンパスのタブを全面にする
-        CompassTab.GetComponent<Image>().color = selectColor2;
-        WandTab.GetComponent<Image>().color = selectColor;
+        CompassTab.GetComponent<Image>().color = frontTabColor;
+        WandTab.GetComponent<Image>().color = backTabColor;
 
         // Last sibling draws on top, so the selected tab covers the other.
         CompassTab.transform.SetAsLastSibling();
@@ -169,8 +169,8 @@ public class ShopScript : SingletonMonoBehaviour<ShopScript>
         ResetItemInfo();
 
         //タブの色
-        Color selectColor = new Color(255f / 255, 255f / 255, 255f / 255, 200f / 255);
-        Color selectColor2 = new Color(255f / 255, 255f / 255, 255f / 255, 255f / 255);
+        Color backTabColor = new Color(255f / 255, 255f / 255, 255f / 255, 200f / 255);
+        Color frontTabColor = new Color(255f / 255, 255f / 255, 255f / 255, 255f / 255);
 
         //ワンドテーブを表示する
         CompassBox.SetActive(false);
@@ -182,8 +182,8 @@ public class ShopScript : SingletonMonoBehaviour<ShopScript>
         CompassBox.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
 
         //ワンドのタブを全面にする
-        CompassTab.GetComponent<Image>().color = selectColor;
-        WandTab.GetComponent<Image>().color = selectColor2;
+        CompassTab.GetComponent<Image>().color = backTabColor;
+        WandTab.GetComponent<Image>().color = frontTabColor;
 
         WandTab.transform.SetAsLastSibling();
 

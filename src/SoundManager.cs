@@ -56,12 +56,12 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager> {
 	/// <summary>
 	/// BGM再生
 	/// </summary>
-	/// <param name="name">再生するBGM名</param>
-	public void PlayBGM(AudioClip name){
+	/// <param name="clip">再生するBGM名</param>
+	public void PlayBGM(AudioClip clip){
 		
 		if(PlayerPrefs.GetFloat("SETTING_BGM_VOLUME") > 0){
 			
-			audioBGM.clip = name;
+			audioBGM.clip = clip;
 			audioBGM.Play();
 		}
 	}

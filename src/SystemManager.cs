@@ -74,10 +74,10 @@ public class SystemManager : SingletonMonoBehaviour<SystemManager>
             AdManager.Instance.HideBanner();
 
 			// ハート入れ物に入っているハートの数だけ
-			Transform child = TouchManager.Instance.HeartBox.transform;
+			Transform heartBox = TouchManager.Instance.HeartBox.transform;
             // Each heart still in the box adds one point and is shown, so uncollected hearts are
             // banked before leaving Main.
-            foreach (Transform childTransform in child)
+            foreach (Transform childTransform in heartBox)
             {
 				// ポイントを加算
 				DataManager.Instance.AddPoint();

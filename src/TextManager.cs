@@ -207,9 +207,9 @@ public class TextManager : SingletonMonoBehaviour<TextManager> {
 	/// 0 keeps the box centred, 1 moves it down 230 for named speakers, 2 moves it up 230 for
 	/// tutorial hints.
 	/// </summary>
-	public void TextPos(int tutorial){
+	public void TextPos(int boxPosition){
 		// 吹出し位置調整
-		switch (tutorial) {
+		switch (boxPosition) {
 		case 0:
 			NovelPanel.transform.FindChild ("NovelBox").transform.localPosition = new Vector3 (0, 0, 0);
 			break;

@@ -107,10 +107,10 @@ public class TimeManager : SingletonMonoBehaviour<TimeManager> {
 				magicalTimeText.SetActive (true);
 			}
 
-			long magicalTimeRemaining = (DateTime.UtcNow.Ticks - lastMagicalTimeLong) / TimeSpan.TicksPerSecond;
+			long magicalTimeElapsed = (DateTime.UtcNow.Ticks - lastMagicalTimeLong) / TimeSpan.TicksPerSecond;
 			// Seconds left out of ten minutes, counted from the saved start, so the countdown goes
 			// on across restarts.
-			magicalTimeCount = Constant.SECOND_10_MINUTE - (int)magicalTimeRemaining;
+			magicalTimeCount = Constant.SECOND_10_MINUTE - (int)magicalTimeElapsed;
 
 			string m = string.Format("{0:D2}", magicalTimeCount / Constant.SECOND_01_MINUTE);
 			string s = string.Format("{0:D2}", magicalTimeCount % Constant.SECOND_01_MINUTE);
@@ -157,9 +157,9 @@ public class TimeManager : SingletonMonoBehaviour<TimeManager> {
 	}
 
 	public void GetWaitingTime (){
-		long ticks = (DateTime.UtcNow.Ticks - lastTimeLong) / TimeSpan.TicksPerSecond;
+		long elapsedSeconds = (DateTime.UtcNow.Ticks - lastTimeLong) / TimeSpan.TicksPerSecond;
 		// Seconds since the last saved time; the cast to int cuts off longer spans.
-		waitCount = (int)ticks;
+		waitCount = (int)elapsedSeconds;
 
 		DataManager.Instance.GetCountUp ();
 	}

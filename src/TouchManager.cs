@@ -113,11 +113,11 @@ public class TouchManager : SingletonMonoBehaviour<TouchManager> {
 	// ポケモンのパーティクルを出す時、カメラの方を向くようにする
 	private void LookAtCam () {
 
-		float camAngle = selectedGameObject.transform.eulerAngles.y;
-		float myAngle = Camera.main.transform.eulerAngles.y;
+		float pockleAngle = selectedGameObject.transform.eulerAngles.y;
+		float camAngle = Camera.main.transform.eulerAngles.y;
 		// Turn angle toward the camera, brought into the range -180 to 180 before it is given to
 		// the motion.
-		float rotAngle = 180 - camAngle + myAngle;
+		float rotAngle = 180 - pockleAngle + camAngle;
 
 		GameObject touchedPockle = selectedGameObject.transform.parent.gameObject;
 		CharacterMotion pocklePosture = touchedPockle.GetComponent<CharacterMotion> ();
@@ -140,9 +140,9 @@ public class TouchManager : SingletonMonoBehaviour<TouchManager> {
 		MoveCamera moveCmera = Camera.main.transform.parent.gameObject.GetComponent<MoveCamera>();
 		moveCmera.targetPockle = touchedPockle;
 
-		int Pockle = touchedPockle.GetComponent<CharacterMotion> ().myPockleNo;
+		int pockleNo = touchedPockle.GetComponent<CharacterMotion> ().myPockleNo;
 
-		if (Pockle == (int)(Constant.POCKLE.ICA)) {
+		if (pockleNo == (int)(Constant.POCKLE.ICA)) {
 			// ICA starts the ending when the game is not yet cleared or an ending return is
 			// pending; this cancels magic and renames the body so the next tap runs TouchGod.
 			if (PlayerPrefs.GetInt ("KEY_CLEAR_GAME") == 0 || PockleManager.Instance.isReturnEnding) {
@@ -174,7 +174,7 @@ public class TouchManager : SingletonMonoBehaviour<TouchManager> {
 
 		// 振り返るモードにネーミング変更し向かせる
 		// 所持してないと"!"を出す
-		AimingNew.SetActive(DataManager.Instance.pockleData [Pockle] == 0);
+		AimingNew.SetActive(DataManager.Instance.pockleData [pockleNo] == 0);
 
 		LookAtCam ();
 

@@ -26,13 +26,12 @@ public class TransitionManager : SingletonMonoBehaviour<TransitionManager>
 	public IEnumerator AnimTransition( bool _open )
 	{
 		float time = 0;
-		CanvasGroup canvas = transitionGroup.GetComponent<CanvasGroup>();
+		CanvasGroup canvasGroup = transitionGroup.GetComponent<CanvasGroup>();
 
 		transitionGroup.SetActive( true );
 
 		while(time <= animTime){
-			float clear = Mathf.Lerp( _open?1:0, _open?0:1, time/animTime );
-			canvas.alpha = clear;
+			canvasGroup.alpha = Mathf.Lerp( _open?1:0, _open?0:1, time/animTime );
 			time += Time.deltaTime;
 			yield return null;
 		}

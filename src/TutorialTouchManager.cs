@@ -89,8 +89,7 @@ public class TutorialTouchManager : SingletonMonoBehaviour<TutorialTouchManager>
     /// </summary>
     private void LookAtCam()
     {
-        var rad = selectedGameObject.transform.eulerAngles.y;
-        var degPocle = rad;
+        var degPocle = selectedGameObject.transform.eulerAngles.y;
         var degCam = Camera.main.transform.eulerAngles.y;
         // eulerAngles lie in [0, 360), so one wrap keeps the result within -180 to 180. For
         // example, a creature at 0 and a camera at 90 give 270, which wraps to -90.

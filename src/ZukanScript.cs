@@ -102,12 +102,12 @@ public class ZukanScript : SingletonMonoBehaviour<ZukanScript>
     {
         if (_sound == true)SoundManager.Instance.PlaySE(SoundManager.Instance.SE_switch);
         // The shown tab is opaque, and the other is faded to alpha 200/255, about 0.78.
-        UnityEngine.Color col = new UnityEngine.Color(1f, 1f, 1f, (200f / 255f));
-        UnityEngine.Color col_notReady = new UnityEngine.Color(1f, 1f, 1f, 1);
+        UnityEngine.Color backTabColor = new UnityEngine.Color(1f, 1f, 1f, (200f / 255f));
+        UnityEngine.Color frontTabColor = new UnityEngine.Color(1f, 1f, 1f, 1);
         PockleScrollView.SetActive(true);
         FoodScrollView.SetActive(false);
-        PockleTab.GetComponent<Image>().color = col_notReady;
-        FoodTab.GetComponent<Image>().color = col;
+        PockleTab.GetComponent<Image>().color = frontTabColor;
+        FoodTab.GetComponent<Image>().color = backTabColor;
         // Drawn last so the active tab overlaps the other one.
         PockleTab.transform.SetAsLastSibling();
         // The active tab sits at x -25, 10 units further left than the inactive one.
@@ -119,12 +119,12 @@ public class ZukanScript : SingletonMonoBehaviour<ZukanScript>
     public void ShowFoodScrollView(bool _sound)
     {
         if (_sound == true) SoundManager.Instance.PlaySE(SoundManager.Instance.SE_switch);
-        UnityEngine.Color col = new UnityEngine.Color(1f, 1f, 1f, (200f / 255f));
-        UnityEngine.Color col_notReady = new UnityEngine.Color(1f, 1f, 1f, 1);
+        UnityEngine.Color backTabColor = new UnityEngine.Color(1f, 1f, 1f, (200f / 255f));
+        UnityEngine.Color frontTabColor = new UnityEngine.Color(1f, 1f, 1f, 1);
         PockleScrollView.SetActive(false);
         FoodScrollView.SetActive(true);
-        PockleTab.GetComponent<Image>().color = col;
-        FoodTab.GetComponent<Image>().color = col_notReady;
+        PockleTab.GetComponent<Image>().color = backTabColor;
+        FoodTab.GetComponent<Image>().color = frontTabColor;
         FoodTab.transform.SetAsLastSibling();
         iTween.MoveTo(PockleTab, iTween.Hash("x", -15, "y", 20, "easeType", "easeOutQuint", "Time", 0.4, "islocal", true));
         iTween.MoveTo(FoodTab, iTween.Hash("x", -25, "y", -140, "easeType", "easeOutQuint", "Time", 0.4, "islocal", true));

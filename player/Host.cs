@@ -25,7 +25,7 @@ namespace Player
 			Engine.LoadSceneNow(scene);
 		}
 
-		/// Ends the run as the device would: the app is paused and quits, and PlayerPrefs are saved.
+		/// Ends the run as the device would: the app quits, and PlayerPrefs are saved.
 		public static void Quit()
 		{
 			if (!Engine.QuitRequested) Application.Quit();
@@ -33,17 +33,17 @@ namespace Player
 
 		public static void Execute(string line)
 		{
-			var p = line.Trim().Split(' ', 2);
-			var arg = p.Length > 1 ? p[1].Trim() : "";
-			var nums = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-			switch (p[0])
+			var parts = line.Trim().Split(' ', 2);
+			var arg = parts.Length > 1 ? parts[1].Trim() : "";
+			var words = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			switch (parts[0])
 			{
 				case "press": Press(arg); break;
 				case "tap": Tap(arg); break;
-				case "hold": Hold(F(nums[0]), nums.Length > 2 ? F(nums[1]) : 0, nums.Length > 2 ? F(nums[2]) : 0); break;
-				case "drag": Drag(nums[0], F(nums[1])); break;
+				case "hold": Hold(F(words[0]), words.Length > 2 ? F(words[1]) : 0, words.Length > 2 ? F(words[2]) : 0); break;
+				case "drag": Drag(words[0], F(words[1])); break;
 				case "swipe": Swipe(arg); break;
-				case "slide": Slide(nums[0], F(nums[1])); break;
+				case "slide": Slide(words[0], F(words[1])); break;
 				case "key": Key(arg); break;
 				case "gui": Gui(arg); break;
 				case "link": Link(arg); break;
@@ -51,7 +51,7 @@ namespace Player
 				case "show": Show(); break;
 				case "prefs": Prefs(); break;
 				case "quit": Quit(); break;
-				default: throw new ArgumentException("unknown command " + p[0]);
+				default: throw new ArgumentException("unknown command " + parts[0]);
 			}
 		}
 

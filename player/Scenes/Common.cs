@@ -36,7 +36,7 @@ namespace Player
 		{
 			var panel = Kit.Button("NovelPanel", canvas, null);
 			var box = Kit.Go("NovelBox", panel.transform);
-			var text = common.Add<TextManager>(t =>
+			var textManager = common.Add<TextManager>(t =>
 			{
 				t.NovelFile = DataLoader.Novel();
 				t.NovelPanel = panel.gameObject;
@@ -48,8 +48,8 @@ namespace Player
 				t.NovelArrow = Kit.Image("NovelArrow", box.transform).gameObject;
 				Kit.Fill(t, canvas);
 			});
-			panel.onClick.AddListener(text.NextText);
-			return text;
+			panel.onClick.AddListener(textManager.NextText);
+			return textManager;
 		}
 	}
 }

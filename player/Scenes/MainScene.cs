@@ -11,8 +11,7 @@ namespace Player
 		{
 			var canvas = Kit.Canvas();
 			var common = Common.Build(canvas);
-			var text = Common.Novel(common, canvas);
-			var novelPanel = text.NovelPanel;
+			var novelPanel = Common.Novel(common, canvas).NovelPanel;
 
 			// ---- the room: floor, walls, curtains, TV, light switch, lights ----
 			var room = Kit.Go("ROOM");
@@ -213,7 +212,6 @@ namespace Player
 			fps.gameObject.Add<FPSChecker>(f => { f.FPSText = Kit.Text("FPSText", fps.transform); f.backImage = fps; });
 
 			// ---- the managers on Common ----
-			var sound = common.GetComponent<SoundManager>();
 			common.GetComponent<AdManager>().UnityAdsBtn = unityAdsBtn.gameObject;
 			var main = common.Add<MainScript>(m =>
 			{
@@ -264,14 +262,14 @@ namespace Player
 				Kit.Fill(i, canvas);
 			});
 			common.Add<TimeManager>(t => { t.magicalTimeText = magicalTimeText.gameObject; t.foodBox = foodBox; t.foodModel = foodModels; });
-			var touch = common.Add<TouchManager>(t =>
+			common.Add<TouchManager>(t =>
 			{
 				t.Particle_shock = Particle("Particle_shock"); t.Particle_spray = Particle("Particle_spray");
 				t.Particle_smoke = Particle("Particle_smoke"); t.Particle_sweat = Particle("Particle_sweat");
 				t.Heart_prefab = heart; t.AimingNew = aimingNew.gameObject; t.HeartBox = heartBox;
 			});
 			var system = common.Add<SystemManager>();
-			var weather = common.Add<WeatherManager>(w =>
+			common.Add<WeatherManager>(w =>
 			{
 				w.curtain1 = curtains[0]; w.curtain2 = curtains[1]; w.curtain3 = curtains[2]; w.curtain4 = curtains[3];
 				w.sunLight = sunLight; w.roomLight = roomLight; w.tvLight = tvLight;

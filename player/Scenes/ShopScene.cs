@@ -12,7 +12,7 @@ namespace Player
 			var common = Common.Build(canvas);
 			Kit.MainCamera();
 
-			var text = Common.Novel(common, canvas);
+			Common.Novel(common, canvas);
 
 			var system = common.Add<SystemManager>();
 			var point = Kit.Text("point_Text", canvas);

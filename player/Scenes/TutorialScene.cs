@@ -10,7 +10,7 @@ namespace Player
 		{
 			var canvas = Kit.Canvas();
 			var common = Common.Build(canvas);
-			var text = Common.Novel(common, canvas);
+			var textManager = Common.Novel(common, canvas);
 
 			int pockleLayer = LayerMask.NameToLayer("Pockle");
 
@@ -67,8 +67,8 @@ namespace Player
 			var script = common.Add<TutorialScript>(s =>
 			{
 				s.MainCameraParent = rig;
-				s.NovelBox = text.NovelPanel.transform.Find("NovelBox").gameObject;
-				s.NovelText = text.NovelText.gameObject;
+				s.NovelBox = textManager.NovelPanel.transform.Find("NovelBox").gameObject;
+				s.NovelText = textManager.NovelText.gameObject;
 				s.handMark = handMark;
 				s.Hold = Kit.Image("Hold", handMark.transform).gameObject;
 				s.Slide = Kit.Image("Slide", handMark.transform, false).gameObject;

@@ -292,7 +292,7 @@ public class PockleManager : SingletonMonoBehaviour<PockleManager>{
 			instant.transform.position = NewPocklePos(instantPockleNo);
 		} else if(instantPockleNo == 35 && !isKingHouseApper){
 			isKingHouseApper = true;
-			GameObject _instant = Instantiate(KingHouseModel);
+			Instantiate(KingHouseModel);
 			instant.transform.position = NewPocklePos(instantPockleNo);
 			instant.transform.eulerAngles = NewPockleAngle(instantPockleNo);
 			instant.GetComponent<CharacterMotion>().enabled = false;
@@ -621,9 +621,8 @@ public class PockleManager : SingletonMonoBehaviour<PockleManager>{
 		}
 		
 		DataManager.Instance.pockleData[targetNo] ++;
-		int val = DataManager.Instance.pockleData[targetNo];
 		// The removal count is saved at once for each number.
-		PlayerPrefs.SetInt("KEY_POCKLE_" + targetNo,val);
+		PlayerPrefs.SetInt("KEY_POCKLE_" + targetNo,DataManager.Instance.pockleData[targetNo]);
 		
 		//対象を破棄
 		Destroy(target);

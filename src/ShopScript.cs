@@ -386,8 +386,6 @@ public class ShopScript : SingletonMonoBehaviour<ShopScript>
         DataManager.Instance.RemovePoint(itemPrice);
         DataManager.Instance.RenewPointInfo();
 
-        int level = DataManager.Instance.level;
-
         switch (itemCategory)
         {
             case 1:

@@ -67,7 +67,7 @@ namespace Tests
 				game.Run("wait 1");
 				Assert.False(game.Get<InAppPurcahse>().purchaseBtn.activeSelf);
 			}
-			using (var server = new ContentServer())
+			using (new ContentServer())
 			using (var game = new Game("Shop", ("KEY_LANGUAGE", 2)))
 			{
 				game.Run("wait 1", "press purchaseBtn", "press Purchase10000pt", "wait 1");

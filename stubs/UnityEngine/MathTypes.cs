@@ -661,8 +661,7 @@ namespace UnityEngine
         /// <summary>A float in [minInclusive, maxInclusive].</summary>
         public static float Range(float minInclusive, float maxInclusive)
         {
-            float t = value;
-            return minInclusive + (maxInclusive - minInclusive) * t;
+            return minInclusive + (maxInclusive - minInclusive) * value;
         }
 
         /// <summary>

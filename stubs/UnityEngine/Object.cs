@@ -104,8 +104,7 @@ namespace UnityEngine
 			c.Attach(this);
 			components.Add(c);
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (var r in new[] { req.m_Type0 })
-					if (r != null && GetComponent(r) == null) AddComponent(r);
+				if (req.m_Type0 != null && GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
 			Engine.ComponentAdded(c);
 			return c;
 		}

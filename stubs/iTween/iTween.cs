@@ -235,8 +235,7 @@ public class iTween : MonoBehaviour
 
 	static float Turn(float from, float to)
 	{
-		float d = ((to - from) % 360f + 540f) % 360f - 180f;
-		return d;
+		return ((to - from) % 360f + 540f) % 360f - 180f;
 	}
 
 	void Apply(float t, bool finished)

@@ -212,8 +212,8 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 	/// </summary>
 	void HandleShowResult(UnityEngine.Advertisements.ShowResult result){
 		switch (result) {
-			// A finished video gives 30 hearts and, when a Pockle object exists, adds 15 to its
-			// counter.
+			// A finished video gives 30 hearts and, when a Pockle object exists, adds 15 to
+			// PockleManager's countUp.
 			case UnityEngine.Advertisements.ShowResult.Finished:
 				TouchManager.Instance.createHeart(30);
 				//SE再生

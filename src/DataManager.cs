@@ -329,7 +329,7 @@ public class DataManager : SingletonMonoBehaviour<DataManager>
 
     private void ReleaseSelectablePockle()
     {
-        // Maps each new level to the slots it unlocks. Levels 5, 6, 13 to 18 and 26 to 29 unlock
+        // Maps each new level to the slots it unlocks. Levels 5, 6, 13 to 18 and 25 to 29 unlock
         // nothing. Levels 30 and up unlock exactly one slot each.
         switch (level)
         {

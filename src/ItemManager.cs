@@ -39,8 +39,7 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
         else
         {
             SoundManager.Instance.PlaySE(SoundManager.Instance.SE_sendMessage);
-            // If the movie window is already open, ShowMovieWindow is called again alongside the
-            // item window.
+            // An open movie window is closed first: ShowMovieWindow toggles it.
             if (MainScript.Instance.MovieWindow.activeSelf == true)
             {
                 AdManager.Instance.ShowMovieWindow();
@@ -341,8 +340,8 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
     
     public void UseWand(int rank)
     {
-        // BGM is paused while the wand text is shown; RandamMaigic pauses it again when the effect
-        // starts.
+        // BGM is paused while the wand text is shown; RandamMaigic's PauseBGM, a toggle, resumes it
+        // when the effect starts.
         SoundManager.Instance.PauseBGM();
         TextManager.Instance.DisplayText(206, 209);
         HideItemWindow();

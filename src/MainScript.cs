@@ -72,7 +72,7 @@ public class MainScript : SingletonMonoBehaviour<MainScript>
             // おじぽっくるが逃げ出して噴水前に置き去りになる演出
 	        PockleManager.Instance.countUp = 60f;
             TextManager.Instance.DisplayText(0,7);
-	        // Creature movement stays off until StartGame turns it back on along with the manual.
+	        // The appearance timer stays off until StartGame turns it back on along with the manual.
 	        PockleManager.Instance.enabled = false;
 	        MainPanel.SetActive(false);
 	    }

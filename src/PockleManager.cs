@@ -188,8 +188,8 @@ public class PockleManager : SingletonMonoBehaviour<PockleManager>{
 		
 		//最後のキャラが出現したら自宅に帰る
 		if(isReturnEnding){
-			// Final ending: the character 36 is placed at its fixed spot, its movement and
-			// CharacterController are removed, it floats, and this manager stops updating.
+			// Final ending: the character 36 is placed at its fixed spot, its motion is disabled and
+			// its CharacterController removed, it floats, and this manager stops updating.
 			pockleValueNow ++;
 			instantPockleNo = (int)Constant.POCKLE.ICA;
 			GameObject _instant = Instantiate(pockleModel);

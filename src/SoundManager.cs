@@ -131,8 +131,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager> {
 		
 		//フレームを跨いで時間を経過させる方法
 		float time = 0;
-		// A zero or negative _time still runs once, and the division by zero makes Lerp take its
-		// full value.
+		// A negative _time skips the loop; a zero _time runs it once, with 0/0 as the fraction.
 		while (time <= _time){
 			audioBGM.volume = Mathf.Lerp(PlayerPrefs.GetFloat("SETTING_BGM_VOLUME") * 0.1f,0,time / _time);
 			time += Time.deltaTime;

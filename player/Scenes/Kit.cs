@@ -1,5 +1,4 @@
-// What the scene builders share: objects, UI pieces, blank placeholder art and sound, prefabs,
-// and the "Common" object with the managers every scene holds.
+// What the scene builders share: objects, UI pieces, blank placeholder art and sound, and prefabs.
 using System;
 using System.Collections;
 using System.Linq;

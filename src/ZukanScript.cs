@@ -193,27 +193,27 @@ public class ZukanScript : SingletonMonoBehaviour<ZukanScript>
     }
     public string GetPockleCaption(int No)
     {
-        string _name;
+        string caption;
         // Captions have a column for each language 1 to 4, and any other value uses English.
         switch (PlayerPrefs.GetInt("KEY_LANGUAGE"))
         {
             case (int)Constant.Language.ja:
-                _name = PockleFile.sheets[0].list[No].Caption_Ja;
+                caption = PockleFile.sheets[0].list[No].Caption_Ja;
                 break;
             case (int)Constant.Language.en:
-                _name = PockleFile.sheets[0].list[No].Caption_En;
+                caption = PockleFile.sheets[0].list[No].Caption_En;
                 break;
             case (int)Constant.Language.tw:
-                _name = PockleFile.sheets[0].list[No].Caption_Tw;
+                caption = PockleFile.sheets[0].list[No].Caption_Tw;
                 break;
             case (int)Constant.Language.cn:
-                _name = PockleFile.sheets[0].list[No].Caption_Cn;
+                caption = PockleFile.sheets[0].list[No].Caption_Cn;
                 break;
             default:
-                _name = PockleFile.sheets[0].list[No].Caption_En;
+                caption = PockleFile.sheets[0].list[No].Caption_En;
                 break;
         }
-        return _name;
+        return caption;
     }
 
     /// <summary>

@@ -741,8 +741,8 @@ public class MainScript : SingletonMonoBehaviour<MainScript>
                 // The stored value is a tick count saved as a string; a non-numeric string here
                 // throws a FormatException from Convert.ToInt64.
                 Int64 lastMovieTimeData = Convert.ToInt64(PlayerPrefs.GetString("lastMovieTimeData"));
-                // Ticks count 100-nanosecond units, so dividing by TicksPerSecond (10,000,000) gives whole seconds;
-                // 21600 seconds is six hours before the reward video unlocks again.
+                // Ticks count 100-nanosecond units, so dividing by TicksPerSecond (10,000,000) gives
+                // whole seconds; 21600 seconds is six hours before the reward video unlocks again.
                 Int64 timeEllapsed = (DateTime.UtcNow.Ticks - lastMovieTimeData) / TimeSpan.TicksPerSecond;
                 if(timeEllapsed >= 21600L)
                     AdManager.Instance.canWacthMovie = true;
